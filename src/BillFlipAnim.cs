@@ -32,10 +32,7 @@ public class BillFlipAnim : MonoBehaviour
         totalSprites = animSprites.Length;
     }
 
-    /// <summary>
-    /// Unity calls OnEnable by name, not Enable, so this runs only when called directly.
-    /// </summary>
-    void Enable()
+    void OnEnable()
     {
         currTime = 0.0f;
         // The index is drawn from animSprites' length, so the gold and mega arrays need at least

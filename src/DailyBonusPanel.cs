@@ -37,9 +37,8 @@ public class DailyBonusPanel : MonoBehaviour
     #region showPanel
     private void ShowImageDone(int index)
     {
-        // An index outside the array ticks nothing, so day 0, and anything past the last image,
-        // shows no ticks.
-        if( index >= 0 && index < imageDones.Length )
+        // Ticks the first index days; index equal to the length ticks them all.
+        if( index >= 0 && index <= imageDones.Length )
         {
             for(int i=0; i<index; i++)
             {

@@ -979,7 +979,6 @@ public class GamePlayHUD : MonoBehaviour
         {
             if (GlobalData.instance.Diamonds >= PowersDataManager.instance.powerUpsDetail.checkBookCost)
             {
-                SetPowerUpState(false);
                 GlobalData.instance.Diamonds -= PowersDataManager.instance.powerUpsDetail.checkBookCost;
                 GameManager.instance.ActivatePowerUp(PowerUpType.CheckBook);
                 SetData();

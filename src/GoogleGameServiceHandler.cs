@@ -30,7 +30,7 @@ public class GoogleGameServiceHandler
 
     }
 
-    string LeaderboardID = "YOUR_LEADERBOARD_ID";
+    string LeaderboardID = GlobalConstants.leaderBoardId;
     private static GoogleGameServiceHandler sInstance = new GoogleGameServiceHandler();
     public static GoogleGameServiceHandler Instance
     {

@@ -17,7 +17,7 @@ public class PopUpPanel : MonoBehaviour
         SetData();
     }
 
-    public static PopUpPanel ShowPanel(Action myAct)
+    public static PopUpPanel ShowPanel(Action myAct = null)
     {
 
         if (instance == null)

@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+/// <summary>
+/// Shows Unity Ads videos. The caller's callback hears whether the video was finished, skipped or
+/// failed, and rewards only a finished one.
+/// </summary>
+public class AdManager : MonoBehaviour
+{
+    public static AdManager instance;
+
+    public static string rewardedZone = "rewardedVideo";
+
+    public string gameId = "1234567";
+    public bool testMode = true;
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+    }
+
+    void Start()
+    {
+        Advertisement.Initialize(gameId, testMode);
+    }
+
+    public void ShowAd(Action<ShowResult> callback, string zone = null)
+    {
+        if (Advertisement.IsReady(zone))
+        {
+            ShowOptions options = new ShowOptions { resultCallback = callback };
+            Advertisement.Show(zone, options);
+        }
+        else
+        {
+            Debug.Log("Ad not ready: " + zone);
+            if (callback != null)
+            {
+                callback(ShowResult.Failed);
+            }
+        }
+    }
+}
