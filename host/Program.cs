@@ -161,7 +161,10 @@ public static class Player
         candidates.AddRange(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>());
         foreach (MonoBehaviour component in candidates)
         {
-            if (!component.enabled || (typeName != null && component.GetType().Name != typeName))
+            // A locked button does not answer a tap.
+            Button button = component.GetComponent<Button>();
+            if (!component.enabled || (button != null && !button.interactable)
+                || (typeName != null && component.GetType().Name != typeName))
                 continue;
             MethodInfo info = Find(component.GetType(), method, args.Length, BindingFlags.Public | BindingFlags.Instance);
             if (info != null)
