@@ -32,6 +32,8 @@ public class AudioPlayer : MonoBehaviour
             musicSource.mute = !SoundManager.instance.MusicState;
             sfxSource.mute = !SoundManager.instance.SFXState;
         }
+        // The music source holds the music clip; muted, it plays silently.
+        musicSource.Play();
     }
 
     /// <summary>

@@ -30,12 +30,17 @@ namespace UnityEngine
             Time.now += Time.deltaTime;
             Time.frameCount++;
 
-            foreach (MonoBehaviour mb in behaviours.ToArray())
+            // Objects made in another's Start start in the same frame.
+            for (bool starting = true; starting; )
             {
-                if (mb.started || !mb.enabledLive || mb.destroyed) continue;
-                mb.started = true;
-                IEnumerator routine = SendMessage(mb, "Start") as IEnumerator;
-                if (routine != null) mb.StartCoroutine(routine);
+                starting = false;
+                foreach (MonoBehaviour mb in behaviours.ToArray())
+                {
+                    if (mb.started || !mb.enabledLive || mb.destroyed) continue;
+                    mb.started = starting = true;
+                    IEnumerator routine = SendMessage(mb, "Start") as IEnumerator;
+                    if (routine != null) mb.StartCoroutine(routine);
+                }
             }
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.started && mb.enabledLive && !mb.destroyed) SendMessage(mb, "Update");

@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game as a first launch, in its own data folder, through the host's own scene, and fails
+/// if the game logged an exception (the engine logs and swallows them, as Unity does).
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string dataPath;
+    readonly StringWriter log = new StringWriter();
+    readonly TextWriter stderr = Console.Error;
+
+    protected GameTest()
+    {
+        dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataPath);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+        Console.SetError(log);
+        Facebook.Unity.FB.LogOut();
+        Launch();
+    }
+
+    /// <summary>Quits as a player does and starts the game again on the same data.</summary>
+    protected void Restart()
+    {
+        Engine.Quit();
+        Launch();
+    }
+
+    void Launch()
+    {
+        Engine.Reset();
+        GameManager.gameState = GameState.Menu;
+        GameManager.currPowerUpType = PowerUpType.None;
+        Player.BuildScene();
+    }
+
+    /// <summary>A tap on the handler, as the host's click, then one frame.</summary>
+    protected void Click(string handler, params string[] args)
+    {
+        Player.Click(handler, args);
+        Engine.Step();
+    }
+
+    protected void Wait(float seconds)
+    {
+        Engine.Run(seconds);
+    }
+
+    protected string Screen
+    {
+        get { return Player.Screen(); }
+    }
+
+    protected string Log
+    {
+        get { return log.ToString(); }
+    }
+
+    protected GlobalData Data
+    {
+        get { return GlobalData.instance; }
+    }
+
+    /// <summary>From the main menu to a round of the given level, started by the tap-to-start.</summary>
+    protected void StartRound(int level)
+    {
+        Click("OnClickButtonPlay");
+        Click("OnClickButtonLevel", level.ToString());
+        Click("OnClickButtonReady");
+        Click("OnClickButtonTapHere");
+    }
+
+    public void Dispose()
+    {
+        Console.SetError(stderr);
+        try { Directory.Delete(dataPath, true); } catch (IOException) { }
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+}
