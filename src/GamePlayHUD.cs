@@ -960,8 +960,7 @@ public class GamePlayHUD : MonoBehaviour
     }
 
     /// <summary>
-    /// Not gated by canClickOnPowerUp and has no timer of its own. The diamond path locks the
-    /// buttons, and they are unlocked again at the next timed boost's expiry.
+    /// Not gated by canClickOnPowerUp and has no timer of its own; neither path locks the buttons.
     /// </summary>
     public void OnClickPowerUpCheckBook()
     {

@@ -1,0 +1,135 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelMapTests : GameTest
+{
+    void Progress(int completed, int starsEach)
+    {
+        Data.starsData.levelCompleted = completed;
+        for (int i = 0; i < completed; i++)
+            Data.starsData.levelStars[i] = starsEach;
+    }
+
+    static LevelButton Level(int level)
+    {
+        return GameObject.Find("Level" + level).GetComponent<LevelButton>();
+    }
+
+    [Fact]
+    public void MapShowsStarsCurrentAndLockedLevelsAndAPickOpensTheReadyScreen()
+    {
+        Progress(3, 3);
+        Data.starsData.levelStars[1] = 2;
+        Data.starsData.levelStars[2] = 1;
+        Click("OnClickButtonPlay");
+        string s = Screen;
+        Assert.Contains("Level1/Stars: ★★★", s);
+        Assert.Contains("Level2/Stars: ★★☆", s);
+        Assert.Contains("Level3/Stars: ★☆☆", s);
+        Assert.DoesNotContain("Level4 [locked]", s);
+        Assert.DoesNotContain("Level4/Stars", s);
+        Assert.Contains("Level5 [locked]", s);
+        Assert.Contains("Page2/Lock/Stars: 6/22", s);
+        Assert.Contains("Page3/Lock/Stars: 6/57", s);
+        Assert.Contains("Page4/Lock/Stars: 6/87", s);
+        Assert.Contains("Page5/Lock/Stars: 6/117", s);
+
+        Level(5).OnClickButton();
+        Wait(0.1f);
+        Assert.True(ReadyScreenPanel.instance == null);
+        Level(4).OnClickButton();
+        Wait(0.1f);
+        Assert.Equal(4, Data.CurrentLevel);
+        Assert.True(LevelUI.instance == null);
+        Assert.Contains("Level: <color=#5bf4d8>Level</color> - 4", Screen);
+    }
+
+    [Theory]
+    [InlineData(2, false)] // 20 stars: New York and its first level stay locked
+    [InlineData(3, true)]
+    public void NewYorkOpensWith22Stars(int starsEach, bool open)
+    {
+        Progress(10, starsEach);
+        Click("OnClickButtonPlay");
+        Assert.Equal(open, Level(11).GetComponent<Button>().interactable);
+        Assert.Equal(!open, Screen.Contains("Page2/Lock/Stars: " + 10 * starsEach + "/22"));
+        Assert.Contains("Page3/Lock/Stars: " + 10 * starsEach + "/57", Screen);
+    }
+
+    [Fact]
+    public void ANewCityScrollsIntoViewAndIsWelcomedOnce()
+    {
+        Progress(10, 3);
+        Click("OnClickButtonPlay");
+        Assert.Contains("Page2/Welcome/Text: Welcome to New York City!", Screen);
+        Wait(2);
+        Assert.InRange(LevelUI.instance.scrollSnapper.content.GetComponent<RectTransform>().anchoredPosition.x, -1925, -1915);
+        Wait(4);
+        Assert.DoesNotContain("Welcome to", Screen);
+
+        Click("OnClickButtonBack");
+        Click("OnClickButtonPlay");
+        Wait(3);
+        Assert.DoesNotContain("Welcome to", Screen);
+    }
+
+    [Theory]
+    [InlineData(1, -300, 2)] // a long drag left turns a page on
+    [InlineData(1, 300, 0)]  // to the right, a page back
+    [InlineData(1, -80, 1)]  // a short drag snaps back
+    [InlineData(4, -300, 4)] // no page after the last
+    [InlineData(0, 300, 0)]  // nor before the first
+    public void ADragTurnsOnePageOrSnapsBack(int page, float drag, int expected)
+    {
+        Data.starsData.levelCompleted = page * 10;
+        Click("OnClickButtonPlay");
+        Wait(3);
+        ScrollSnapper snapper = LevelUI.instance.scrollSnapper;
+        RectTransform content = snapper.content.GetComponent<RectTransform>();
+        Click("OnClickDown");
+        content.anchoredPosition = new Vector2(content.anchoredPosition.x + drag, 0);
+        Click("OnClickUp");
+        Wait(3);
+        Assert.Equal(expected, snapper.pageNumber);
+        Assert.InRange(content.anchoredPosition.x, -1920 * expected - 5, -1920 * expected + 5);
+    }
+
+    [Fact]
+    public void ReadyScreenShowsGoalAndBalancesAndReadyStartsARound()
+    {
+        Data.TotalDollar = 12345;
+        Data.Diamonds = 7;
+        Data.starsData.levelCompleted = 1;
+        Click("OnClickButtonPlay");
+        Click("OnClickButtonLevel", "2");
+        string s = Screen;
+        Assert.Contains("</color> - 2", s);
+        Assert.Contains("Goal/Amount: 160", s);
+        Assert.Contains("TopBar/KeyCards: 5", s);
+        Assert.Contains("TopBar/Dollars: 12,345", s);
+        Assert.Contains("TopBar/Diamonds: 7", s);
+
+        Click("OnClickButtonReady");
+        Assert.True(ReadyScreenPanel.instance == null);
+        Assert.Contains("GoalBar/Goal: 0/160", Screen);
+        Assert.Contains("TapToStart: TAP TO START", Screen);
+    }
+
+    [Theory]
+    [InlineData(2, false)] // a new level needs a key card
+    [InlineData(1, true)]  // a completed one is free
+    public void WithoutKeyCardsOnlyACompletedLevelStarts(int level, bool starts)
+    {
+        Data.KeyCards = 0;
+        Data.starsData.levelCompleted = 1;
+        Click("OnClickButtonPlay");
+        Click("OnClickButtonLevel", level.ToString());
+        Assert.Equal(!starts, KeyCardPanel.instance != null);
+        if (!starts)
+            Click("KeyCardPanel.OnClickButtonBack");
+        Click("OnClickButtonReady");
+        Assert.Equal(starts, GamePlayHUD.instance != null);
+        Assert.Equal(!starts, KeyCardPanel.instance != null);
+    }
+}
