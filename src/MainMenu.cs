@@ -92,6 +92,9 @@ public class MainMenu : MonoBehaviour
         else
         {
             GlobalData.instance.KeyCards++;
+            // The next card counts from now, so SetData does not pay the same run-out time again.
+            timeToReward = DateTime.Now.AddMinutes(timeInterval);
+            PlayerPrefs.SetString("KeyGettingTime", timeToReward.ToString());
             StopCoroutine("UpdateProgressBar");
             SetData();
         }

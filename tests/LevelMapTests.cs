@@ -70,7 +70,6 @@ public class LevelMapTests : GameTest
 
         Click("OnClickButtonBack");
         Click("OnClickButtonPlay");
-        Wait(3);
         Assert.DoesNotContain("Welcome to", Screen);
     }
 

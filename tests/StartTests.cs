@@ -67,8 +67,12 @@ public class StartTests : GameTest
         Assert.Matches(@"TopBar/KeyTime: 0 : [01] : \d+", Screen);
         DateTime due = DateTime.Parse(PlayerPrefs.GetString("KeyGettingTime"));
         Assert.InRange((due - DateTime.Now).TotalSeconds, 55, 61);
+    }
 
-        // The countdown ran out while the game was closed: one card, and the next countdown starts.
+    [Fact]
+    public void ACountdownThatRanOutGivesOneCardAndStartsTheNext()
+    {
+        Data.KeyCards = 3;
         PlayerPrefs.SetString("KeyGettingTime", DateTime.Now.AddSeconds(-5).ToString());
         Restart();
         Assert.Contains("TopBar/KeyCards: 4", Screen);

@@ -1,0 +1,72 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class AchievementTests : GameTest
+{
+    AchievementPanelData[] Rows
+    {
+        get { return AchievementPanel.instance.achievementPanelData; }
+    }
+
+    int[] Claimable
+    {
+        get { return Enumerable.Range(0, Rows.Length).Where(i => Rows[i].buttonClaim.interactable).ToArray(); }
+    }
+
+    [Fact]
+    public void ARowUnlockedByProgressPaysItsDiamondsOnce()
+    {
+        Data.starsData.levelCompleted = 5;
+        AchievementManager.instance.achievementData.moneyMintUsedCount = 1;
+        Click("OnClickButtonAchievement");
+        Assert.Equal(new[] { 0, 4 }, Claimable);
+        int reward = int.Parse(Rows[0].diamondAwarded.text);
+        Assert.True(reward > 0);
+
+        Click("OnClickButtonClaim", "0");
+        Assert.Equal(reward, Data.Diamonds);
+        Assert.Equal(new[] { 4 }, Claimable);
+        Assert.False(Rows[0].buttonClaim.gameObject.activeSelf);
+        Assert.Contains(Rows[0].name + "/TextCompleted: COMPLETED", Screen);
+
+        Click("AchievementPanel.OnClickButtonBack");
+        Restart();
+        Click("OnClickButtonAchievement");
+        Assert.Equal(new[] { 4 }, Claimable);
+        Assert.Contains(Rows[0].name + "/TextCompleted: COMPLETED", Screen);
+        Assert.Equal(reward, Data.Diamonds);
+    }
+
+    [Fact]
+    public void EachRowUnlocksAtItsOwnThreshold()
+    {
+        AchievementsData progress = AchievementManager.instance.achievementData;
+        Data.starsData.levelCompleted = 14;
+        progress.moneyMinuteUsedCount = 15;
+        progress.cashBlashUsedCount = 14;
+        progress.isBankOpened = true;
+        progress.rewardCountFromInvestments = 24;
+        progress.totalRewardCollectedFromInvestments = 4999999;
+        Click("OnClickButtonAchievement");
+        Assert.Equal(new[] { 0, 6, 7, 8, 17, 21, 23 }, Claimable);
+    }
+
+    [Fact]
+    public void TheMenuMarksAchievementsWhileAClaimIsPending()
+    {
+        Assert.DoesNotContain("ButtonAchievements/Exclamation", Screen);
+        Data.starsData.levelCompleted = 5;
+        Click("OnClickButtonAchievement");
+        Click("AchievementPanel.OnClickButtonBack");
+        Assert.Contains("ButtonAchievements/Exclamation: !", Screen);
+        Restart();
+        Assert.Contains("ButtonAchievements/Exclamation: !", Screen);
+
+        Click("OnClickButtonAchievement");
+        Click("OnClickButtonClaim", "0");
+        Assert.False(PlayerPrefs.HasKey("AchievementClaim"));
+        Click("AchievementPanel.OnClickButtonBack");
+        Assert.DoesNotContain("ButtonAchievements/Exclamation", Screen);
+    }
+}

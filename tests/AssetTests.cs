@@ -1,0 +1,127 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The assets screen (prestige assets bought with dollars) and the assets panel (bought with diamonds).</summary>
+public class AssetTests : GameTest
+{
+    /// <summary>The menu's asset button opens once the first asset popup was seen.</summary>
+    void OpenAssets(int prestige, int dollars)
+    {
+        Data.IsVisitedAssetPopUp = true;
+        Data.PresitigeLevel = prestige;
+        Data.TotalDollar = dollars;
+        Restart();
+        Assert.DoesNotContain("ButtonAssets [locked]", Screen);
+        Click("OnClickAssetButton");
+    }
+
+    [Fact]
+    public void PrestigeUnlocksItsAssetAndTheOnesBelow()
+    {
+        OpenAssets(2, 0);
+        Assert.Equal("FREE", Shown.At("Assets/MoneyCounter/Purchase/TextPrice"));
+        Assert.Equal("$250,000", Shown.At("Assets/Estates/Purchase/TextPrice"));
+        Assert.Null(Shown.At("Assets/Estates/ImageLock/Text"));
+        Assert.Equal("LOCKED: REACH PRESTIGE 3", Shown.At("Assets/JetLimbo/ImageLock/Text"));
+        Assert.Null(Shown.At("Assets/JetLimbo/Purchase/TextPrice"));
+        Assert.Contains("Assets/MoneyCounter/ImageAsset [locked]", Screen);
+    }
+
+    [Theory]
+    [InlineData(1, 250000)]
+    [InlineData(2, 500000)]
+    [InlineData(3, 1000000)]
+    [InlineData(4, 2000000)]
+    public void AnAssetAsksForItsPriceInDollars(int asset, int price)
+    {
+        OpenAssets(5, price - 1);
+        Click("OnClickButtonPurchase", asset.ToString());
+        Assert.Equal("NOT ENOUGH DOLLARS", Shown.At("PopUpAssets/PanelDollarShortage/TextTitle"));
+        Assert.Null(Shown.At("PopUpAssets/PanelNewJourney/TextTitle"));
+
+        Data.TotalDollar = price;
+        Click("OnClickButtonPurchase", asset.ToString());
+        Assert.Equal("A NEW JOURNEY", Shown.At("PopUpAssets/PanelNewJourney/TextTitle"));
+        Assert.Equal(price, Data.TotalDollar);
+    }
+
+    [Fact]
+    public void BuyingAnAssetUnlocksItAndStartsTheLevelsAgain()
+    {
+        Data.starsData.levelCompleted = 50;
+        Data.starsData.levelStars[0] = 3;
+        OpenAssets(2, 300000);
+        Click("OnClickButtonPurchase", "1");
+        Click("OnClickButtonJourneyPopUp");
+        Assert.Equal(50000, Data.TotalDollar);
+        Assert.Equal("50,000", Shown.At("Dollars/TextTotalDollar"));
+        Assert.Equal(0, Data.LevelCompleted);
+        Assert.Equal(0, Data.GetTotalStarEarned);
+        Assert.Null(Shown.At("Assets/Estates/Purchase/TextPrice"));
+        Assert.Null(Shown.At("Assets/Estates/ImageLock/Text"));
+        Assert.Equal(Color.white, AssetScreenPanel.instance.assetEstates.imageAsset.color);
+        Assert.Equal("ASSET OWNED", Shown.At("PopUpAssets/PanelAssetUnlock/TextTitle"));
+        Assert.Equal("JetLimbo", PopUpAssets.instance.imageAssets.sprite.name);
+
+        OpenAssets(2, 50000);
+        Assert.Null(Shown.At("Assets/Estates/Purchase/TextPrice"));
+        Assert.Equal(0, Data.LevelCompleted);
+    }
+
+    [Fact]
+    public void FirstBackExplainsThePowerOfMoneyThenBackCloses()
+    {
+        OpenAssets(1, 0);
+        Click("OnClickButtonBack");
+        Assert.Equal("THE POWER OF MONEY", Shown.At("PopUpAssets/PanelPowerOfMoney/TextTitle"));
+        Assert.True(AssetScreenPanel.instance != null);
+        Click("OnClickButtonBack");
+        Assert.True(AssetScreenPanel.instance == null);
+        Assert.DoesNotContain("[AssetScreen(Clone)]", Screen);
+        Assert.Contains("[MainMenu(Clone)]", Screen);
+
+        Restart();
+        Click("OnClickAssetButton");
+        Click("OnClickButtonBack");
+        Assert.True(AssetScreenPanel.instance == null);
+    }
+
+    [Fact]
+    public void TheFreeMoneyCounterMakesTheCounterWork()
+    {
+        OpenAssets(1, 0);
+        Click("OnClickButtonPurchase", "0");
+        Click("OnClickButtonJourneyPopUp");
+        Assert.DoesNotContain("[locked]", Screen);
+        Assert.Equal("Estates", PopUpAssets.instance.imageAssets.sprite.name);
+        Click("OnClickButtonUnlockAsset");
+        Animator counter = AssetScreenPanel.instance.moneyControlButton.GetComponent<Animator>();
+        Assert.Equal("anim", counter.lastTrigger);
+
+        OpenAssets(1, 0);
+        Assert.DoesNotContain("[locked]", Screen);
+        Assert.Null(Shown.At("Assets/MoneyCounter/Purchase/TextPrice"));
+    }
+
+    [Fact]
+    public void AssetsPanelUnlocksByDollarsAndSellsForDiamonds()
+    {
+        Data.TotalDollar = 500000;
+        Data.Diamonds = 250;
+        Click("AssetPanelScript.ShowPanel");
+        Assert.Null(Shown.At("Assets/Estates/Lock/Text"));
+        Assert.Equal("EARN $750,000 TO UNLOCK", Shown.At("Assets/JetLimbo/Lock/Text"));
+        Assert.Null(Shown.At("Assets/JetLimbo/ButtonPurchase/Text"));
+        Click("PurchaseAsset", "1");
+        Assert.Equal("0", Shown.At("Diamonds/TextDiamonds"));
+        Assert.Null(Shown.At("Assets/Estates/ButtonPurchase/Text"));
+
+        Click("PurchaseAsset", "0");
+        Assert.True(PopUpPanel.instance != null);
+        Assert.Equal("BUY: 150 DIAMONDS", Shown.At("Assets/MoneyCounter/ButtonPurchase/Text"));
+        Restart();
+        Click("AssetPanelScript.ShowPanel");
+        Assert.Null(Shown.At("Assets/Estates/ButtonPurchase/Text"));
+        Assert.Equal("BUY: 150 DIAMONDS", Shown.At("Assets/MoneyCounter/ButtonPurchase/Text"));
+    }
+}

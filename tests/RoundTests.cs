@@ -1,0 +1,232 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RoundTests : GameTest
+{
+    static DollarBill[] Bills()
+    {
+        return Object.FindObjectsOfType<DollarBill>();
+    }
+
+    // Taps every bill on screen that pays, every half second, until the round's clock runs out.
+    void PlayOut()
+    {
+        while (GameManager.gameState == GameState.Play)
+        {
+            foreach (DollarBill bill in Bills().Where(b => b.dollarValue > 0))
+                bill.OnMouseDown();
+            Wait(0.5f);
+        }
+    }
+
+    void Ready(int level)
+    {
+        Click("OnClickButtonPlay");
+        Click("OnClickButtonLevel", level.ToString());
+        Click("OnClickButtonReady");
+    }
+
+    [Fact]
+    public void TappedBillsPayAndAWonRoundSavesStarsAndPaysDiamonds()
+    {
+        Data.starsData.levelCompleted = 1;
+        Ready(2);
+        Wait(2);
+        Assert.Empty(Bills());
+        Assert.Contains("TimeBar/Timer: 60", Screen);
+        Click("OnClickButtonTapHere");
+        Wait(1);
+        DollarBill bill = Bills().First();
+        int value = bill.dollarValue;
+        bill.OnMouseDown();
+        Assert.Equal(value, GameManager.instance.Score);
+        Assert.Equal(value, Data.TotalDollar);
+        Wait(2.5f);
+        Assert.Contains("GoalBar/Goal: " + value + "/160", Screen);
+        Assert.Contains("TopBar/Dollars: " + value, Screen);
+        Assert.Contains("TimeBar/Timer: 57", Screen);
+
+        PlayOut();
+        Assert.Contains("TimeBar/Timer: 0", Screen);
+        Assert.Contains("TimesUp: cashed out!", Screen);
+        Wait(2.5f);
+        int score = GameManager.instance.Score;
+        int stars = score >= 200 ? 3 : score >= 160 / 0.9f ? 2 : 1;
+        Assert.InRange(score, 160, 10000);
+        Assert.Contains("WinPanel/DollarsEarned: + " + score.ToString("#,##0"), Screen);
+        Assert.Contains("WinPanel/DiamondsEarned: + " + 2 * stars, Screen);
+        Stars shown = GameOverPanel.instance.stars;
+        Assert.Equal(stars, new[] { shown.star01, shown.star02, shown.star03 }.Count(i => i.sprite.name == "StarEnable"));
+
+        Restart();
+        Assert.Equal(2, Data.LevelCompleted);
+        Assert.Equal(stars, Data.starsData.levelStars[1]);
+        Assert.Equal(2 * stars, Data.Diamonds);
+    }
+
+    [Fact]
+    public void BillsStartOnARandomFrameWithTheirMegaGoldOrPlainLook()
+    {
+        PowersDataManager.instance.powerUpData.powerUpCount.countCheckBook = 1;
+        PowersDataManager.instance.powerUpData.powerUpsLevels.checkBookLevels = 4;
+        Ready(2);
+        // Before the tap to start the bills keep the frame and look they started with.
+        Click("OnClickPowerUpCheckBook");
+        BillFlipAnim[] plain = Bills().Select(b => b.GetComponent<BillFlipAnim>()).ToArray();
+        Assert.Equal(15, plain.Length);
+        Assert.All(plain, a => Assert.Equal("bill_flip_" + a.currentIndex, a.img.sprite.name));
+        Assert.All(plain, a => Assert.Equal(a.defaultColor, a.textValue.color));
+        Assert.True(plain.Select(a => a.currentIndex).Distinct().Count() > 1);
+
+        DollarHandler.instance.CheckForNewElement(10);
+        BillFlipAnim gold = Bills().Single(b => b.IsGoldenBill).GetComponent<BillFlipAnim>();
+        Assert.Equal("bill_gold_flip_" + gold.currentIndex, gold.img.sprite.name);
+        Assert.Equal(gold.goldenColor, gold.textValue.color);
+        DollarHandler.instance.CheckForNewElement(30);
+        BillFlipAnim mega = Bills().Single(b => b.IsMegaBill).GetComponent<BillFlipAnim>();
+        Assert.Equal("bill_mega_flip_" + mega.currentIndex, mega.img.sprite.name);
+        Assert.Equal(mega.megaColor, mega.textValue.color);
+    }
+
+    [Theory]
+    [InlineData(1, 4)] // a new level costs a key card
+    [InlineData(2, 5)] // a completed one does not
+    public void ALostRoundShowsTheRetryPanel(int completed, int keys)
+    {
+        Data.starsData.levelCompleted = completed;
+        StartRound(2);
+        Wait(63);
+        Assert.Contains("RetryAgainPanel/GoalBar/Goal: 0/160", Screen);
+        Assert.DoesNotContain("WinPanel", Screen);
+        Assert.Equal(keys, Data.KeyCards);
+        Assert.Equal(completed, Data.LevelCompleted);
+    }
+
+    [Fact]
+    public void GameOverButtonsReplayGoNextOrBackToTheLevels()
+    {
+        StartRound(2);
+        Wait(63);
+        Click("OnClickButtonReplay");
+        Assert.True(GameOverPanel.instance == null);
+        Assert.Contains("TapToStart: TAP TO START", Screen);
+        Click("OnClickButtonTapHere");
+        GameManager.instance.Score = 1000;
+        Wait(63);
+        Click("OnClickButtonNext");
+        Assert.Equal(3, Data.CurrentLevel);
+        Assert.Contains("</color> - 3", Screen);
+
+        Click("OnClickButtonReady");
+        Click("OnClickButtonTapHere");
+        Wait(63);
+        Click("OnClickButtonLevels");
+        Assert.True(GameOverPanel.instance == null);
+        Assert.True(LevelUI.instance != null);
+        Assert.Equal(3, Data.KeyCards); // two lost rounds of new levels
+    }
+
+    [Fact]
+    public void NextAfterATenthLevelGoesBackToTheMap()
+    {
+        Data.starsData.levelCompleted = 9;
+        StartRound(10);
+        GameManager.instance.Score = 1000;
+        Wait(63);
+        Click("OnClickButtonNext");
+        Assert.Equal(10, Data.CurrentLevel);
+        Assert.True(LevelUI.instance != null);
+        Assert.True(ReadyScreenPanel.instance == null);
+    }
+
+    [Fact]
+    public void ACrushBillPaysNothingFallsForFourSecondsOfPlayAndShakesTheCamera()
+    {
+        StartRound(3);
+        Wait(21);
+        DollarBill crushBill = Bills().First(b => b.dollarValue == 0);
+        int score = GameManager.instance.Score;
+        crushBill.OnMouseDown();
+        Wait(0.1f);
+        Assert.Equal(score, GameManager.instance.Score);
+        Assert.Equal(score, Data.TotalDollar);
+        DollarCrush crush = Object.FindObjectsOfType<DollarCrush>().Single();
+        Assert.True(CameraShake.instance.shaking);
+        Wait(1.5f);
+        Assert.False(CameraShake.instance.shaking);
+        Wait(0.5f);
+        Click("OnClickButtonPause");
+        Wait(5);
+        Assert.True(crush.GetComponent<Rigidbody2D>().isKinematic);
+        Click("OnClickButtonResume");
+        Wait(2);
+        Assert.True(crush.gameObject.activeSelf);
+        Assert.False(crush.GetComponent<Rigidbody2D>().isKinematic);
+        Wait(3.5f);
+        Assert.False(crush.gameObject.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(2, 0)] // no hazards before level 3
+    [InlineData(3, 20)] // city one: from second 20 on
+    [InlineData(13, 15)] // New York: from second 15 on
+    public void CrushBillsComeFromTheLevelsHazardStart(int level, int start)
+    {
+        Data.starsData.levelCompleted = level;
+        StartRound(level);
+        int first = 0;
+        for (float t = 0.5f; t < 30 && first == 0; t += 0.5f)
+        {
+            Wait(0.5f);
+            if (Bills().Any(b => b.dollarValue == 0))
+                first = (int)t;
+        }
+        Assert.Equal(start, first);
+    }
+
+    [Fact]
+    public void PauseStopsTheClockUntilResume()
+    {
+        StartRound(2);
+        Wait(3.2f);
+        Click("OnClickButtonPause");
+        Assert.True(PausePanel.instance != null);
+        Assert.Contains("TimeBar/Time: 57", Screen);
+        Vector3 billAt = Bills().First().transform.localPosition;
+        Wait(5);
+        Assert.Contains("TimeBar/Timer: 57", Screen);
+        Assert.Equal(billAt, Bills().First().transform.localPosition);
+        Click("OnClickButtonResume");
+        Assert.True(PausePanel.instance == null);
+        Wait(1);
+        Assert.Contains("TimeBar/Timer: 56", Screen);
+    }
+
+    [Fact]
+    public void PauseTogglesSoundReplaysAndGoesHome()
+    {
+        StartRound(2);
+        Wait(3);
+        Click("OnClickButtonPause");
+        Click("OnClickButtonSoundOffOn");
+        Assert.False(SoundManager.instance.SFXState);
+        Assert.Equal("SoundOff", PausePanel.instance.imageSound.sprite.name);
+        Click("OnClickButtonSoundOffOn");
+        Assert.True(SoundManager.instance.SFXState);
+
+        GameManager.instance.Score = 50;
+        Click("OnClickButtonReplay");
+        Assert.True(PausePanel.instance == null);
+        Assert.Equal(0, GameManager.instance.Score);
+        Assert.Contains("TimeBar/Timer: 60", Screen);
+        Wait(1.1f);
+        Assert.Contains("TimeBar/Timer: 59", Screen);
+
+        Click("OnClickButtonPause");
+        Click("OnClickButtonHome");
+        Assert.True(GamePlayHUD.instance == null);
+        Assert.True(MainMenu.instance != null);
+        Assert.Contains("ButtonPlay/Text: PLAY", Screen);
+    }
+}

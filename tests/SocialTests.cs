@@ -1,0 +1,166 @@
+using System;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Facebook.Unity;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+public class FacebookTests : GameTest
+{
+    [Fact]
+    public void FirstLoginGivesTenDiamondsOnceAndLogoutSignsOut()
+    {
+        Click("OnClickButtonCollect");
+        Click("FBConnect");
+        Assert.True(FB.IsLoggedIn);
+        Assert.True(FBConnectPanel.instance == null);
+        Assert.Contains("TopBar/Diamonds: 60", Screen);
+
+        Click("OnClickButtonSettings");
+        Assert.Contains("LOG OUT", Screen);
+        Assert.DoesNotContain("Connect and get 10 diamonds", Screen);
+        Click("OnClickFBDisconnect");
+        Assert.False(FB.IsLoggedIn);
+        Assert.Contains("CONNECT WITH FACEBOOK", Screen);
+        Assert.DoesNotContain("LOG OUT", Screen);
+        Click("OnClickButtonLogout");
+        Assert.True(FB.IsLoggedIn);
+        Assert.Equal(60, Data.Diamonds);
+
+        Restart();
+        Click("FBConnectPanel.ShowPanel");
+        Assert.True(FBConnectPanel.instance == null);
+        Assert.Equal(60, Data.Diamonds);
+    }
+
+    [Fact]
+    public void ClosingThePromptPaysNothingAndItOpensAgainLater()
+    {
+        Click("OnClickButtonCollect");
+        Click("OnClickButonClose");
+        Assert.True(FBConnectPanel.instance == null);
+        Assert.False(FB.IsLoggedIn);
+        Assert.Equal(50, Data.Diamonds);
+        Click("FBConnectPanel.ShowPanel");
+        Assert.True(FBConnectPanel.instance != null);
+    }
+
+    [Fact]
+    public void ALoginFromSettingsPaysOnceAndTheTutorialPromptThenClosesItself()
+    {
+        Click("OnClickButtonSettings");
+        Assert.Contains("Connect and get 10 diamonds", Screen);
+        Click("OnClickButtonLogout");
+        Assert.Contains("TopBar/Diamonds: 10", Screen);
+        Assert.Contains("LOG OUT", Screen);
+        Click("OnClickButonClose");
+        Click("OnClickButtonCollect");
+        Assert.True(FBConnectPanel.instance == null);
+        Assert.Equal(60, Data.Diamonds);
+    }
+}
+
+public class SettingsTests : GameTest
+{
+    [Fact]
+    public void MusicAndSoundTogglesMuteAndAreKeptAfterARestart()
+    {
+        AudioPlayer audio = AudioPlayer.instance;
+        Assert.False(audio.musicSource.mute || audio.sfxSource.mute);
+        Click("OnClickButtonSettings");
+        Click("OnClickButtonMusic");
+        Assert.True(audio.musicSource.mute);
+        Assert.False(audio.sfxSource.mute);
+        Assert.Equal("MusicOff", SettingPanel.instance.imageMusic.sprite.name);
+        Click("OnClickButtonSFX");
+        Assert.True(audio.sfxSource.mute);
+        Assert.Equal("SFXOff", SettingPanel.instance.imageSFX.sprite.name);
+
+        Restart();
+        Assert.True(AudioPlayer.instance.musicSource.mute);
+        Assert.True(AudioPlayer.instance.sfxSource.mute);
+        AudioPlayer.instance.PlaySFXSound(AudioPlayer.instance.billClip);
+        Assert.Null(AudioPlayer.instance.sfxSource.lastPlayed);
+        Click("OnClickButtonSettings");
+        Assert.Equal("MusicOff", SettingPanel.instance.imageMusic.sprite.name);
+        Click("OnClickButtonMusic");
+        Assert.False(AudioPlayer.instance.musicSource.mute);
+        Assert.Equal("MusicOn", SettingPanel.instance.imageMusic.sprite.name);
+    }
+
+    [Fact]
+    public void CreditsScrollAndCloseThemselves()
+    {
+        Click("OnClickButtonSettings");
+        Click("OnClickButtonCredits");
+        Assert.True(SettingPanel.instance == null);
+        Assert.Contains("Thanks for playing!", Screen);
+        Wait(10);
+        Assert.True(CreditPanel.instance != null);
+        Assert.InRange(CreditPanel.instance.textDesc.transform.localPosition.y, -300, 0);
+        Wait(11);
+        Assert.True(CreditPanel.instance == null);
+        Assert.DoesNotContain("Thanks for playing!", Screen);
+    }
+
+    [Fact]
+    public void AboutOpensAndCloses()
+    {
+        Click("OnClickButtonSettings");
+        Click("OnClickButtonAbout");
+        Assert.True(SettingPanel.instance == null);
+        Assert.Contains("50 levels in five cities", Screen);
+        Click("About.OnClickButtonBack");
+        Assert.True(About.instance == null);
+        Assert.DoesNotContain("50 levels in five cities", Screen);
+    }
+}
+
+public class PlayGamesTests : GameTest
+{
+    [Fact]
+    public void LeaderboardButtonShowsTheBoardAndSignsInFirstWhenNeeded()
+    {
+        Click("OnClickButtonLeaderBoard");
+        Assert.Single(Regex.Matches(Log, "Leaderboard:"));
+        Social.Active = new Local();
+        Click("OnClickButtonLeaderBoard");
+        Assert.True(Social.localUser.authenticated);
+        Assert.Equal(2, Regex.Matches(Log, "Leaderboard:").Count);
+    }
+
+    [Fact]
+    public void PlayGamesSignsInPostsOnlyHigherScoresUnlocksOnceAndSignsOut()
+    {
+        GoogleGameServiceHandler games = GoogleGameServiceHandler.Instance;
+        Social.Active = new Local();
+        games.Authenticate();
+        Assert.True(games.Authenticated);
+        PlayGamesPlatform platform = Assert.IsType<PlayGamesPlatform>(Social.Active);
+
+        int best = (int)typeof(GoogleGameServiceHandler)
+            .GetField("mHighestPostedScore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(games);
+        games.PostToHighSocreLeaderboard(best + 2);
+        games.PostToHighSocreLeaderboard(best + 1);
+        Assert.Equal(best + 2, platform.scores[GlobalConstants.leaderBoardId]);
+        Assert.Single(platform.scores);
+        games.Authenticate();
+        Assert.Same(platform, Social.Active);
+
+        string id = "t1-" + Guid.NewGuid();
+        games.UnlockAchievement(id);
+        Assert.Equal(100, platform.achievements[id]);
+        games.ShowAchievementsUI();
+        Assert.Contains(id + " 100%", Log);
+        platform.achievements.Clear();
+        games.UnlockAchievement(id);
+        Assert.Empty(platform.achievements);
+
+        games.SignOut();
+        Assert.False(games.Authenticated);
+        games.PostToHighSocreLeaderboard(best + 3);
+        Assert.Equal(best + 2, platform.scores[GlobalConstants.leaderBoardId]);
+    }
+}
