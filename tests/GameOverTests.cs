@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,9 +10,33 @@ public class GameOverTests : GameTest
     {
         Data.starsData.levelCompleted = Math.Max(Data.LevelCompleted, level - 1);
         StartRound(level);
-        if (won)
-            GameManager.instance.Score = 100000;
+        GameManager.instance.Score = won ? 100000 : 0;
         Wait(63);
+    }
+
+    void Replay(int score, int stars, int diamonds)
+    {
+        Click("OnClickButtonReplay");
+        Click("OnClickButtonTapHere");
+        GameManager.instance.Score = score;
+        Wait(63);
+        Stars shown = GameOverPanel.instance.stars;
+        Assert.Equal(stars, new[] { shown.star01, shown.star02, shown.star03 }.Count(i => i.sprite.name == "StarEnable"));
+        Assert.Equal(diamonds, Data.Diamonds);
+    }
+
+    [Fact]
+    public void StarsFollowTheScoreAndReplaysPayDiamondsUntilAThreeStarRecord()
+    {
+        Data.starsData.levelCompleted = 2;
+        StartRound(2);
+        Wait(63);
+        // Goal 160: two stars from 160 / 0.9, three from 160 / 0.8.
+        Replay(178, 2, 4);
+        Replay(160, 1, 6);
+        Replay(200, 3, 12);
+        Replay(199, 2, 12);
+        Assert.Equal(3, Data.starsData.levelStars[1]);
     }
 
     [Theory]

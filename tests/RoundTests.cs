@@ -141,7 +141,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void ACrushBillPaysNothingFallsForFourSecondsOfPlayAndShakesTheCamera()
+    public void ACrushBillPaysNothingShakesTheCameraAndFallsOnlyInPlay()
     {
         StartRound(3);
         Wait(21);
@@ -163,7 +163,7 @@ public class RoundTests : GameTest
         Wait(2);
         Assert.True(crush.gameObject.activeSelf);
         Assert.False(crush.GetComponent<Rigidbody2D>().isKinematic);
-        Wait(3.5f);
+        Wait(3.5f); // its 4 s count 0.02 a frame: gone after about 6.7 s of play
         Assert.False(crush.gameObject.activeSelf);
     }
 
