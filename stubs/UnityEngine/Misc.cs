@@ -13,14 +13,14 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>UNITY_PERSISTENT_DATA_PATH if set, else ~/.config/unity3d/MoneyMaker; created when missing.</summary>
+        /// <summary>UNITY_PERSISTENT_DATA_PATH if set, else ~/.config/unity3d/Game; created when missing.</summary>
         public static string persistentDataPath
         {
             get
             {
                 string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
                 if (string.IsNullOrEmpty(path))
-                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "MoneyMaker");
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "Game");
                 Directory.CreateDirectory(path);
                 return path;
             }
