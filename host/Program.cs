@@ -155,7 +155,6 @@ public static class Player
             }
         }
         List<MonoBehaviour> candidates = Walk(GameObject.Find("Canvas").transform)
-            .Where(t => t.gameObject.activeInHierarchy)
             .SelectMany(t => t.GetComponents<MonoBehaviour>()).ToList();
         candidates.Reverse();
         candidates.AddRange(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>());
@@ -209,8 +208,8 @@ public static class Player
 
     static string Path(Transform panel, Transform t)
     {
-        string path = t == panel ? panel.name : t.name;
-        for (Transform p = t.parent; p != null && p != panel && t != panel; p = p.parent)
+        string path = t.name;
+        for (Transform p = t.parent; t != panel && p != panel; p = p.parent)
             path = p.name + "/" + path;
         return path;
     }

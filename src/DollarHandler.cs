@@ -104,10 +104,6 @@ public class DollarHandler : MonoBehaviour
 
     public void StartGeneratingBill()
     {
-        if (levelData == null)
-        {
-            levelData = GetLevelData(GlobalData.instance.CurrentLevel);
-        }
         passedTime = 0;
         isGenerating = true;
     }
@@ -142,11 +138,6 @@ public class DollarHandler : MonoBehaviour
     /// </summary>
     public void CheckForNewElement(int second)
     {
-        if (levelData == null)
-        {
-            return;
-        }
-
         if (System.Array.IndexOf(levelData.goldenBillTimes, second) >= 0)
         {
             ReleaseBill(GetRandomValue(), true, false, false);
@@ -191,11 +182,6 @@ public class DollarHandler : MonoBehaviour
     /// </summary>
     public DollarBill ReleaseBill(int value, bool isGolden, bool isMega, bool isFlipped)
     {
-        if (levelData == null)
-        {
-            levelData = GetLevelData(GlobalData.instance.CurrentLevel);
-        }
-
         DollarBill bill = GetBillFromPool();
 
         // Set before activation: the bill's OnEnable reads them.
