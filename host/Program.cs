@@ -1,5 +1,5 @@
 // The start: a console player that does the engine's part for the game. It builds what the first scene held,
-// runs the frames and turns typed commands into taps on the handlers that the prefabs' buttons are wired to.
+// runs the frames and turns typed commands into taps on the buttons, which run the handlers that their prefabs wire.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Player
@@ -18,7 +19,9 @@ public static class Player
     {
         new GameObject("Canvas");
         new GameObject("Main Camera").AddComponent<CameraShake>();
-        new GameObject("Particles").transform.SetParent(new GameObject("Confetti").transform, false);
+        GameObject particles = new GameObject("Particles");
+        particles.transform.SetParent(new GameObject("Confetti").transform, false);
+        particles.SetActive(false);
 
         Manager<GlobalData>(null);
         Manager<SoundManager>(null);
@@ -60,8 +63,8 @@ public static class Player
     }
 
     /// <summary>
-    /// What the player sees: each active panel under the Canvas, bottom to top, with its active texts and
-    /// the buttons that are locked.
+    /// What the player sees: each active panel under the Canvas, bottom to top, with its active texts, its
+    /// buttons (locked ones marked) and what can be dragged, with its position.
     /// </summary>
     public static string Screen()
     {
@@ -79,8 +82,10 @@ public static class Player
                 if (text != null && text.enabled && text.text != null && text.text.Trim() != string.Empty)
                     sb.AppendLine("  " + Path(panel, t) + ": " + text.text.Replace("\n", " / "));
                 Button button = t.GetComponent<Button>();
-                if (button != null && !button.interactable)
-                    sb.AppendLine("  " + Path(panel, t) + " [locked]");
+                if (button != null && button.enabled)
+                    sb.AppendLine("  " + Path(panel, t) + (button.interactable ? " [button]" : " [locked]"));
+                if (t.GetComponent<EventTrigger>() != null)
+                    sb.AppendLine("  " + Path(panel, t) + " [drag] x: " + Mathf.RoundToInt(t.GetComponent<RectTransform>().anchoredPosition.x));
             }
         }
         return sb.ToString();
@@ -107,7 +112,12 @@ public static class Player
                     Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                     break;
                 case "click":
-                    Click(words[1], words.Skip(2).ToArray());
+                    if (!Click(string.Join(" ", words.Skip(1))))
+                        Console.WriteLine("nothing answers a tap on " + string.Join(" ", words.Skip(1)));
+                    break;
+                case "drag":
+                    if (!Drag(float.Parse(words[1], CultureInfo.InvariantCulture)))
+                        Console.WriteLine("nothing here can be dragged");
                     break;
                 default:
                     Console.Error.WriteLine("unknown command: " + words[0]);
@@ -129,69 +139,67 @@ public static class Player
         return true;
     }
 
+    // The panels that nothing in the game opens.
+    static readonly string[] unopenedPanels = { "ExitPopUp", "KeepEarningPopUp", "AssetPanelScript" };
+
     /// <summary>
-    /// A tap on a button wired to the handler: "Method" on the topmost active component under the Canvas
-    /// that has it (else any active object), or "Type.Method", a static method or one on that type.
+    /// A tap at a path as the screen prints it, in the topmost open panel that has it; "Type.ShowPanel" opens
+    /// a panel that nothing in the game opens. False when nothing answers.
     /// </summary>
-    public static void Click(string handler, params string[] args)
+    public static bool Click(string path)
     {
-        string typeName = null;
-        string method = handler;
-        if (handler.Contains("."))
+        string typeName = path.EndsWith(".ShowPanel") ? path.Substring(0, path.Length - ".ShowPanel".Length) : null;
+        if (unopenedPanels.Contains(typeName))
         {
-            typeName = handler.Substring(0, handler.IndexOf('.'));
-            method = handler.Substring(handler.IndexOf('.') + 1);
+            MethodInfo showPanel = typeof(GlobalData).Assembly.GetType(typeName).GetMethod("ShowPanel");
+            showPanel.Invoke(null, showPanel.GetParameters().Select(p => p.DefaultValue).ToArray());
+            return true;
         }
-        if (typeName != null)
+        Transform canvas = GameObject.Find("Canvas").transform;
+        for (int i = canvas.childCount - 1; i >= 0; i--)
         {
-            Type type = typeof(GlobalData).Assembly.GetType(typeName);
-            if (type == null)
-                throw new ArgumentException("no type " + typeName);
-            MethodInfo staticMethod = Find(type, method, args.Length, BindingFlags.Public | BindingFlags.Static);
-            if (staticMethod != null)
-            {
-                Call(staticMethod, null, args);
-                return;
-            }
-        }
-        List<MonoBehaviour> candidates = Walk(GameObject.Find("Canvas").transform)
-            .SelectMany(t => t.GetComponents<MonoBehaviour>()).ToList();
-        candidates.Reverse();
-        candidates.AddRange(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>());
-        foreach (MonoBehaviour component in candidates)
-        {
-            // A locked button does not answer a tap.
-            Button button = component.GetComponent<Button>();
-            if (!component.enabled || (button != null && !button.interactable)
-                || (typeName != null && component.GetType().Name != typeName))
+            Transform panel = canvas.GetChild(i);
+            if (!panel.gameObject.activeSelf)
                 continue;
-            MethodInfo info = Find(component.GetType(), method, args.Length, BindingFlags.Public | BindingFlags.Instance);
-            if (info != null)
-            {
-                Call(info, component, args);
-                return;
-            }
+            Transform found = Walk(panel).FirstOrDefault(t => Path(panel, t) == path);
+            if (found != null)
+                return Tap(found.gameObject);
         }
-        throw new ArgumentException("nothing on screen answers " + handler);
+        return false;
     }
 
-    static MethodInfo Find(Type type, string name, int argCount, BindingFlags flags)
+    /// <summary>
+    /// A tap on an object: its button runs the handler that its prefab wires, when it is shown and interactable.
+    /// </summary>
+    public static bool Tap(GameObject obj)
     {
-        return type.GetMethods(flags).FirstOrDefault(m => m.Name == name
-            && m.GetParameters().Count(p => !p.HasDefaultValue) <= argCount && argCount <= m.GetParameters().Length);
+        Button button = obj.GetComponent<Button>();
+        if (button == null || !button.enabled || !button.interactable || !obj.activeInHierarchy)
+            return false;
+        button.onClick.Invoke();
+        return true;
     }
 
-    static void Call(MethodInfo info, object target, string[] args)
+    /// <summary>
+    /// A drag on the topmost open panel's draggable content: pointer down, the content moved DX, pointer up.
+    /// </summary>
+    public static bool Drag(float dx)
     {
-        ParameterInfo[] parameters = info.GetParameters();
-        object[] values = new object[parameters.Length];
-        for (int i = 0; i < parameters.Length; i++)
+        Transform canvas = GameObject.Find("Canvas").transform;
+        for (int i = canvas.childCount - 1; i >= 0; i--)
         {
-            values[i] = i < args.Length
-                ? Convert.ChangeType(args[i], parameters[i].ParameterType, CultureInfo.InvariantCulture)
-                : parameters[i].DefaultValue;
+            Transform panel = canvas.GetChild(i);
+            Transform found = panel.gameObject.activeSelf ? Walk(panel).FirstOrDefault(t => t.GetComponent<EventTrigger>() != null) : null;
+            if (found == null)
+                continue;
+            EventTrigger trigger = found.GetComponent<EventTrigger>();
+            RectTransform content = found.GetComponent<RectTransform>();
+            trigger.pointerDown.Invoke();
+            content.anchoredPosition = new Vector2(content.anchoredPosition.x + dx, content.anchoredPosition.y);
+            trigger.pointerUp.Invoke();
+            return true;
         }
-        info.Invoke(target, values);
+        return false;
     }
 
     static IEnumerable<Transform> Walk(Transform root)

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One level on the level map. LevelUI sets its state from the saved progress; a tap picks its
-/// level and opens the ready screen.
+/// One level on the level map. LevelUI sets its state from the saved progress; its button is wired
+/// to LevelUI's OnClickButtonLevel with its level.
 /// </summary>
 public class LevelButton : MonoBehaviour
 {
@@ -49,15 +49,5 @@ public class LevelButton : MonoBehaviour
         image.sprite = open ? LevelUI.instance.enbaleSprite : LevelUI.instance.disableSprite;
         // Earned stars are filled, the rest stay hollow; a level never completed shows none.
         textStars.text = open && stars > 0 ? new string('★', stars) + new string('☆', 3 - stars) : string.Empty;
-    }
-
-    public void OnClickButton()
-    {
-        // A locked button does not fire in the game; the check keeps a direct call the same.
-        if (!button.interactable)
-        {
-            return;
-        }
-        LevelUI.instance.OnClickButtonLevel(level);
     }
 }

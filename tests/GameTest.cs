@@ -41,10 +41,17 @@ public abstract class GameTest : IDisposable
         Player.BuildScene();
     }
 
-    /// <summary>A tap on the handler, as the host's click, then one frame.</summary>
-    protected void Click(string handler, params string[] args)
+    /// <summary>A tap at a path as the screen prints it, as the host's click, then one frame; the tap must answer.</summary>
+    protected void Click(string path)
     {
-        Player.Click(handler, args);
+        Assert.True(Player.Click(path), "nothing answers a tap on " + path);
+        Engine.Step();
+    }
+
+    /// <summary>A tap on one object (a bill of a given kind), then one frame; it must answer.</summary>
+    protected void Tap(Component target)
+    {
+        Assert.True(Player.Tap(target.gameObject), "nothing answers a tap on " + target.name);
         Engine.Step();
     }
 

@@ -3,8 +3,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -244,6 +246,7 @@ namespace UnityEngine
             if (type == typeof(Vector2)) return new Vector2(Num(v, "x", 0), Num(v, "y", 0));
             if (type == typeof(Quaternion)) return Quaternion.Euler(Num(v, "x", 0), Num(v, "y", 0), Num(v, "z", 0));
             if (typeof(Object).IsAssignableFrom(type)) return Reference(v.GetString(), type, field);
+            if (type == typeof(UnityEvent)) return Wire(v.GetString(), owner);
             if (type.IsArray)
             {
                 Array array = Array.CreateInstance(type.GetElementType(), v.GetArrayLength());
@@ -260,6 +263,27 @@ namespace UnityEngine
             object instance = Activator.CreateInstance(type, true);
             FillUnset(instance, SetMembers(instance, v, owner), owner, 1);
             return instance;
+        }
+
+        /// <summary>"Method" or "Method argument": the handler on the nearest of the object and its ancestors
+        /// that has it; "Path:Method [argument]" on the object at that path of this prefab.</summary>
+        UnityEvent Wire(string text, GameObject owner)
+        {
+            UnityEvent call = new UnityEvent();
+            if (text.Contains(":"))
+            {
+                owner = ((Transform)Reference(text.Substring(0, text.IndexOf(':')), typeof(Transform), text)).gameObject;
+                text = text.Substring(text.IndexOf(':') + 1);
+            }
+            string[] words = text.Split(' ');
+            call.methodName = words[0];
+            call.argument = words.Length > 1 ? words[1] : null;
+            for (Transform t = owner.transform; t != null && call.target == null; t = t.parent)
+                foreach (Component c in t.gameObject.components)
+                    if (c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                        .Any(m => m.Name == call.methodName && m.GetParameters().Length == words.Length - 1)) { call.target = c; break; }
+            if (call.target == null) throw new InvalidOperationException(path + ": no handler " + text + " for " + owner.name);
+            return call;
         }
 
         static float Num(JsonElement v, string name, float missing)

@@ -1,6 +1,35 @@
-// Stands in for the Unity engine: the UI components (UnityEngine.UI, UnityEngine.EventSystems). Nothing is drawn.
+// Stands in for the Unity engine: the UI components (UnityEngine.UI, UnityEngine.EventSystems) and the persistent
+// calls that a prefab wires (UnityEngine.Events). Nothing is drawn.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    /// <summary>The persistent call that a prefab wires: a public handler of a component, with its one argument
+    /// where the handler takes one. Nothing wired, nothing runs.</summary>
+    [Serializable]
+    public class UnityEvent
+    {
+        public Object target;
+        public string methodName;
+        public string argument;
+
+        public void Invoke()
+        {
+            if (target == null) return;
+            MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .First(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1));
+            object[] args = argument == null ? new object[0]
+                : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            method.Invoke(target, args);
+        }
+    }
+}
 
 namespace UnityEngine.EventSystems
 {
@@ -9,8 +38,12 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() { return enabled && gameObject.activeInHierarchy; }
     }
 
-    /// <summary>Holds no entries: the host calls the handlers itself.</summary>
-    public class EventTrigger : MonoBehaviour { }
+    /// <summary>The pointer-down and pointer-up calls that the prefab wires.</summary>
+    public class EventTrigger : MonoBehaviour
+    {
+        public UnityEvent pointerDown = new UnityEvent();
+        public UnityEvent pointerUp = new UnityEvent();
+    }
 }
 
 namespace UnityEngine
@@ -46,6 +79,7 @@ namespace UnityEngine.UI
     public class Button : UIBehaviour
     {
         public bool interactable = true;
+        public UnityEvent onClick = new UnityEvent();
 
         /// <summary>The Image on the button's object.</summary>
         public Image image { get { return GetComponent<Image>(); } }
