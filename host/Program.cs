@@ -85,7 +85,7 @@ public static class Player
                 if (button != null && button.enabled)
                     sb.AppendLine("  " + Path(panel, t) + (button.interactable ? " [button]" : " [locked]"));
                 if (t.GetComponent<EventTrigger>() != null)
-                    sb.AppendLine("  " + Path(panel, t) + " [drag] x: " + Mathf.RoundToInt(t.GetComponent<RectTransform>().anchoredPosition.x));
+                    sb.AppendLine("  " + Path(panel, t) + " [drag] x: " + (int)Math.Round(t.GetComponent<RectTransform>().anchoredPosition.x));
             }
         }
         return sb.ToString();

@@ -33,6 +33,8 @@ public class CoinFall : MonoBehaviour
 
     void Update()
     {
+        // Only a paused round holds the shower: after a replay or Home it runs out.
+        isPaused = isPaused && GameManager.gameState == GameState.Pause;
         if (isFalling && !isPaused)
         {
             passedTime += Time.deltaTime;

@@ -38,7 +38,7 @@ public class DollarCrush : MonoBehaviour
                 yield return new WaitForSeconds(0.4f);
                 
             }
-            else if(GameManager.gameState == GameState.GameOver || GameManager.gameState == GameState.Menu)
+            else
             {
                 break;
             }

@@ -92,9 +92,15 @@ public class DollarHandler : MonoBehaviour
                 billsList[i].ResetDollarBill();
             }
         }
-        for (int i = 0; i < crushList.Count; i++)
+        for (int i = crushList.Count - 1; i >= 0; i--)
         {
-            crushList[i].SetActive(false);
+            // A crush hidden mid-fall would keep its shortened timer, so it is dropped and the pool
+            // makes a fresh one.
+            if (crushList[i].activeSelf)
+            {
+                Destroy(crushList[i]);
+                crushList.RemoveAt(i);
+            }
         }
 
         levelData = GetLevelData(GlobalData.instance.CurrentLevel);

@@ -176,7 +176,7 @@ public class GlobalData : MonoBehaviour
       instance = this;
       DontDestroyOnLoad(gameObject);
         FB.Init(OnInitComplete);
-        Social.localUser.Authenticate(null);
+        GoogleGameServiceHandler.Instance.Authenticate();
     } else {
       Destroy(gameObject);
         }

@@ -78,10 +78,10 @@ public abstract class GameTest : IDisposable
     /// <summary>From the main menu to a round of the given level, started by the tap-to-start.</summary>
     protected void StartRound(int level)
     {
-        Click("OnClickButtonPlay");
-        Click("OnClickButtonLevel", level.ToString());
-        Click("OnClickButtonReady");
-        Click("OnClickButtonTapHere");
+        Click("ButtonPlay");
+        Click("Content/Page" + ((level - 1) / 10 + 1) + "/Level" + level);
+        Click("ButtonReady");
+        Click("TapToStart");
     }
 
     public void Dispose()
