@@ -19,20 +19,27 @@ public class AchievementTests : GameTest
     {
         Data.starsData.levelCompleted = 5;
         AchievementManager.instance.achievementData.moneyMintUsedCount = 1;
-        Click("OnClickButtonAchievement");
+        Click("ButtonAchievements");
         Assert.Equal(new[] { 0, 4 }, Claimable);
         int reward = int.Parse(Rows[0].diamondAwarded.text);
         Assert.True(reward > 0);
+        // The locked "Complete 45 levels" row does not answer a tap.
+        Assert.False(Player.Click("List/Achievement_Levels45/ButtonClaim"));
+        Assert.Equal(0, Data.Diamonds);
+        Assert.False(PlayerPrefs.HasKey("Achievement_Levels45"));
 
-        Click("OnClickButtonClaim", "0");
+        Click("List/Achievement_Levels5/ButtonClaim");
         Assert.Equal(reward, Data.Diamonds);
         Assert.Equal(new[] { 4 }, Claimable);
         Assert.False(Rows[0].buttonClaim.gameObject.activeSelf);
         Assert.Contains(Rows[0].name + "/TextCompleted: COMPLETED", Screen);
+        // A row shown COMPLETED pays no more.
+        Assert.False(Player.Click("List/Achievement_Levels5/ButtonClaim"));
+        Assert.Equal(reward, Data.Diamonds);
 
-        Click("AchievementPanel.OnClickButtonBack");
+        Click("ButtonBack");
         Restart();
-        Click("OnClickButtonAchievement");
+        Click("ButtonAchievements");
         Assert.Equal(new[] { 4 }, Claimable);
         Assert.Contains(Rows[0].name + "/TextCompleted: COMPLETED", Screen);
         Assert.Equal(reward, Data.Diamonds);
@@ -48,7 +55,7 @@ public class AchievementTests : GameTest
         progress.isBankOpened = true;
         progress.rewardCountFromInvestments = 24;
         progress.totalRewardCollectedFromInvestments = 4999999;
-        Click("OnClickButtonAchievement");
+        Click("ButtonAchievements");
         Assert.Equal(new[] { 0, 6, 7, 8, 17, 21, 23 }, Claimable);
     }
 
@@ -57,16 +64,16 @@ public class AchievementTests : GameTest
     {
         Assert.DoesNotContain("ButtonAchievements/Exclamation", Screen);
         Data.starsData.levelCompleted = 5;
-        Click("OnClickButtonAchievement");
-        Click("AchievementPanel.OnClickButtonBack");
+        Click("ButtonAchievements");
+        Click("ButtonBack");
         Assert.Contains("ButtonAchievements/Exclamation: !", Screen);
         Restart();
         Assert.Contains("ButtonAchievements/Exclamation: !", Screen);
 
-        Click("OnClickButtonAchievement");
-        Click("OnClickButtonClaim", "0");
+        Click("ButtonAchievements");
+        Click("List/Achievement_Levels5/ButtonClaim");
         Assert.False(PlayerPrefs.HasKey("AchievementClaim"));
-        Click("AchievementPanel.OnClickButtonBack");
+        Click("ButtonBack");
         Assert.DoesNotContain("ButtonAchievements/Exclamation", Screen);
     }
 }

@@ -4,6 +4,14 @@ using Xunit;
 /// <summary>The assets screen (prestige assets bought with dollars) and the assets panel (bought with diamonds).</summary>
 public class AssetTests : GameTest
 {
+    static readonly string[] AssetNames = { "MoneyCounter", "Estates", "JetLimbo", "NightClub", "BlackCard" };
+
+    /// <summary>The purchase button of an asset of the assets screen, by its index (0 the Money Counter).</summary>
+    static string Purchase(int asset)
+    {
+        return "Assets/" + AssetNames[asset] + "/Purchase/ButtonPurchase";
+    }
+
     /// <summary>The menu's asset button opens once the first asset popup was seen.</summary>
     void OpenAssets(int prestige, int dollars)
     {
@@ -12,7 +20,7 @@ public class AssetTests : GameTest
         Data.TotalDollar = dollars;
         Restart();
         Assert.DoesNotContain("ButtonAssets [locked]", Screen);
-        Click("OnClickAssetButton");
+        Click("ButtonAssets");
     }
 
     [Fact]
@@ -25,6 +33,8 @@ public class AssetTests : GameTest
         Assert.Equal("LOCKED: REACH PRESTIGE 3", Shown.At("Assets/JetLimbo/ImageLock/Text"));
         Assert.Null(Shown.At("Assets/JetLimbo/Purchase/TextPrice"));
         Assert.Contains("Assets/MoneyCounter/ImageAsset [locked]", Screen);
+        Assert.False(Player.Click("Assets/MoneyCounter/ImageAsset"));
+        Assert.False(Player.Click(Purchase(2)));
     }
 
     [Theory]
@@ -35,12 +45,12 @@ public class AssetTests : GameTest
     public void AnAssetAsksForItsPriceInDollars(int asset, int price)
     {
         OpenAssets(5, price - 1);
-        Click("OnClickButtonPurchase", asset.ToString());
+        Click(Purchase(asset));
         Assert.Equal("NOT ENOUGH DOLLARS", Shown.At("PopUpAssets/PanelDollarShortage/TextTitle"));
         Assert.Null(Shown.At("PopUpAssets/PanelNewJourney/TextTitle"));
 
         Data.TotalDollar = price;
-        Click("OnClickButtonPurchase", asset.ToString());
+        Click(Purchase(asset));
         Assert.Equal("A NEW JOURNEY", Shown.At("PopUpAssets/PanelNewJourney/TextTitle"));
         Assert.Equal(price, Data.TotalDollar);
     }
@@ -51,8 +61,8 @@ public class AssetTests : GameTest
         Data.starsData.levelCompleted = 50;
         Data.starsData.levelStars[0] = 3;
         OpenAssets(2, 300000);
-        Click("OnClickButtonPurchase", "1");
-        Click("OnClickButtonJourneyPopUp");
+        Click(Purchase(1));
+        Click("PopUpAssets/PanelNewJourney/ButtonStart");
         Assert.Equal(50000, Data.TotalDollar);
         Assert.Equal("50,000", Shown.At("Dollars/TextTotalDollar"));
         Assert.Equal(0, Data.LevelCompleted);
@@ -72,17 +82,17 @@ public class AssetTests : GameTest
     public void FirstBackExplainsThePowerOfMoneyThenBackCloses()
     {
         OpenAssets(1, 0);
-        Click("OnClickButtonBack");
+        Click("ButtonBack");
         Assert.Equal("THE POWER OF MONEY", Shown.At("PopUpAssets/PanelPowerOfMoney/TextTitle"));
         Assert.True(AssetScreenPanel.instance != null);
-        Click("OnClickButtonBack");
+        Click("ButtonBack");
         Assert.True(AssetScreenPanel.instance == null);
         Assert.DoesNotContain("[AssetScreen(Clone)]", Screen);
         Assert.Contains("[MainMenu(Clone)]", Screen);
 
         Restart();
-        Click("OnClickAssetButton");
-        Click("OnClickButtonBack");
+        Click("ButtonAssets");
+        Click("ButtonBack");
         Assert.True(AssetScreenPanel.instance == null);
     }
 
@@ -90,11 +100,11 @@ public class AssetTests : GameTest
     public void TheFreeMoneyCounterMakesTheCounterWork()
     {
         OpenAssets(1, 0);
-        Click("OnClickButtonPurchase", "0");
-        Click("OnClickButtonJourneyPopUp");
+        Click(Purchase(0));
+        Click("PopUpAssets/PanelNewJourney/ButtonStart");
         Assert.DoesNotContain("[locked]", Screen);
         Assert.Equal("Estates", PopUpAssets.instance.imageAssets.sprite.name);
-        Click("OnClickButtonUnlockAsset");
+        Click("PopUpAssets/PanelAssetUnlock/ButtonOk");
         Animator counter = AssetScreenPanel.instance.moneyControlButton.GetComponent<Animator>();
         Assert.Equal("anim", counter.lastTrigger);
 
@@ -112,11 +122,12 @@ public class AssetTests : GameTest
         Assert.Null(Shown.At("Assets/Estates/Lock/Text"));
         Assert.Equal("EARN $750,000 TO UNLOCK", Shown.At("Assets/JetLimbo/Lock/Text"));
         Assert.Null(Shown.At("Assets/JetLimbo/ButtonPurchase/Text"));
-        Click("PurchaseAsset", "1");
+        Assert.False(Player.Click("Assets/JetLimbo/ButtonPurchase"));
+        Click("Assets/Estates/ButtonPurchase");
         Assert.Equal("0", Shown.At("Diamonds/TextDiamonds"));
         Assert.Null(Shown.At("Assets/Estates/ButtonPurchase/Text"));
 
-        Click("PurchaseAsset", "0");
+        Click("Assets/MoneyCounter/ButtonPurchase");
         Assert.True(PopUpPanel.instance != null);
         Assert.Equal("BUY: 150 DIAMONDS", Shown.At("Assets/MoneyCounter/ButtonPurchase/Text"));
         Restart();

@@ -14,19 +14,21 @@ public class DailyBonusTests : GameTest
     [Fact]
     public void TheBonusIsClaimedOnceADay()
     {
-        Click("OnClickButtonDailyBonus");
+        Click("ButtonDailyBonus");
         Assert.Equal(0, Ticks);
-        Click("OnClickButtonClaim");
+        Click("ButtonClaim");
         Assert.Equal(2, Data.Diamonds);
         Assert.Equal(1, Ticks);
         Assert.Contains("ButtonClaim [locked]", Screen);
-        Click("DailyBonusPanel.OnClickButtonBack");
+        Assert.False(Player.Click("ButtonClaim"));
+        Assert.Equal(2, Data.Diamonds);
+        Click("ButtonBack");
         Assert.Contains("TopBar/Diamonds: 2", Screen);
 
-        Click("OnClickButtonDailyBonus");
+        Click("ButtonDailyBonus");
         Assert.True(DailyBonusPanel.instance == null);
         Restart();
-        Click("OnClickButtonDailyBonus");
+        Click("ButtonDailyBonus");
         Assert.True(DailyBonusPanel.instance == null);
         Assert.Equal(2, Data.Diamonds);
     }
@@ -40,9 +42,9 @@ public class DailyBonusTests : GameTest
         PlayerPrefs.SetString("DailyBonusLastClaimDate",
             DateTime.Today.AddDays(lastClaimDaysAgo).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("DailyBonusLastClaimDay", lastDay);
-        Click("OnClickButtonDailyBonus");
+        Click("ButtonDailyBonus");
         Assert.Equal(day - 1, Ticks);
-        Click("OnClickButtonClaim");
+        Click("ButtonClaim");
         Assert.Equal(diamonds, Data.Diamonds);
         Assert.Equal(day, Ticks);
         Assert.Equal(day, PlayerPrefs.GetInt("DailyBonusLastClaimDay"));

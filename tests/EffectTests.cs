@@ -41,19 +41,24 @@ public class EffectTests : GameTest
     [Fact]
     public void ButtonEffectGrowsWhilePressedAndShrinksBack()
     {
-        Transform button = new GameObject("Button").AddComponent<ButtonEffect>().transform;
+        ButtonEffect effect = new GameObject("Button").AddComponent<ButtonEffect>();
+        Transform button = effect.transform;
         Engine.Step();
-        Click("ButtonEffect.OnPointerDown");
+        effect.OnPointerDown();
+        Engine.Step();
         Assert.InRange(button.localScale.x, 1.01f, 1.09f);
         Wait(0.5f);
         Assert.Equal(new Vector3(1.1f, 1.1f, 1f), button.localScale);
-        Click("ButtonEffect.OnPointerUp");
+        effect.OnPointerUp();
+        Engine.Step();
         Wait(0.5f);
         Assert.Equal(Vector3.one, button.localScale);
 
         // Released during the growth: the growth stops and the button ends at rest.
-        Click("ButtonEffect.OnPointerDown");
-        Click("ButtonEffect.OnPointerUp");
+        effect.OnPointerDown();
+        Engine.Step();
+        effect.OnPointerUp();
+        Engine.Step();
         Wait(0.5f);
         Assert.Equal(Vector3.one, button.localScale);
     }

@@ -16,8 +16,8 @@ public class GameOverTests : GameTest
 
     void Replay(int score, int stars, int diamonds)
     {
-        Click("OnClickButtonReplay");
-        Click("OnClickButtonTapHere");
+        Click(GameOverPanel.instance.winPanel.activeSelf ? "WinPanel/ButtonReplay" : "RetryAgainPanel/ButtonRetry");
+        Click("TapToStart");
         GameManager.instance.Score = score;
         Wait(63);
         Stars shown = GameOverPanel.instance.stars;
@@ -58,7 +58,7 @@ public class GameOverTests : GameTest
     public void AnAnsweredRatingIsNotAskedAgain()
     {
         Play(6);
-        Click("OnNoThanksButtonClick");
+        Click("ButtonNoThanks");
         Assert.True(RateUS.instance == null);
         Restart();
         Assert.True(Data.IsVisitedRateUs);
@@ -74,7 +74,7 @@ public class GameOverTests : GameTest
         Assert.Equal(1, Data.PresitigeLevel);
         Assert.Contains("CONGRATULATIONS!", Screen);
         Assert.True(GameObject.Find("Particles") != null);
-        Click("AssetPopUp.OnClickButtonBack");
+        Click("ButtonBack");
         Assert.True(AssetPopUp.instance == null);
         Assert.True(GameObject.Find("Particles") == null);
         Assert.True(RateUS.instance == null);

@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// Timed investments. The shops keep real clock times in PlayerPrefs, so a due or running payout is set up
-/// by writing the key the shop reads. The topmost shop, the Stock Market, answers the taps.
+/// by writing the key the shop reads. Each shop answers the taps on its own row's buttons.
 /// </summary>
 public class InvestmentTests : GameTest
 {
@@ -13,7 +13,7 @@ public class InvestmentTests : GameTest
     void OpenInvestments(int levelCompleted)
     {
         Data.starsData.levelCompleted = levelCompleted;
-        Click("OnClickButtonInvestments");
+        Click("ButtonInvestments");
     }
 
     void SetPayoutDue(double minutes)
@@ -30,6 +30,18 @@ public class InvestmentTests : GameTest
         Assert.Null(Shown.At("Shops/Bank/Lock/Text"));
         Assert.Equal("UNLOCKS AT LEVEL 20", Shown.At("Shops/Casino/Lock/Text"));
         Assert.Null(Shown.At("Shops/Casino/ButtonSkip/TextSkip"));
+        Click("ButtonBack");
+
+        // At 25 levels the Stock Market (level 40) cannot be bought; the Pawn Shop's own button buys it.
+        Data.Diamonds = 200;
+        OpenInvestments(25);
+        Assert.False(Player.Click(Shop + "ButtonSkip"));
+        Assert.Equal(200, Data.Diamonds);
+        Click("Shops/PawnShop/ButtonSkip");
+        Assert.Equal(190, Data.Diamonds);
+        Assert.Equal("Skip", Shown.At("Shops/PawnShop/ButtonSkip/TextSkip"));
+        Assert.Equal(1, PlayerPrefs.GetInt("PawnShop"));
+        Assert.Equal(0, PlayerPrefs.GetInt("StockMarket"));
     }
 
     [Fact]
@@ -37,13 +49,13 @@ public class InvestmentTests : GameTest
     {
         Data.Diamonds = 199;
         OpenInvestments(40);
-        Click("ShopSystem.OnClickButtonSkipOrPurchase");
+        Click(Shop + "ButtonSkip");
         Assert.True(PopUpPanel.instance != null);
         Assert.Equal(0, PlayerPrefs.GetInt("StockMarket"));
-        Click("PopUpPanel.OnClickButtonBack");
+        Click("Box/ButtonBack");
 
         Data.Diamonds = 200;
-        Click("ShopSystem.OnClickButtonSkipOrPurchase");
+        Click(Shop + "ButtonSkip");
         Assert.Equal("0", Shown.At("Header/Diamonds/TextDiamonds"));
         Assert.Equal("Skip", Shown.At(Shop + "ButtonSkip/TextSkip"));
         Assert.StartsWith("3:59:", Shown.At(Shop + "Clock/TextTimer"));
@@ -63,14 +75,14 @@ public class InvestmentTests : GameTest
         Data.Diamonds = 2;
         OpenInvestments(40);
         Assert.Equal("3", Shown.At(Shop + "ButtonSkip/TextGems"));
-        Click("ShopSystem.OnClickButtonSkipOrPurchase");
+        Click(Shop + "ButtonSkip");
         Assert.True(PopUpPanel.instance != null);
         Assert.Equal(2, Data.Diamonds);
         Assert.Null(Shown.At(Shop + "ButtonCollect/Text"));
-        Click("PopUpPanel.OnClickButtonBack");
+        Click("Box/ButtonBack");
 
         Data.Diamonds = 3;
-        Click("ShopSystem.OnClickButtonSkipOrPurchase");
+        Click(Shop + "ButtonSkip");
         Assert.Equal(0, Data.Diamonds);
         Assert.Equal("COLLECT", Shown.At(Shop + "ButtonCollect/Text"));
         Assert.Null(Shown.At(Shop + "Clock/TextTimer"));
@@ -88,8 +100,8 @@ public class InvestmentTests : GameTest
 
         OpenInvestments(40);
         Assert.Equal("COLLECT", Shown.At(Shop + "ButtonCollect/Text"));
-        Click("ShopSystem.OnClickButtonCollect");
-        Click("ShopSystem.OnClickButtonCollect");
+        Click(Shop + "ButtonCollect");
+        Assert.False(Player.Click(Shop + "ButtonCollect"));
         Assert.False(PlayerPrefs.HasKey("InvestmentClaim_StockMarket"));
         Assert.Equal(0, Data.TotalDollar);
         Assert.Equal("$250000", Shown.At("Shops/TextParticle(Clone)"));
@@ -99,7 +111,7 @@ public class InvestmentTests : GameTest
         Assert.Equal(1, AchievementManager.instance.achievementData.rewardCountFromInvestments);
         Assert.Equal(250000, AchievementManager.instance.achievementData.totalRewardCollectedFromInvestments);
         Assert.StartsWith("3:59:", Shown.At(Shop + "Clock/TextTimer"));
-        Click("InvestmentPanel.OnClickButtonBack");
+        Click("ButtonBack");
         Assert.Null(Shown.At("ButtonInvestments/Exclamation"));
     }
 }

@@ -22,7 +22,7 @@ public class LevelMapTests : GameTest
         Progress(3, 3);
         Data.starsData.levelStars[1] = 2;
         Data.starsData.levelStars[2] = 1;
-        Click("OnClickButtonPlay");
+        Click("ButtonPlay");
         string s = Screen;
         Assert.Contains("Level1/Stars: ★★★", s);
         Assert.Contains("Level2/Stars: ★★☆", s);
@@ -35,10 +35,13 @@ public class LevelMapTests : GameTest
         Assert.Contains("Page4/Lock/Stars: 6/87", s);
         Assert.Contains("Page5/Lock/Stars: 6/117", s);
 
-        Level(5).OnClickButton();
+        Assert.False(Player.Click("Content/Page1/Level5"));
+        Assert.False(Player.Click("Content/Page2/Level14"));
         Wait(0.1f);
         Assert.True(ReadyScreenPanel.instance == null);
-        Level(4).OnClickButton();
+        Assert.NotEqual(14, Data.CurrentLevel);
+        Assert.False(PlayerPrefs.HasKey("CurrentLevel"));
+        Click("Content/Page1/Level4");
         Wait(0.1f);
         Assert.Equal(4, Data.CurrentLevel);
         Assert.True(LevelUI.instance == null);
@@ -51,7 +54,7 @@ public class LevelMapTests : GameTest
     public void NewYorkOpensWith22Stars(int starsEach, bool open)
     {
         Progress(10, starsEach);
-        Click("OnClickButtonPlay");
+        Click("ButtonPlay");
         Assert.Equal(open, Level(11).GetComponent<Button>().interactable);
         Assert.Equal(!open, Screen.Contains("Page2/Lock/Stars: " + 10 * starsEach + "/22"));
         Assert.Contains("Page3/Lock/Stars: " + 10 * starsEach + "/57", Screen);
@@ -61,15 +64,15 @@ public class LevelMapTests : GameTest
     public void ANewCityScrollsIntoViewAndIsWelcomedOnce()
     {
         Progress(10, 3);
-        Click("OnClickButtonPlay");
+        Click("ButtonPlay");
         Assert.Contains("Page2/Welcome/Text: Welcome to New York City!", Screen);
         Wait(2);
         Assert.InRange(LevelUI.instance.scrollSnapper.content.GetComponent<RectTransform>().anchoredPosition.x, -1925, -1915);
         Wait(4);
         Assert.DoesNotContain("Welcome to", Screen);
 
-        Click("OnClickButtonBack");
-        Click("OnClickButtonPlay");
+        Click("ButtonBack");
+        Click("ButtonPlay");
         Assert.DoesNotContain("Welcome to", Screen);
     }
 
@@ -82,13 +85,11 @@ public class LevelMapTests : GameTest
     public void ADragTurnsOnePageOrSnapsBack(int page, float drag, int expected)
     {
         Data.starsData.levelCompleted = page * 10;
-        Click("OnClickButtonPlay");
+        Click("ButtonPlay");
         Wait(3);
         ScrollSnapper snapper = LevelUI.instance.scrollSnapper;
         RectTransform content = snapper.content.GetComponent<RectTransform>();
-        Click("OnClickDown");
-        content.anchoredPosition = new Vector2(content.anchoredPosition.x + drag, 0);
-        Click("OnClickUp");
+        Assert.True(Player.Drag(drag));
         Wait(3);
         Assert.Equal(expected, snapper.pageNumber);
         Assert.InRange(content.anchoredPosition.x, -1920 * expected - 5, -1920 * expected + 5);
@@ -100,8 +101,8 @@ public class LevelMapTests : GameTest
         Data.TotalDollar = 12345;
         Data.Diamonds = 7;
         Data.starsData.levelCompleted = 1;
-        Click("OnClickButtonPlay");
-        Click("OnClickButtonLevel", "2");
+        Click("ButtonPlay");
+        Click("Content/Page1/Level2");
         string s = Screen;
         Assert.Contains("</color> - 2", s);
         Assert.Contains("Goal/Amount: 160", s);
@@ -109,7 +110,7 @@ public class LevelMapTests : GameTest
         Assert.Contains("TopBar/Dollars: 12,345", s);
         Assert.Contains("TopBar/Diamonds: 7", s);
 
-        Click("OnClickButtonReady");
+        Click("ButtonReady");
         Assert.True(ReadyScreenPanel.instance == null);
         Assert.Contains("GoalBar/Goal: 0/160", Screen);
         Assert.Contains("TapToStart: TAP TO START", Screen);
@@ -122,12 +123,12 @@ public class LevelMapTests : GameTest
     {
         Data.KeyCards = 0;
         Data.starsData.levelCompleted = 1;
-        Click("OnClickButtonPlay");
-        Click("OnClickButtonLevel", level.ToString());
+        Click("ButtonPlay");
+        Click("Content/Page1/Level" + level);
         Assert.Equal(!starts, KeyCardPanel.instance != null);
         if (!starts)
-            Click("KeyCardPanel.OnClickButtonBack");
-        Click("OnClickButtonReady");
+            Click("ButtonBack");
+        Click("ButtonReady");
         Assert.Equal(starts, GamePlayHUD.instance != null);
         Assert.Equal(!starts, KeyCardPanel.instance != null);
     }

@@ -5,19 +5,23 @@ using Xunit;
 public class PopUpTests : GameTest
 {
     [Theory]
-    [InlineData("OnRateButtonClick", 1)]
-    [InlineData("OnNoThanksButtonClick", 1)]
-    [InlineData("OnClickButtonBack", 0)]
+    [InlineData("ButtonRate", 1)]
+    [InlineData("ButtonNoThanks", 1)]
+    [InlineData("ButtonBack", 0)]
     public void RateUsClosesAndRemembersAnAnswer(string button, int rateDone)
     {
-        Click("RateUS.ShowPanel");
+        // The game asks after a won round past level 5.
+        Data.starsData.levelCompleted = 5;
+        StartRound(6);
+        GameManager.instance.Score = 100000;
+        Wait(63);
         Assert.Equal("ENJOYING THE GAME?", Shown.At("Title"));
         Assert.True(Data.IsVisitedRateUs);
         Click(button);
         Assert.True(RateUS.instance == null);
         Assert.DoesNotContain("[RateUS(Clone)]", Screen);
         Assert.Equal(rateDone, PlayerPrefs.GetInt("RateDone"));
-        Assert.Equal(button == "OnRateButtonClick", Log.Contains("OpenURL: market://details?id=com.example.moneymaker"));
+        Assert.Equal(button == "ButtonRate", Log.Contains("OpenURL: market://details?id=com.example.moneymaker"));
     }
 
     [Fact]
@@ -25,11 +29,11 @@ public class PopUpTests : GameTest
     {
         Click("ExitPopUp.ShowPanel");
         Assert.Equal("DO YOU WANT TO EXIT THE GAME?", Shown.At("Message"));
-        Click("OnClickButtonBack");
+        Click("ButtonNo");
         Assert.True(ExitPopUp.instance == null);
         Assert.False(Engine.QuitRequested);
         Click("ExitPopUp.ShowPanel");
-        Click("OnClickYes");
+        Click("ButtonYes");
         Assert.True(Engine.QuitRequested);
     }
 
@@ -38,7 +42,7 @@ public class PopUpTests : GameTest
     {
         Click("KeepEarningPopUp.ShowPanel");
         Assert.Equal("KEEP EARNING!", Shown.At("Title"));
-        Click("OnClickButtonLevels");
+        Click("ButtonLevels");
         Assert.True(KeepEarningPopUp.instance == null);
         Assert.DoesNotContain("[KeepEarningPopUp(Clone)]", Screen);
         Restart();

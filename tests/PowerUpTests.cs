@@ -40,10 +40,12 @@ public class PowerUpTests : GameTest
     public void PowerUpButtonsShowAfterLevel5OrWithPrestige(int level, int prestige, bool shown)
     {
         Data.PresitigeLevel = prestige;
+        Data.starsData.levelCompleted = level - 1;
         StartRound(level);
         Assert.Equal(shown, Screen.Contains("PowerUps/MoneyMint/Label: MONEY MINT"));
         Assert.Equal(shown, Screen.Contains("PowerUps/GoMichael/Label: GO MICHAEL"));
         Assert.Contains("PowerUps/CheckBook", Screen);
+        Assert.Equal(shown, Player.Click("PowerUps/MoneyMint")); // a hidden one does not answer
     }
 
     [Fact]
@@ -52,13 +54,13 @@ public class PowerUpTests : GameTest
         Count.countMoneyMinute = Count.countCashBlast = Count.countCheckBook = 1;
         Play();
         Assert.Contains("PowerUps/MoneyMinute/Badge/Text: 1", Screen);
-        Click("OnClickPowerUpMoneyMinute");
+        Click("PowerUps/MoneyMinute");
         Assert.Equal(65, GameManager.instance.gameTime);
         Assert.Contains("PowerUps/MoneyMinute/Badge/Text: 3", Screen); // no charge left: its diamond price
-        Click("OnClickPowerUpCashBlast");
+        Click("PowerUps/CashBlast");
         Assert.Equal(50, GameManager.instance.Score);
         Assert.Contains("GoalBar/Goal: 50/", Screen);
-        Click("OnClickPowerUpCheckBook");
+        Click("PowerUps/CheckBook");
         Assert.Equal(3, Bills().Count(b => b.IsFlipped));
         Assert.Equal(0, Count.countMoneyMinute + Count.countCashBlast + Count.countCheckBook);
         Assert.Equal(0, Data.Diamonds);
@@ -74,10 +76,10 @@ public class PowerUpTests : GameTest
         Count.countCashBlast = 1;
         Play();
 
-        Click("OnClickPowerUpMickeyHand");
+        Click("PowerUps/MickeyHand");
         Assert.Equal(PowerUpType.MikeyHands, GameManager.currPowerUpType);
-        Click("OnClickPowerUpCashBlast");
-        Click("OnClickPowerUpGoMichael");
+        Click("PowerUps/CashBlast");
+        Click("PowerUps/GoMichael");
         Assert.Equal(2, Count.countCashBlast + Count.countGoMichael); // both locked
         Assert.Equal(0, GameManager.instance.Score);
         Wait(2);
@@ -85,54 +87,54 @@ public class PowerUpTests : GameTest
         Wait(3.5f);
         Assert.Equal(PowerUpType.None, GameManager.currPowerUpType);
 
-        Click("OnClickPowerUpGoMichael");
+        Click("PowerUps/GoMichael");
         Assert.All(Bills(), b => Assert.Contains("gold", b.buttonDollar.image.sprite.name));
         DollarBill bill = Fresh();
         int value = bill.dollarValue;
-        bill.OnMouseDown();
+        Tap(bill);
         Assert.Equal(2 * value, GameManager.instance.Score);
         Wait(5.5f);
 
-        Click("OnClickPowerUpFreddySnatcher");
+        Click("PowerUps/FreddySnatcher");
         int flipped = Bills().Count(b => b.IsFlipped);
-        Fresh().OnMouseDown();
+        Tap(Fresh());
         Assert.Equal(flipped + 3, Bills().Count(b => b.IsFlipped));
         Wait(5.5f);
 
-        Click("OnClickPowerUpMoneyMint");
+        Click("PowerUps/MoneyMint");
         float time = GamePlayHUD.instance.GetCurrTime;
         Wait(1);
         Assert.InRange(GamePlayHUD.instance.GetCurrTime - time, 1.9f, 2.1f); // the clock runs twice as fast
         Assert.Equal(PowerUpType.MoneyMint, GameManager.currPowerUpType);
         Wait(1.6f); // its 5 s run out twice as fast too
         Assert.Equal(PowerUpType.None, GameManager.currPowerUpType);
-        Click("OnClickPowerUpCashBlast");
+        Click("PowerUps/CashBlast");
         Assert.Equal(0, Count.countCashBlast);
     }
 
     [Theory]
-    [InlineData("OnClickPowerUpMoneyMint", 3, true)]
-    [InlineData("OnClickPowerUpMoneyMinute", 3, false)]
-    [InlineData("OnClickPowerUpCashBlast", 4, false)]
-    [InlineData("OnClickPowerUpMickeyHand", 3, true)]
-    [InlineData("OnClickPowerUpFreddySnatcher", 4, true)]
-    [InlineData("OnClickPowerUpGoMichael", 5, true)]
-    [InlineData("OnClickPowerUpCheckBook", 5, false)] // issue 7: it used to lock the others for the round
-    public void WithoutChargesAPowerUpCostsDiamondsAndOnlyATimedOneLocksTheOthers(string handler, int cost, bool locks)
+    [InlineData("PowerUps/MoneyMint", 3, true)]
+    [InlineData("PowerUps/MoneyMinute", 3, false)]
+    [InlineData("PowerUps/CashBlast", 4, false)]
+    [InlineData("PowerUps/MickeyHand", 3, true)]
+    [InlineData("PowerUps/FreddySnatcher", 4, true)]
+    [InlineData("PowerUps/GoMichael", 5, true)]
+    [InlineData("PowerUps/CheckBook", 5, false)] // issue 7: it used to lock the others for the round
+    public void WithoutChargesAPowerUpCostsDiamondsAndOnlyATimedOneLocksTheOthers(string button, int cost, bool locks)
     {
         Data.Diamonds = 10;
         Play();
         string before = State();
-        Click(handler);
+        Click(button);
         Assert.NotEqual(before, State());
         Assert.Contains("TopBar/Diamonds: " + (10 - cost), Screen);
 
-        Click("OnClickPowerUpCashBlast");
+        Click("PowerUps/CashBlast");
         Assert.Equal(locks ? 10 - cost : 6 - cost, Data.Diamonds);
         if (locks)
         {
             Wait(6);
-            Click("OnClickPowerUpCashBlast");
+            Click("PowerUps/CashBlast");
             Assert.Equal(6 - cost, Data.Diamonds);
         }
     }
@@ -144,7 +146,7 @@ public class PowerUpTests : GameTest
         Play();
         string before = State();
         foreach (string name in new[] { "MoneyMint", "MoneyMinute", "CashBlast", "MickeyHand", "FreddySnatcher", "GoMichael", "CheckBook" })
-            Click("OnClickPowerUp" + name);
+            Click("PowerUps/" + name);
         Assert.Equal(before, State());
         Assert.Equal(2, Data.Diamonds);
     }

@@ -15,16 +15,16 @@ public class RoundTests : GameTest
         while (GameManager.gameState == GameState.Play)
         {
             foreach (DollarBill bill in Bills().Where(b => b.dollarValue > 0))
-                bill.OnMouseDown();
+                Tap(bill);
             Wait(0.5f);
         }
     }
 
     void Ready(int level)
     {
-        Click("OnClickButtonPlay");
-        Click("OnClickButtonLevel", level.ToString());
-        Click("OnClickButtonReady");
+        Click("ButtonPlay");
+        Click("Content/Page" + ((level - 1) / 10 + 1) + "/Level" + level);
+        Click("ButtonReady");
     }
 
     [Fact]
@@ -35,11 +35,11 @@ public class RoundTests : GameTest
         Wait(2);
         Assert.Empty(Bills());
         Assert.Contains("TimeBar/Timer: 60", Screen);
-        Click("OnClickButtonTapHere");
+        Click("TapToStart");
         Wait(1);
         DollarBill bill = Bills().First();
         int value = bill.dollarValue;
-        bill.OnMouseDown();
+        Tap(bill);
         Assert.Equal(value, GameManager.instance.Score);
         Assert.Equal(value, Data.TotalDollar);
         Wait(2.5f);
@@ -70,9 +70,10 @@ public class RoundTests : GameTest
     {
         PowersDataManager.instance.powerUpData.powerUpCount.countCheckBook = 1;
         PowersDataManager.instance.powerUpData.powerUpsLevels.checkBookLevels = 4;
+        Data.starsData.levelCompleted = 1;
         Ready(2);
         // Before the tap to start the bills keep the frame and look they started with.
-        Click("OnClickPowerUpCheckBook");
+        Click("PowerUps/CheckBook");
         BillFlipAnim[] plain = Bills().Select(b => b.GetComponent<BillFlipAnim>()).ToArray();
         Assert.Equal(15, plain.Length);
         Assert.All(plain, a => Assert.Equal("bill_flip_" + a.currentIndex, a.img.sprite.name));
@@ -99,6 +100,7 @@ public class RoundTests : GameTest
         Wait(63);
         Assert.Contains("RetryAgainPanel/GoalBar/Goal: 0/160", Screen);
         Assert.DoesNotContain("WinPanel", Screen);
+        Assert.False(Player.Click("WinPanel/ButtonNext")); // hidden with the win panel
         Assert.Equal(keys, Data.KeyCards);
         Assert.Equal(completed, Data.LevelCompleted);
     }
@@ -106,22 +108,23 @@ public class RoundTests : GameTest
     [Fact]
     public void GameOverButtonsReplayGoNextOrBackToTheLevels()
     {
+        Data.starsData.levelCompleted = 1;
         StartRound(2);
         Wait(63);
-        Click("OnClickButtonReplay");
+        Click("RetryAgainPanel/ButtonRetry");
         Assert.True(GameOverPanel.instance == null);
         Assert.Contains("TapToStart: TAP TO START", Screen);
-        Click("OnClickButtonTapHere");
+        Click("TapToStart");
         GameManager.instance.Score = 1000;
         Wait(63);
-        Click("OnClickButtonNext");
+        Click("WinPanel/ButtonNext");
         Assert.Equal(3, Data.CurrentLevel);
         Assert.Contains("</color> - 3", Screen);
 
-        Click("OnClickButtonReady");
-        Click("OnClickButtonTapHere");
+        Click("ButtonReady");
+        Click("TapToStart");
         Wait(63);
-        Click("OnClickButtonLevels");
+        Click("ButtonLevels");
         Assert.True(GameOverPanel.instance == null);
         Assert.True(LevelUI.instance != null);
         Assert.Equal(3, Data.KeyCards); // two lost rounds of new levels
@@ -134,7 +137,7 @@ public class RoundTests : GameTest
         StartRound(10);
         GameManager.instance.Score = 1000;
         Wait(63);
-        Click("OnClickButtonNext");
+        Click("WinPanel/ButtonNext");
         Assert.Equal(10, Data.CurrentLevel);
         Assert.True(LevelUI.instance != null);
         Assert.True(ReadyScreenPanel.instance == null);
@@ -143,11 +146,12 @@ public class RoundTests : GameTest
     [Fact]
     public void ACrushBillPaysNothingShakesTheCameraAndFallsOnlyInPlay()
     {
+        Data.starsData.levelCompleted = 2;
         StartRound(3);
         Wait(21);
         DollarBill crushBill = Bills().First(b => b.dollarValue == 0);
         int score = GameManager.instance.Score;
-        crushBill.OnMouseDown();
+        Tap(crushBill);
         Wait(0.1f);
         Assert.Equal(score, GameManager.instance.Score);
         Assert.Equal(score, Data.TotalDollar);
@@ -156,10 +160,10 @@ public class RoundTests : GameTest
         Wait(1.5f);
         Assert.False(CameraShake.instance.shaking);
         Wait(0.5f);
-        Click("OnClickButtonPause");
+        Click("TopBar/ButtonPause");
         Wait(5);
         Assert.True(crush.GetComponent<Rigidbody2D>().isKinematic);
-        Click("OnClickButtonResume");
+        Click("ButtonResume");
         Wait(2);
         Assert.True(crush.gameObject.activeSelf);
         Assert.False(crush.GetComponent<Rigidbody2D>().isKinematic);
@@ -188,16 +192,17 @@ public class RoundTests : GameTest
     [Fact]
     public void PauseStopsTheClockUntilResume()
     {
+        Data.starsData.levelCompleted = 1;
         StartRound(2);
         Wait(3.2f);
-        Click("OnClickButtonPause");
+        Click("TopBar/ButtonPause");
         Assert.True(PausePanel.instance != null);
         Assert.Contains("TimeBar/Time: 57", Screen);
         Vector3 billAt = Bills().First().transform.localPosition;
         Wait(5);
         Assert.Contains("TimeBar/Timer: 57", Screen);
         Assert.Equal(billAt, Bills().First().transform.localPosition);
-        Click("OnClickButtonResume");
+        Click("ButtonResume");
         Assert.True(PausePanel.instance == null);
         Wait(1);
         Assert.Contains("TimeBar/Timer: 56", Screen);
@@ -206,25 +211,26 @@ public class RoundTests : GameTest
     [Fact]
     public void PauseTogglesSoundReplaysAndGoesHome()
     {
+        Data.starsData.levelCompleted = 1;
         StartRound(2);
         Wait(3);
-        Click("OnClickButtonPause");
-        Click("OnClickButtonSoundOffOn");
+        Click("TopBar/ButtonPause");
+        Click("ButtonSound");
         Assert.False(SoundManager.instance.SFXState);
         Assert.Equal("SoundOff", PausePanel.instance.imageSound.sprite.name);
-        Click("OnClickButtonSoundOffOn");
+        Click("ButtonSound");
         Assert.True(SoundManager.instance.SFXState);
 
         GameManager.instance.Score = 50;
-        Click("OnClickButtonReplay");
+        Click("ButtonReplay");
         Assert.True(PausePanel.instance == null);
         Assert.Equal(0, GameManager.instance.Score);
         Assert.Contains("TimeBar/Timer: 60", Screen);
         Wait(1.1f);
         Assert.Contains("TimeBar/Timer: 59", Screen);
 
-        Click("OnClickButtonPause");
-        Click("OnClickButtonHome");
+        Click("TopBar/ButtonPause");
+        Click("ButtonHome");
         Assert.True(GamePlayHUD.instance == null);
         Assert.True(MainMenu.instance != null);
         Assert.Contains("ButtonPlay/Text: PLAY", Screen);

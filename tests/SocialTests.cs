@@ -12,51 +12,55 @@ public class FacebookTests : GameTest
     [Fact]
     public void FirstLoginGivesTenDiamondsOnceAndLogoutSignsOut()
     {
-        Click("OnClickButtonCollect");
-        Click("FBConnect");
+        Click("DarkPanel/Tutorial/Welcome/ButtonCollect");
+        Click("ButtonConnect");
         Assert.True(FB.IsLoggedIn);
         Assert.True(FBConnectPanel.instance == null);
         Assert.Contains("TopBar/Diamonds: 60", Screen);
 
-        Click("OnClickButtonSettings");
+        Click("ButtonSettings");
         Assert.Contains("LOG OUT", Screen);
         Assert.DoesNotContain("Connect and get 10 diamonds", Screen);
-        Click("OnClickFBDisconnect");
+        Click("ButtonLogout");
         Assert.False(FB.IsLoggedIn);
         Assert.Contains("CONNECT WITH FACEBOOK", Screen);
         Assert.DoesNotContain("LOG OUT", Screen);
-        Click("OnClickButtonLogout");
+        Click("ButtonFacebook");
         Assert.True(FB.IsLoggedIn);
         Assert.Equal(60, Data.Diamonds);
 
+        // The welcome and its prompt do not come back.
         Restart();
-        Click("FBConnectPanel.ShowPanel");
+        Assert.False(Player.Click("DarkPanel/Tutorial/Welcome/ButtonCollect"));
         Assert.True(FBConnectPanel.instance == null);
         Assert.Equal(60, Data.Diamonds);
     }
 
     [Fact]
-    public void ClosingThePromptPaysNothingAndItOpensAgainLater()
+    public void ClosingThePromptPaysNothingAndTheOfferStaysInSettings()
     {
-        Click("OnClickButtonCollect");
-        Click("OnClickButonClose");
+        Click("DarkPanel/Tutorial/Welcome/ButtonCollect");
+        Click("ButtonClose");
         Assert.True(FBConnectPanel.instance == null);
         Assert.False(FB.IsLoggedIn);
         Assert.Equal(50, Data.Diamonds);
-        Click("FBConnectPanel.ShowPanel");
-        Assert.True(FBConnectPanel.instance != null);
+        // The prompt comes only with the welcome; the same offer stays open in the settings.
+        Click("ButtonSettings");
+        Assert.Contains("Connect and get 10 diamonds", Screen);
+        Click("ButtonFacebook");
+        Assert.Equal(60, Data.Diamonds);
     }
 
     [Fact]
     public void ALoginFromSettingsPaysOnceAndTheTutorialPromptThenClosesItself()
     {
-        Click("OnClickButtonSettings");
+        Click("ButtonSettings");
         Assert.Contains("Connect and get 10 diamonds", Screen);
-        Click("OnClickButtonLogout");
+        Click("ButtonFacebook");
         Assert.Contains("TopBar/Diamonds: 10", Screen);
         Assert.Contains("LOG OUT", Screen);
-        Click("OnClickButonClose");
-        Click("OnClickButtonCollect");
+        Click("ButtonClose");
+        Click("DarkPanel/Tutorial/Welcome/ButtonCollect");
         Assert.True(FBConnectPanel.instance == null);
         Assert.Equal(60, Data.Diamonds);
     }
@@ -69,12 +73,12 @@ public class SettingsTests : GameTest
     {
         AudioPlayer audio = AudioPlayer.instance;
         Assert.False(audio.musicSource.mute || audio.sfxSource.mute);
-        Click("OnClickButtonSettings");
-        Click("OnClickButtonMusic");
+        Click("ButtonSettings");
+        Click("ButtonMusic");
         Assert.True(audio.musicSource.mute);
         Assert.False(audio.sfxSource.mute);
         Assert.Equal("MusicOff", SettingPanel.instance.imageMusic.sprite.name);
-        Click("OnClickButtonSFX");
+        Click("ButtonSFX");
         Assert.True(audio.sfxSource.mute);
         Assert.Equal("SFXOff", SettingPanel.instance.imageSFX.sprite.name);
 
@@ -83,9 +87,9 @@ public class SettingsTests : GameTest
         Assert.True(AudioPlayer.instance.sfxSource.mute);
         AudioPlayer.instance.PlaySFXSound(AudioPlayer.instance.billClip);
         Assert.Null(AudioPlayer.instance.sfxSource.lastPlayed);
-        Click("OnClickButtonSettings");
+        Click("ButtonSettings");
         Assert.Equal("MusicOff", SettingPanel.instance.imageMusic.sprite.name);
-        Click("OnClickButtonMusic");
+        Click("ButtonMusic");
         Assert.False(AudioPlayer.instance.musicSource.mute);
         Assert.Equal("MusicOn", SettingPanel.instance.imageMusic.sprite.name);
     }
@@ -93,8 +97,8 @@ public class SettingsTests : GameTest
     [Fact]
     public void CreditsScrollAndCloseThemselves()
     {
-        Click("OnClickButtonSettings");
-        Click("OnClickButtonCredits");
+        Click("ButtonSettings");
+        Click("ButtonCredits");
         Assert.True(SettingPanel.instance == null);
         Assert.Contains("Thanks for playing!", Screen);
         Wait(10);
@@ -108,11 +112,11 @@ public class SettingsTests : GameTest
     [Fact]
     public void AboutOpensAndCloses()
     {
-        Click("OnClickButtonSettings");
-        Click("OnClickButtonAbout");
+        Click("ButtonSettings");
+        Click("ButtonAbout");
         Assert.True(SettingPanel.instance == null);
         Assert.Contains("50 levels in five cities", Screen);
-        Click("About.OnClickButtonBack");
+        Click("ButtonBack");
         Assert.True(About.instance == null);
         Assert.DoesNotContain("50 levels in five cities", Screen);
     }
@@ -123,10 +127,10 @@ public class PlayGamesTests : GameTest
     [Fact]
     public void LeaderboardButtonShowsTheBoardAndSignsInFirstWhenNeeded()
     {
-        Click("OnClickButtonLeaderBoard");
+        Click("ButtonLeaderboard");
         Assert.Single(Regex.Matches(Log, "Leaderboard:"));
         Social.Active = new Local();
-        Click("OnClickButtonLeaderBoard");
+        Click("ButtonLeaderboard");
         Assert.True(Social.localUser.authenticated);
         Assert.Equal(2, Regex.Matches(Log, "Leaderboard:").Count);
     }

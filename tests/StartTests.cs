@@ -59,8 +59,8 @@ public class StartTests : GameTest
         Data.KeyCards = 3;
         Data.Diamonds = 12345;
         Data.TotalDollar = 1234567;
-        Click("OnClickButtonKeyCardsPlus");
-        Click("KeyCardPanel.OnClickButtonBack");
+        Click("TopBar/ButtonKeyCardsPlus");
+        Click("ButtonBack");
         Assert.Contains("TopBar/Diamonds: 12,345", Screen);
         Assert.Contains("TopBar/Dollars: 1,234,567", Screen);
         Assert.Contains("TopBar/KeyCards: 3", Screen);
@@ -83,12 +83,12 @@ public class StartTests : GameTest
     public void FiveCardsStopTheCountdown()
     {
         Data.KeyCards = 4;
-        Click("OnClickButtonKeyCardsPlus");
-        Click("KeyCardPanel.OnClickButtonBack");
+        Click("TopBar/ButtonKeyCardsPlus");
+        Click("ButtonBack");
         Assert.Contains("TopBar/KeyTime:", Screen);
         Data.KeyCards = 5;
-        Click("OnClickButtonKeyCardsPlus");
-        Click("KeyCardPanel.OnClickButtonBack");
+        Click("TopBar/ButtonKeyCardsPlus");
+        Click("ButtonBack");
         Assert.DoesNotContain("TopBar/KeyTime:", Screen);
         Assert.Equal("01/01/0001 00:00:00", PlayerPrefs.GetString("KeyGettingTime"));
         Wait(70);
@@ -101,12 +101,18 @@ public class TutorialTests : GameTest
     [Fact]
     public void CollectGivesFiftyDiamondsAndOpensFacebook()
     {
-        Click("OnClickButtonCollect");
+        Click("DarkPanel/Tutorial/Welcome/ButtonCollect");
         Assert.Equal(50, Data.Diamonds);
         Assert.Contains("TopBar/Diamonds: 50", Screen);
         Assert.DoesNotContain("WELCOME!", Screen);
         Assert.True(FBConnectPanel.instance != null);
         Assert.Contains("CONNECT TO FACEBOOK", Screen);
+
+        // The welcome is collected once: its button is gone, now and after a restart.
+        Assert.False(Player.Click("DarkPanel/Tutorial/Welcome/ButtonCollect"));
+        Restart();
+        Assert.False(Player.Click("DarkPanel/Tutorial/Welcome/ButtonCollect"));
+        Assert.Equal(50, Data.Diamonds);
     }
 
     [Fact]
@@ -116,9 +122,9 @@ public class TutorialTests : GameTest
         BackToMenu();
         Assert.Contains("tap INVESTMENTS", Screen);
         Assert.True(TutorialPanel.instance.handInvestmentAnim.activeSelf);
-        Click("OnClickButtonInvestments");
+        Click("ButtonInvestments");
         Assert.True(InvestmentPanel.instance != null);
-        Click("InvestmentPanel.OnClickButtonBack");
+        Click("ButtonBack");
         Assert.DoesNotContain("tap INVESTMENTS", Screen);
 
         Data.starsData.levelCompleted = 5;
@@ -126,7 +132,7 @@ public class TutorialTests : GameTest
         Assert.DoesNotContain("tap INVESTMENTS", Screen);
         Assert.Contains("tap SHOP", Screen);
         Assert.True(TutorialPanel.instance.handStoreAnim.activeSelf);
-        Click("OnClickButtonShop");
+        Click("ButtonShop");
         Assert.True(PowerUpgradePanel.instance != null);
 
         Restart();
@@ -145,7 +151,7 @@ public class TutorialTests : GameTest
 
     void BackToMenu()
     {
-        Click("OnClickButtonPlay");
-        Click("LevelUI.OnClickButtonBack");
+        Click("ButtonPlay");
+        Click("ButtonBack");
     }
 }

@@ -28,17 +28,17 @@ public class StoreTests : GameTest
     [Fact]
     public void StoreTabsShowOnePanelAtATime()
     {
-        Click("OnClickButtonShop");
+        Click("ButtonShop");
         Assert.Equal("MONEY MINT", Shown.At("UpgradePanel/RowMoneyMint/TextName"));
-        Click("OnClickButtonPowerUpBundle");
+        Click("Tabs/ButtonPowerBundle");
         Assert.DoesNotContain("UpgradePanel/", Screen);
         Assert.Equal("0", Shown.At("PowerBundlePanel/PackCheckBook/Owned/TextCount"));
-        Click("OnClickButtonDiamonds");
+        Click("Tabs/ButtonDiamond");
         Assert.DoesNotContain("PowerBundlePanel/", Screen);
         Assert.Equal("25 DIAMONDS", Shown.At("DiamondPanel/HandFullOfDiamond/TextAmount"));
         Assert.Equal(1f, PowerUpgradePanel.instance.textDiamond.color.a);
         Assert.Equal(0.5f, PowerUpgradePanel.instance.textPowerUp.color.a);
-        Click("OnClickButtonPowerUp");
+        Click("Tabs/ButtonPowerUp");
         Assert.DoesNotContain("DiamondPanel/", Screen);
         Assert.Contains("UpgradePanel/RowCheckBook", Screen);
     }
@@ -48,12 +48,12 @@ public class StoreTests : GameTest
     {
         List<LevelElement> detail = PowersDataManager.instance.powerUpsDetail.checkBookDetail;
         Data.Diamonds = detail.Sum(l => l.diamond);
-        Click("OnClickButtonShop");
+        Click("ButtonShop");
         for (int level = 1; level <= 4; level++)
         {
             int before = Data.Diamonds;
             Assert.Equal(detail[level].diamond.ToString(), Shown.At("UpgradePanel/RowCheckBook/ButtonUpgrade/TextGems"));
-            Click("UpgradePanelRow.OnClickButtonUpgrade");
+            Click("UpgradePanel/RowCheckBook/ButtonUpgrade");
             Assert.Equal(before - detail[level].diamond, Data.Diamonds);
             Assert.Equal(level, Levels.checkBookLevels);
             Assert.Equal(detail[level].desc, Shown.At("UpgradePanel/RowCheckBook/TextDesc"));
@@ -62,12 +62,23 @@ public class StoreTests : GameTest
         Assert.Equal("MAX LEVEL", Shown.At("UpgradePanel/RowCheckBook/MaxLevel/Text"));
         Assert.Null(Shown.At("UpgradePanel/RowCheckBook/ButtonUpgrade/Text"));
 
-        // Past the top level a tap takes nothing.
+        // Past the top level the button is gone and a tap takes nothing.
         Data.Diamonds = 100;
-        Click("UpgradePanelRow.OnClickButtonUpgrade");
+        Assert.False(Player.Click("UpgradePanel/RowCheckBook/ButtonUpgrade"));
         Assert.Equal(100, Data.Diamonds);
         Assert.Equal(4, Levels.checkBookLevels);
         Assert.True(PopUpPanel.instance == null);
+
+        // Each of the other rows' buttons upgrades its own power.
+        foreach (UpgradePanelRow row in Object.FindObjectsOfType<UpgradePanelRow>().Where(r => r.whichPower != PowerUpType.CheckBook))
+        {
+            Data.Diamonds = 100;
+            int cost = int.Parse(Shown.At("UpgradePanel/" + row.name + "/ButtonUpgrade/TextGems"));
+            Click("UpgradePanel/" + row.name + "/ButtonUpgrade");
+            Assert.Equal(100 - cost, Data.Diamonds);
+        }
+        Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 4 }, new[] { Levels.moneyMintLevels, Levels.moneyMinuteLevels, Levels.cashBlastLevels,
+            Levels.mickeyHandLevels, Levels.freddySnatchLevels, Levels.goMichaelLevel, Levels.checkBookLevels });
         Restart();
         Assert.Equal(4, Levels.checkBookLevels);
     }
@@ -81,8 +92,8 @@ public class StoreTests : GameTest
             { PowerUpType.CashBlast, d.cashBlastCost }, { PowerUpType.MikeyHands, d.mickeyHandCost },
             { PowerUpType.FreddySnatch, d.freddySnatchCost }, { PowerUpType.GoMichael, d.goMichaelCost },
             { PowerUpType.CheckBook, d.checkBookCost } };
-        Click("OnClickButtonShop");
-        Click("OnClickButtonPowerUpBundle");
+        Click("ButtonShop");
+        Click("Tabs/ButtonPowerBundle");
         PowerPackPurchase[] packs = Object.FindObjectsOfType<PowerPackPurchase>();
         Assert.Equal(7, packs.Length);
         foreach (PowerPackPurchase pack in packs)
@@ -90,8 +101,7 @@ public class StoreTests : GameTest
             int price = 4 * single[pack.whichPower];
             Assert.Equal(price + " DIAMONDS", Shown.At("PowerBundlePanel/" + pack.name + "/ButtonBuy/Text"));
             Data.Diamonds = price;
-            pack.OnClickButtonBuy();
-            Engine.Step();
+            Click("PowerBundlePanel/" + pack.name + "/ButtonBuy");
             Assert.Equal(0, Data.Diamonds);
             Assert.Equal("5", Shown.At("PowerBundlePanel/" + pack.name + "/Owned/TextCount"));
         }
@@ -103,12 +113,12 @@ public class StoreTests : GameTest
     }
 
     [Theory]
-    [InlineData("OnClickButtonPowerUp", "UpgradePanelRow.OnClickButtonUpgrade")]
-    [InlineData("OnClickButtonPowerUpBundle", "PowerPackPurchase.OnClickButtonBuy")]
+    [InlineData("Tabs/ButtonPowerUp", "UpgradePanel/RowCheckBook/ButtonUpgrade")]
+    [InlineData("Tabs/ButtonPowerBundle", "PowerBundlePanel/PackCheckBook/ButtonBuy")]
     public void TooFewDiamondsOpensTheNotEnoughPopUp(string tab, string buy)
     {
         Data.Diamonds = 9;
-        Click("OnClickButtonShop");
+        Click("ButtonShop");
         Click(tab);
         Click(buy);
         Assert.True(PopUpPanel.instance != null);
@@ -119,17 +129,17 @@ public class StoreTests : GameTest
     }
 
     [Theory]
-    [InlineData("OnClickButtonHandFullOfDiamond", 25, 0, 0)]
-    [InlineData("OnClickButtonPouchOfDiamond", 60, 0, 0)]
-    [InlineData("OnClicKChestOfDiamond", 150, 0, 0)]
-    [InlineData("OnClickButtonCartOfDiamond", 400, 0, 0)]
-    [InlineData("OnClickBudgetBundle", 50, 5, 10000)]
-    [InlineData("OnClickValueBundle", 100, 10, 20000)]
-    [InlineData("OnClickMegaBundle", 250, 15, 750000)]
-    [InlineData("OnClickLuxuryBundle", 500, 25, 150000)]
+    [InlineData("DiamondPanel/HandFullOfDiamond/ButtonHandFullOfDiamond", 25, 0, 0)]
+    [InlineData("DiamondPanel/PouchOfDiamond/ButtonPouchOfDiamond", 60, 0, 0)]
+    [InlineData("DiamondPanel/ChestOfDiamond/ButtonChestOfDiamond", 150, 0, 0)]
+    [InlineData("DiamondPanel/CartOfDiamond/ButtonCartOfDiamond", 400, 0, 0)]
+    [InlineData("DiamondPanel/BudgetBundle/ButtonBudgetBundle", 50, 5, 10000)]
+    [InlineData("DiamondPanel/ValueBundle/ButtonValueBundle", 100, 10, 20000)]
+    [InlineData("DiamondPanel/MegaBundle/ButtonMegaBundle", 250, 15, 750000)]
+    [InlineData("DiamondPanel/LuxuryBundle/ButtonLuxuryBundle", 500, 25, 150000)]
     public void OnlyAPaidPurchaseGivesItsProduct(string buy, int diamonds, int cards, int dollars)
     {
-        Click("OnClickButtonDiamondsPlus");
+        Click("TopBar/ButtonDiamondsPlus");
         string offer = diamonds + " DIAMONDS" + (cards > 0 ? " + " + cards + " KEY CARDS + $" + dollars.ToString("#,##0") : "");
         Assert.Contains(": " + offer + System.Environment.NewLine, Screen);
         Click(buy);
@@ -145,12 +155,12 @@ public class StoreTests : GameTest
     }
 
     [Theory]
-    [InlineData("OnClickButtonDiamondsPlus", 1, 5)]
-    [InlineData("OnClickButtonKeyCardsPlus", 0, 6)]
-    public void FreeVideoGivesOneDiamondOrKeyCard(string open, int diamonds, int cards)
+    [InlineData("TopBar/ButtonDiamondsPlus", "DiamondPanel/FreeVideo/ButtonFreeVideo", 1, 5)]
+    [InlineData("TopBar/ButtonKeyCardsPlus", "Offers/FreeVideo/ButtonFreeVideo", 0, 6)]
+    public void FreeVideoGivesOneDiamondOrKeyCard(string open, string video, int diamonds, int cards)
     {
         Click(open);
-        Click("OnClickButtonFreeVideo");
+        Click(video);
         Assert.Equal(diamonds, Data.Diamonds);
         Assert.Equal(cards, Data.KeyCards);
         Assert.Equal(diamonds.ToString(), Shown.At("Header/Diamonds/TextDiamonds"));
@@ -158,13 +168,13 @@ public class StoreTests : GameTest
     }
 
     [Theory]
-    [InlineData("OnClickButton2D", 2, 5)]
-    [InlineData("OnClickButton5D", 5, 10)]
-    [InlineData("OnClickButton10D", 10, 15)]
+    [InlineData("Offers/Offer2D/Button2D", 2, 5)]
+    [InlineData("Offers/Offer5D/Button5D", 5, 10)]
+    [InlineData("Offers/Offer10D/Button10D", 10, 15)]
     public void KeyCardOfferTradesDiamondsForCards(string offer, int cost, int cards)
     {
         Data.Diamonds = cost;
-        Click("OnClickButtonKeyCardsPlus");
+        Click("TopBar/ButtonKeyCardsPlus");
         Click(offer);
         Assert.Equal(0, Data.Diamonds);
         Assert.Equal(5 + cards, Data.KeyCards);
@@ -179,14 +189,16 @@ public class StoreTests : GameTest
     }
 
     [Theory]
-    [InlineData("OnClickButtonInvestment", "Title: INVESTMENTS")]
-    [InlineData("OnClickButtonStore", "UpgradePanel/RowMoneyMint/TextName")]
-    [InlineData("OnClickButtonKeyCardPlus", "Title: KEY CARDS")]
-    [InlineData("OnClickButtonDiamondStore", "DiamondPanel/FreeVideo")]
-    [InlineData("OnClickButtonDiamondsPlus", "DiamondPanel/FreeVideo")]
+    [InlineData("Box/ButtonInvestment", "Title: INVESTMENTS")]
+    [InlineData("Box/ButtonStore", "UpgradePanel/RowMoneyMint/TextName")]
+    [InlineData("Header/KeyCards/ButtonKeyCardPlus", "Title: KEY CARDS")]
+    [InlineData("Box/ButtonDiamondStore", "DiamondPanel/FreeVideo")]
+    [InlineData("Header/Diamonds/ButtonDiamondsPlus", "DiamondPanel/FreeVideo")]
     public void NotEnoughPopUpLeadsToWhereMoreIsHad(string button, string shown)
     {
-        Click("PopUpPanel.ShowPanel");
+        // A key-card offer without the diamonds for it gives way to the popup.
+        Click("TopBar/ButtonKeyCardsPlus");
+        Click("Offers/Offer2D/Button2D");
         Click(button);
         Assert.True(PopUpPanel.instance == null);
         Assert.DoesNotContain("[PopUpPanel(Clone)]", Screen);
