@@ -70,6 +70,7 @@ public class GameOverTests : GameTest
     [Fact]
     public void WinningLevel50ShowsTheAssetPopUpAndRaisesPrestigeOnce()
     {
+        Assert.True(GameObject.Find("Particles") == null);
         Play(50);
         Assert.Equal(1, Data.PresitigeLevel);
         Assert.Contains("CONGRATULATIONS!", Screen);

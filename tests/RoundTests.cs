@@ -172,6 +172,47 @@ public class RoundTests : GameTest
     }
 
     [Theory]
+    [InlineData("ButtonHome")]
+    [InlineData("ButtonReplay")]
+    public void HomeOrReplayEndsAFallingCrushAndTheNextFallsInFull(string button)
+    {
+        Data.starsData.levelCompleted = 2;
+        StartRound(3);
+        Wait(21);
+        Tap(Bills().First(b => b.dollarValue == 0));
+        Wait(1);
+        Click("TopBar/ButtonPause");
+        Click(button);
+        Wait(1);
+        Assert.Empty(Object.FindObjectsOfType<DollarCrush>());
+
+        if (button == "ButtonHome")
+            StartRound(3);
+        Wait(21);
+        Tap(Bills().First(b => b.dollarValue == 0));
+        Wait(6.4f);
+        DollarCrush crush = Object.FindObjectsOfType<DollarCrush>().Single();
+        Wait(0.6f);
+        Assert.False(crush.gameObject.activeSelf);
+    }
+
+    [Theory]
+    [InlineData("ButtonHome")]
+    [InlineData("ButtonReplay")]
+    public void TheCoinShowerRunsOutAfterAReplayOrHome(string button)
+    {
+        Click("ButtonPlay");
+        Click("Content/Page1/Level1");
+        Click("ButtonReady");
+        Wait(1);
+        Assert.True(CoinFall.instance.coins.activeSelf);
+        Click("TopBar/ButtonPause");
+        Click(button);
+        Wait(3);
+        Assert.False(CoinFall.instance.coins.activeSelf);
+    }
+
+    [Theory]
     [InlineData(2, 0)] // no hazards before level 3
     [InlineData(3, 20)] // city one: from second 20 on
     [InlineData(13, 15)] // New York: from second 15 on

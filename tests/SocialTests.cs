@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using Facebook.Unity;
 using GooglePlayGames;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 
 public class FacebookTests : GameTest
@@ -127,20 +126,20 @@ public class PlayGamesTests : GameTest
     [Fact]
     public void LeaderboardButtonShowsTheBoardAndSignsInFirstWhenNeeded()
     {
+        PlayGamesPlatform platform = Assert.IsType<PlayGamesPlatform>(Social.Active);
         Click("ButtonLeaderboard");
         Assert.Single(Regex.Matches(Log, "Leaderboard:"));
-        Social.Active = new Local();
+        GoogleGameServiceHandler.Instance.SignOut();
         Click("ButtonLeaderboard");
-        Assert.True(Social.localUser.authenticated);
+        Assert.True(platform.localUser.authenticated);
         Assert.Equal(2, Regex.Matches(Log, "Leaderboard:").Count);
     }
 
     [Fact]
-    public void PlayGamesSignsInPostsOnlyHigherScoresUnlocksOnceAndSignsOut()
+    public void TheGameSignsInToPlayGamesWhichPostsOnlyHigherScoresUnlocksOnceAndSignsOut()
     {
+        // The game signed in at start.
         GoogleGameServiceHandler games = GoogleGameServiceHandler.Instance;
-        Social.Active = new Local();
-        games.Authenticate();
         Assert.True(games.Authenticated);
         PlayGamesPlatform platform = Assert.IsType<PlayGamesPlatform>(Social.Active);
 
