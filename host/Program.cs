@@ -155,17 +155,8 @@ public static class Player
             showPanel.Invoke(null, showPanel.GetParameters().Select(p => p.DefaultValue).ToArray());
             return true;
         }
-        Transform canvas = GameObject.Find("Canvas").transform;
-        for (int i = canvas.childCount - 1; i >= 0; i--)
-        {
-            Transform panel = canvas.GetChild(i);
-            if (!panel.gameObject.activeSelf)
-                continue;
-            Transform found = Walk(panel).FirstOrDefault(t => Path(panel, t) == path);
-            if (found != null)
-                return Tap(found.gameObject);
-        }
-        return false;
+        Transform found = Topmost((panel, t) => Path(panel, t) == path);
+        return found != null && Tap(found.gameObject);
     }
 
     /// <summary>
@@ -185,21 +176,29 @@ public static class Player
     /// </summary>
     public static bool Drag(float dx)
     {
+        Transform found = Topmost((panel, t) => t.GetComponent<EventTrigger>() != null);
+        if (found == null)
+            return false;
+        EventTrigger trigger = found.GetComponent<EventTrigger>();
+        RectTransform content = found.GetComponent<RectTransform>();
+        trigger.pointerDown.Invoke();
+        content.anchoredPosition = new Vector2(content.anchoredPosition.x + dx, content.anchoredPosition.y);
+        trigger.pointerUp.Invoke();
+        return true;
+    }
+
+    // The first shown object that matches, in the topmost open panel under the Canvas that has one.
+    static Transform Topmost(Func<Transform, Transform, bool> match)
+    {
         Transform canvas = GameObject.Find("Canvas").transform;
         for (int i = canvas.childCount - 1; i >= 0; i--)
         {
             Transform panel = canvas.GetChild(i);
-            Transform found = panel.gameObject.activeSelf ? Walk(panel).FirstOrDefault(t => t.GetComponent<EventTrigger>() != null) : null;
-            if (found == null)
-                continue;
-            EventTrigger trigger = found.GetComponent<EventTrigger>();
-            RectTransform content = found.GetComponent<RectTransform>();
-            trigger.pointerDown.Invoke();
-            content.anchoredPosition = new Vector2(content.anchoredPosition.x + dx, content.anchoredPosition.y);
-            trigger.pointerUp.Invoke();
-            return true;
+            Transform found = panel.gameObject.activeSelf ? Walk(panel).FirstOrDefault(t => match(panel, t)) : null;
+            if (found != null)
+                return found;
         }
-        return false;
+        return null;
     }
 
     static IEnumerable<Transform> Walk(Transform root)

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using UnityEngine.Events;
@@ -280,8 +279,7 @@ namespace UnityEngine
             call.argument = words.Length > 1 ? words[1] : null;
             for (Transform t = owner.transform; t != null && call.target == null; t = t.parent)
                 foreach (Component c in t.gameObject.components)
-                    if (c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                        .Any(m => m.Name == call.methodName && m.GetParameters().Length == words.Length - 1)) { call.target = c; break; }
+                    if (UnityEvent.Handler(c.GetType(), call.methodName, words.Length - 1) != null) { call.target = c; break; }
             if (call.target == null) throw new InvalidOperationException(path + ": no handler " + text + " for " + owner.name);
             return call;
         }

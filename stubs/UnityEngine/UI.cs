@@ -22,11 +22,17 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             if (target == null) return;
-            MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .First(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1));
+            MethodInfo method = Handler(target.GetType(), methodName, argument == null ? 0 : 1);
             object[] args = argument == null ? new object[0]
                 : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
             method.Invoke(target, args);
+        }
+
+        /// <summary>The public instance method of that name and parameter count, or null.</summary>
+        internal static MethodInfo Handler(Type type, string name, int parameterCount)
+        {
+            return type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameterCount);
         }
     }
 }
