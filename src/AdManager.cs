@@ -30,18 +30,7 @@ public class AdManager : MonoBehaviour
 
     public void ShowAd(Action<ShowResult> callback, string zone = null)
     {
-        if (Advertisement.IsReady(zone))
-        {
-            ShowOptions options = new ShowOptions { resultCallback = callback };
-            Advertisement.Show(zone, options);
-        }
-        else
-        {
-            Debug.Log("Ad not ready: " + zone);
-            if (callback != null)
-            {
-                callback(ShowResult.Failed);
-            }
-        }
+        ShowOptions options = new ShowOptions { resultCallback = callback };
+        Advertisement.Show(zone, options);
     }
 }

@@ -28,7 +28,7 @@ public class BGScript : MonoBehaviour
     /// </summary>
     public void SetBG(int level)
     {
-        int city = Mathf.Clamp((level - 1) / 10, 0, backgrounds.Length - 1);
+        int city = (level - 1) / 10;
 
         for (int i = 0; i < backgrounds.Length; i++)
         {

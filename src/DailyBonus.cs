@@ -52,12 +52,12 @@ public class DailyBonus : MonoBehaviour
     public void GetDayProgress()
     {
         string lastClaimDate = PlayerPrefs.GetString(LAST_CLAIM_DATE, string.Empty);
-        int lastClaimDay = Mathf.Clamp(PlayerPrefs.GetInt(LAST_CLAIM_DAY, 0), 0, dayRewards.Length);
+        int lastClaimDay = PlayerPrefs.GetInt(LAST_CLAIM_DAY, 0);
 
         if (lastClaimDate == GetDate(DateTime.Today))
         {
             // Already claimed today: today is the day claimed.
-            dayCount = Mathf.Max(1, lastClaimDay);
+            dayCount = lastClaimDay;
         }
         else if (lastClaimDate == GetDate(DateTime.Today.AddDays(-1)))
         {

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 
@@ -21,28 +20,11 @@ public class DataPrefsFile
             return defaultData;
         }
 
-        T data = default(T);
-        try
-        {
-            data = JsonUtility.FromJson<T>(File.ReadAllText(path));
-        }
-        catch (Exception e)
-        {
-            Debug.LogWarning("Could not read " + fileName + ": " + e.Message);
-        }
-
-        // An empty or broken file gives the default, written over it.
-        if (data == null)
-        {
-            SaveData<T>(defaultData, fileName);
-            return defaultData;
-        }
-        return data;
+        return JsonUtility.FromJson<T>(File.ReadAllText(path));
     }
 
     public void SaveData<T>(T data, string fileName)
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(GetFilePath(fileName), JsonUtility.ToJson(data));
     }
 

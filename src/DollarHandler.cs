@@ -7,7 +7,6 @@ using UnityEngine;
 [System.Serializable]
 public class CityBillData
 {
-    public string name;
     /// <summary>
     /// Each bill takes one of these values at random.
     /// </summary>
@@ -175,18 +174,14 @@ public class DollarHandler : MonoBehaviour
         GameObject crush = GetCrushFromPool();
         crush.transform.position = position;
         crush.SetActive(true);
-
-        if (CameraShake.instance != null)
-        {
-            CameraShake.instance.StartShaking(crushShakeDuration);
-        }
+        CameraShake.instance.StartShaking(crushShakeDuration);
     }
 
     /// <summary>
     /// Sends one bill from the right edge at a random height and speed. A value of 0 is a crush
     /// bill (LevelHazardsManager).
     /// </summary>
-    public DollarBill ReleaseBill(int value, bool isGolden, bool isMega, bool isFlipped)
+    public void ReleaseBill(int value, bool isGolden, bool isMega, bool isFlipped)
     {
         DollarBill bill = GetBillFromPool();
 
@@ -205,7 +200,6 @@ public class DollarHandler : MonoBehaviour
         {
             bill.ViewDollarValue();
         }
-        return bill;
     }
 
     /// <summary>
@@ -238,8 +232,7 @@ public class DollarHandler : MonoBehaviour
 
     CityBillData GetLevelData(int level)
     {
-        int city = Mathf.Clamp((level - 1) / 10, 0, cityBillData.Length - 1);
-        return cityBillData[city];
+        return cityBillData[(level - 1) / 10];
     }
 
     int GetRandomValue()

@@ -61,12 +61,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void Initialize()
     {
-        // GlobalData makes its LevelGoal one second after start, so a very early round makes its own.
-        if (GlobalData.instance.levelGoal == null)
-        {
-            GlobalData.instance.levelGoal = new LevelGoal();
-        }
-
         score = 0;
         levelGoal = GlobalData.instance.levelGoal.GetLevelGoal(GlobalData.instance.CurrentLevel);
         gameTime = defaultGameTime;

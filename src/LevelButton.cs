@@ -24,7 +24,7 @@ public class LevelButton : MonoBehaviour
     /// </summary>
     public void CompletedWithStars(int stars)
     {
-        SetState(true, Mathf.Clamp(stars, 0, 3));
+        SetState(true, stars);
     }
 
     /// <summary>

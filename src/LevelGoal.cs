@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The dollar goal of each of the 50 levels. Each city of ten levels starts at its own base and
 /// every level adds 8% of that base, rounded down to tens: level 1 needs 150, level 10 needs 250,
@@ -16,9 +14,6 @@ public class LevelGoal
 
     public int GetLevelGoal(int level)
     {
-        // Levels outside 1-50 get the goal of the nearest level.
-        level = Mathf.Clamp(level, 1, cityGoals.Length * 10);
-
         int city = (level - 1) / 10;
         int levelInCity = (level - 1) % 10;
 

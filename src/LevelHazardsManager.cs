@@ -52,13 +52,13 @@ public class LevelHazardsManager : MonoBehaviour
     {
         int level = GlobalData.instance.CurrentLevel;
 
-        if (level < firstHazardLevel || cityHazards == null || cityHazards.Length == 0)
+        if (level < firstHazardLevel)
         {
             levelHazard = null;
             return;
         }
 
-        levelHazard = cityHazards[Mathf.Clamp((level - 1) / 10, 0, cityHazards.Length - 1)];
+        levelHazard = cityHazards[(level - 1) / 10];
     }
 
     /// <summary>
@@ -72,7 +72,7 @@ public class LevelHazardsManager : MonoBehaviour
             return;
         }
 
-        if ((second - levelHazard.startTime) % Mathf.Max(1, levelHazard.interval) == 0)
+        if ((second - levelHazard.startTime) % levelHazard.interval == 0)
         {
             for (int i = 0; i < levelHazard.count; i++)
             {

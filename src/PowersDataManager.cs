@@ -27,7 +27,7 @@ public class PowersDataManager : MonoBehaviour
             instance = this;
         }
 
-        dataPrefsFile = (GlobalData.instance != null) ? GlobalData.instance.dataPrefsFile : new DataPrefsFile();
+        dataPrefsFile = GlobalData.instance.dataPrefsFile;
         powerUpData = dataPrefsFile.LoadData<PowerUpData>(new PowerUpData(), fileName);
     }
 
@@ -85,11 +85,6 @@ public class PowersDataManager : MonoBehaviour
 
     int GetValueAt(List<LevelElement> details, int level)
     {
-        if (details == null || details.Count == 0)
-        {
-            return 0;
-        }
-        // A level past the table gets the top entry.
-        return details[Mathf.Clamp(level, 0, details.Count - 1)].value;
+        return details[level].value;
     }
 }

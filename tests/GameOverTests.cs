@@ -37,6 +37,7 @@ public class GameOverTests : GameTest
         Replay(200, 3, 12);
         Replay(199, 2, 12);
         Assert.Equal(3, Data.starsData.levelStars[1]);
+        Assert.Equal(5, Data.KeyCards); // a completed level costs no key card, won or lost
     }
 
     [Theory]

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -58,6 +60,21 @@ public abstract class GameTest : IDisposable
     protected void Wait(float seconds)
     {
         Engine.Run(seconds);
+    }
+
+    /// <summary>Runs the seconds frame by frame and counts the bills of a kind that are sent meanwhile.</summary>
+    protected int BillsSent(float seconds, Func<DollarBill, bool> kind)
+    {
+        HashSet<DollarBill> shown = new HashSet<DollarBill>(UnityEngine.Object.FindObjectsOfType<DollarBill>());
+        int sent = 0;
+        for (int frame = 0; frame < seconds * 30; frame++)
+        {
+            Engine.Step();
+            DollarBill[] now = UnityEngine.Object.FindObjectsOfType<DollarBill>();
+            sent += now.Count(b => !shown.Contains(b) && kind(b));
+            shown = new HashSet<DollarBill>(now);
+        }
+        return sent;
     }
 
     protected string Screen

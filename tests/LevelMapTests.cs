@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -100,20 +101,25 @@ public class LevelMapTests : GameTest
     {
         Data.TotalDollar = 12345;
         Data.Diamonds = 7;
-        Data.starsData.levelCompleted = 1;
+        Progress(11, 3);
         Click("ButtonPlay");
-        Click("Content/Page1/Level2");
+        Click("Content/Page2/Level12");
         string s = Screen;
-        Assert.Contains("</color> - 2", s);
-        Assert.Contains("Goal/Amount: 160", s);
+        Assert.Contains("</color> - 12", s);
+        Assert.Contains("Goal/Amount: 480", s);
         Assert.Contains("TopBar/KeyCards: 5", s);
         Assert.Contains("TopBar/Dollars: 12,345", s);
         Assert.Contains("TopBar/Diamonds: 7", s);
 
         Click("ButtonReady");
         Assert.True(ReadyScreenPanel.instance == null);
-        Assert.Contains("GoalBar/Goal: 0/160", Screen);
+        Assert.Contains("GoalBar/Goal: 0/480", Screen);
         Assert.Contains("TapToStart: TAP TO START", Screen);
+        // New York's background, and the coin shower for its 3 s.
+        Assert.Equal(new[] { false, true, false, false, false }, BGScript.instance.backgrounds.Select(b => b.activeSelf));
+        Assert.True(CoinFall.instance.coins.activeSelf);
+        Wait(3);
+        Assert.False(CoinFall.instance.coins.activeSelf);
     }
 
     [Theory]

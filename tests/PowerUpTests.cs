@@ -87,8 +87,9 @@ public class PowerUpTests : GameTest
         Wait(3.5f);
         Assert.Equal(PowerUpType.None, GameManager.currPowerUpType);
 
-        Click("PowerUps/GoMichael");
-        Assert.All(Bills(), b => Assert.Contains("gold", b.buttonDollar.image.sprite.name));
+        Assert.True(Player.Click("PowerUps/GoMichael"));
+        Assert.All(Bills(), b => Assert.Same(b.goldenSprite, b.buttonDollar.image.sprite)); // before a frame runs
+        Engine.Step();
         DollarBill bill = Fresh();
         int value = bill.dollarValue;
         Tap(bill);
@@ -103,30 +104,31 @@ public class PowerUpTests : GameTest
 
         Click("PowerUps/MoneyMint");
         float time = GamePlayHUD.instance.GetCurrTime;
-        Wait(1);
-        Assert.InRange(GamePlayHUD.instance.GetCurrTime - time, 1.9f, 2.1f); // the clock runs twice as fast
+        // Plain bills every 0.4 s instead of 0.8 s, and the clock runs twice as fast.
+        Assert.InRange(BillsSent(2, b => b.dollarValue > 0 && !b.IsGoldenBill && !b.IsMegaBill), 4, 6);
+        Assert.InRange(GamePlayHUD.instance.GetCurrTime - time, 3.9f, 4.1f);
         Assert.Equal(PowerUpType.MoneyMint, GameManager.currPowerUpType);
-        Wait(1.6f); // its 5 s run out twice as fast too
+        Wait(0.6f); // its 5 s run out twice as fast too
         Assert.Equal(PowerUpType.None, GameManager.currPowerUpType);
         Click("PowerUps/CashBlast");
         Assert.Equal(0, Count.countCashBlast);
     }
 
     [Theory]
-    [InlineData("PowerUps/MoneyMint", 3, true)]
-    [InlineData("PowerUps/MoneyMinute", 3, false)]
-    [InlineData("PowerUps/CashBlast", 4, false)]
-    [InlineData("PowerUps/MickeyHand", 3, true)]
-    [InlineData("PowerUps/FreddySnatcher", 4, true)]
-    [InlineData("PowerUps/GoMichael", 5, true)]
-    [InlineData("PowerUps/CheckBook", 5, false)] // issue 7: it used to lock the others for the round
-    public void WithoutChargesAPowerUpCostsDiamondsAndOnlyATimedOneLocksTheOthers(string button, int cost, bool locks)
+    [InlineData("PowerUps/MoneyMint", 3, true, "MoneyMint 60 0 0")]
+    [InlineData("PowerUps/MoneyMinute", 3, false, "None 65 0 0")]
+    [InlineData("PowerUps/CashBlast", 4, false, "None 60 50 0")]
+    [InlineData("PowerUps/MickeyHand", 3, true, "MikeyHands 60 0 0")]
+    [InlineData("PowerUps/FreddySnatcher", 4, true, "FreddySnatch 60 0 0")]
+    [InlineData("PowerUps/GoMichael", 5, true, "GoMichael 60 0 0")]
+    [InlineData("PowerUps/CheckBook", 5, false, "None 60 0 3")] // issue 7: it used to lock the others for the round
+    public void WithoutChargesAPowerUpCostsDiamondsAndOnlyATimedOneLocksTheOthers(string button, int cost, bool locks, string state)
     {
         Data.Diamonds = 10;
         Play();
-        string before = State();
+        Assert.Equal("None 60 0 0", State());
         Click(button);
-        Assert.NotEqual(before, State());
+        Assert.Equal(state, State());
         Assert.Contains("TopBar/Diamonds: " + (10 - cost), Screen);
 
         Click("PowerUps/CashBlast");

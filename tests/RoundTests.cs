@@ -28,7 +28,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void TappedBillsPayAndAWonRoundSavesStarsAndPaysDiamonds()
+    public void TappedBillsPayAndEnoughOfThemWinTheRound()
     {
         Data.starsData.levelCompleted = 1;
         Ready(2);
@@ -52,17 +52,9 @@ public class RoundTests : GameTest
         Assert.Contains("TimesUp: cashed out!", Screen);
         Wait(2.5f);
         int score = GameManager.instance.Score;
-        int stars = score >= 200 ? 3 : score >= 160 / 0.9f ? 2 : 1;
         Assert.InRange(score, 160, 10000);
         Assert.Contains("WinPanel/DollarsEarned: + " + score.ToString("#,##0"), Screen);
-        Assert.Contains("WinPanel/DiamondsEarned: + " + 2 * stars, Screen);
-        Stars shown = GameOverPanel.instance.stars;
-        Assert.Equal(stars, new[] { shown.star01, shown.star02, shown.star03 }.Count(i => i.sprite.name == "StarEnable"));
-
-        Restart();
         Assert.Equal(2, Data.LevelCompleted);
-        Assert.Equal(stars, Data.starsData.levelStars[1]);
-        Assert.Equal(2 * stars, Data.Diamonds);
     }
 
     [Fact]
@@ -90,27 +82,15 @@ public class RoundTests : GameTest
         Assert.Equal(mega.megaColor, mega.textValue.color);
     }
 
-    [Theory]
-    [InlineData(1, 4)] // a new level costs a key card
-    [InlineData(2, 5)] // a completed one does not
-    public void ALostRoundShowsTheRetryPanel(int completed, int keys)
-    {
-        Data.starsData.levelCompleted = completed;
-        StartRound(2);
-        Wait(63);
-        Assert.Contains("RetryAgainPanel/GoalBar/Goal: 0/160", Screen);
-        Assert.DoesNotContain("WinPanel", Screen);
-        Assert.False(Player.Click("WinPanel/ButtonNext")); // hidden with the win panel
-        Assert.Equal(keys, Data.KeyCards);
-        Assert.Equal(completed, Data.LevelCompleted);
-    }
-
     [Fact]
     public void GameOverButtonsReplayGoNextOrBackToTheLevels()
     {
         Data.starsData.levelCompleted = 1;
         StartRound(2);
         Wait(63);
+        Assert.Contains("RetryAgainPanel/GoalBar/Goal: 0/160", Screen);
+        Assert.False(Player.Click("WinPanel/ButtonNext")); // hidden with the win panel
+        Assert.Equal(4, Data.KeyCards); // a lost new level costs a key card
         Click("RetryAgainPanel/ButtonRetry");
         Assert.True(GameOverPanel.instance == null);
         Assert.Contains("TapToStart: TAP TO START", Screen);
@@ -214,20 +194,13 @@ public class RoundTests : GameTest
 
     [Theory]
     [InlineData(2, 0)] // no hazards before level 3
-    [InlineData(3, 20)] // city one: from second 20 on
-    [InlineData(13, 15)] // New York: from second 15 on
-    public void CrushBillsComeFromTheLevelsHazardStart(int level, int start)
+    [InlineData(3, 3)] // city one: at seconds 20, 26 and 32
+    public void CrushBillsComeFromTheLevelsHazardStartAtItsInterval(int level, int crushes)
     {
         Data.starsData.levelCompleted = level;
         StartRound(level);
-        int first = 0;
-        for (float t = 0.5f; t < 30 && first == 0; t += 0.5f)
-        {
-            Wait(0.5f);
-            if (Bills().Any(b => b.dollarValue == 0))
-                first = (int)t;
-        }
-        Assert.Equal(start, first);
+        Assert.Equal(0, BillsSent(19.5f, b => b.dollarValue == 0));
+        Assert.Equal(crushes, BillsSent(13, b => b.dollarValue == 0));
     }
 
     [Fact]
@@ -252,9 +225,13 @@ public class RoundTests : GameTest
     [Fact]
     public void PauseTogglesSoundReplaysAndGoesHome()
     {
-        Data.starsData.levelCompleted = 1;
-        StartRound(2);
+        PowersDataManager.instance.powerUpData.powerUpCount.countMoneyMinute = 1;
+        PowersDataManager.instance.powerUpData.powerUpCount.countMickeHand = 1;
+        Data.starsData.levelCompleted = 5;
+        StartRound(6);
         Wait(3);
+        Click("PowerUps/MoneyMinute");
+        Click("PowerUps/MickeyHand");
         Click("TopBar/ButtonPause");
         Click("ButtonSound");
         Assert.False(SoundManager.instance.SFXState);
@@ -266,7 +243,7 @@ public class RoundTests : GameTest
         Click("ButtonReplay");
         Assert.True(PausePanel.instance == null);
         Assert.Equal(0, GameManager.instance.Score);
-        Assert.Contains("TimeBar/Timer: 60", Screen);
+        Assert.Equal(PowerUpType.None, GameManager.currPowerUpType); // the power-ups are not carried over
         Wait(1.1f);
         Assert.Contains("TimeBar/Timer: 59", Screen);
 

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Facebook.Unity;
 using GooglePlayGames;
@@ -143,8 +142,7 @@ public class PlayGamesTests : GameTest
         Assert.True(games.Authenticated);
         PlayGamesPlatform platform = Assert.IsType<PlayGamesPlatform>(Social.Active);
 
-        int best = (int)typeof(GoogleGameServiceHandler)
-            .GetField("mHighestPostedScore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(games);
+        int best = 2000000000; // above any score the other tests post
         games.PostToHighSocreLeaderboard(best + 2);
         games.PostToHighSocreLeaderboard(best + 1);
         Assert.Equal(best + 2, platform.scores[GlobalConstants.leaderBoardId]);

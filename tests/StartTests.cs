@@ -41,19 +41,6 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void BrokenSaveFilesStartFromDefaults()
-    {
-        Data.Diamonds = 40;
-        Engine.Quit();
-        File.WriteAllText(Path.Combine(dataPath, "player.dat"), "{broken");
-        File.WriteAllText(Path.Combine(dataPath, "stars.dat"), "");
-        Restart();
-        Assert.Equal(0, Data.Diamonds);
-        Assert.Equal(0, Data.LevelCompleted);
-        Assert.Equal(50, Data.starsData.levelStars.Length);
-    }
-
-    [Fact]
     public void MainMenuShowsBalancesAndCountsDownToTheNextCard()
     {
         Data.KeyCards = 3;

@@ -11,32 +11,22 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
+    // The stand-in's store never fails to start.
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        UserCancelled,
-        PaymentDeclined,
-        Unknown
+        UserCancelled
     }
 
     public static class AppleAppStore
@@ -128,7 +118,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreExtension
@@ -156,7 +145,7 @@ namespace UnityEngine.Purchasing
     public class StandardPurchasingModule
     {
         // Stand-in only, for tests: the next InitiatePurchase consumes it (sets it back to false)
-        // and, for an available product, pays (ProcessPurchase) instead of answering unpaid.
+        // and pays (ProcessPurchase) instead of answering unpaid.
         public static bool PayNextPurchase;
 
         static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
@@ -210,22 +199,11 @@ namespace UnityEngine.Purchasing
                 this.products = new ProductCollection(new List<Product>(products));
             }
 
-            public void InitiatePurchase(string productId)
-            {
-                Product product = products.WithID(productId)
-                    ?? new Product(new ProductDefinition(productId, productId, ProductType.Consumable), false);
-                InitiatePurchase(product);
-            }
-
             public void InitiatePurchase(Product product)
             {
                 bool pay = StandardPurchasingModule.PayNextPurchase;
                 StandardPurchasingModule.PayNextPurchase = false;
-                if (product == null || !product.availableToPurchase || products.WithID(product.definition.id) == null)
-                {
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
-                }
-                else if (pay)
+                if (pay)
                 {
                     Debug.Log("Purchasing stand-in: '" + product.definition.id + "' paid (test)");
                     listener.ProcessPurchase(new PurchaseEventArgs(product));
@@ -254,11 +232,6 @@ namespace UnityEngine.Purchasing
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (builder.products.Count == 0)
-            {
-                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-                return;
-            }
             var store = new Store(listener, builder.products);
             listener.OnInitialized(store, store);
         }

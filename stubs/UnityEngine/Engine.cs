@@ -16,16 +16,12 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static bool quitting;
 
-        /// <summary>The scene's root objects in creation order (a copy, safe to walk while the game changes the scene).</summary>
-        public static IReadOnlyList<GameObject> Roots { get { return roots.ToArray(); } }
-
         /// <summary>Set by Application.Quit(); the host ends when it sees it.</summary>
         public static bool QuitRequested { get; set; }
 
         /// <summary>One frame: pending Starts, Updates, coroutines, Invokes, then pending Destroys.</summary>
         public static void Step(float dt = 1f / 30f)
         {
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.now += Time.deltaTime;
             Time.frameCount++;
@@ -97,7 +93,6 @@ namespace UnityEngine
             QuitRequested = false;
             Time.now = 0;
             Time.deltaTime = 0;
-            Time.unscaledDeltaTime = 0;
             Time.timeScale = 1;
             Time.frameCount = 0;
             Social.Active = new Local();
@@ -278,7 +273,6 @@ namespace UnityEngine
 
         public static float time { get { return (float)now; } }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
         internal static int frameCount;
     }
