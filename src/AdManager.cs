@@ -12,9 +12,6 @@ public class AdManager : MonoBehaviour
 
     public static string rewardedZone = "rewardedVideo";
 
-    public string gameId = "1234567";
-    public bool testMode = true;
-
     void Awake()
     {
         if (instance == null)
@@ -23,12 +20,7 @@ public class AdManager : MonoBehaviour
         }
     }
 
-    void Start()
-    {
-        Advertisement.Initialize(gameId, testMode);
-    }
-
-    public void ShowAd(Action<ShowResult> callback, string zone = null)
+    public void ShowAd(Action<ShowResult> callback, string zone)
     {
         ShowOptions options = new ShowOptions { resultCallback = callback };
         Advertisement.Show(zone, options);

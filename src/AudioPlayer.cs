@@ -27,11 +27,8 @@ public class AudioPlayer : MonoBehaviour
 
     void Start()
     {
-        if (SoundManager.instance != null)
-        {
-            musicSource.mute = !SoundManager.instance.MusicState;
-            sfxSource.mute = !SoundManager.instance.SFXState;
-        }
+        musicSource.mute = !SoundManager.instance.MusicState;
+        sfxSource.mute = !SoundManager.instance.SFXState;
         // The music source holds the music clip; muted, it plays silently.
         musicSource.Play();
     }
@@ -42,7 +39,7 @@ public class AudioPlayer : MonoBehaviour
     /// </summary>
     public void PlaySFXSound(AudioClip clip)
     {
-        if (SoundManager.instance != null && !SoundManager.instance.SFXState)
+        if (!SoundManager.instance.SFXState)
         {
             return;
         }

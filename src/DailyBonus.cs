@@ -41,11 +41,6 @@ public class DailyBonus : MonoBehaviour
         }
     }
 
-    void Start()
-    {
-        GetDayProgress();
-    }
-
     /// <summary>
     /// Works out today's day of the streak from the last claim.
     /// </summary>

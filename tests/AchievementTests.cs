@@ -21,28 +21,26 @@ public class AchievementTests : GameTest
         AchievementManager.instance.achievementData.moneyMintUsedCount = 1;
         Click("ButtonAchievements");
         Assert.Equal(new[] { 0, 4 }, Claimable);
-        int reward = int.Parse(Rows[0].diamondAwarded.text);
-        Assert.True(reward > 0);
         // The locked "Complete 45 levels" row does not answer a tap.
         Assert.False(Player.Click("List/Achievement_Levels45/ButtonClaim"));
         Assert.Equal(0, Data.Diamonds);
         Assert.False(PlayerPrefs.HasKey("Achievement_Levels45"));
 
         Click("List/Achievement_Levels5/ButtonClaim");
-        Assert.Equal(reward, Data.Diamonds);
+        Assert.Equal(10, Data.Diamonds);
         Assert.Equal(new[] { 4 }, Claimable);
         Assert.False(Rows[0].buttonClaim.gameObject.activeSelf);
         Assert.Contains(Rows[0].name + "/TextCompleted: COMPLETED", Screen);
         // A row shown COMPLETED pays no more.
         Assert.False(Player.Click("List/Achievement_Levels5/ButtonClaim"));
-        Assert.Equal(reward, Data.Diamonds);
+        Assert.Equal(10, Data.Diamonds);
 
         Click("ButtonBack");
         Restart();
         Click("ButtonAchievements");
         Assert.Equal(new[] { 4 }, Claimable);
         Assert.Contains(Rows[0].name + "/TextCompleted: COMPLETED", Screen);
-        Assert.Equal(reward, Data.Diamonds);
+        Assert.Equal(10, Data.Diamonds);
     }
 
     [Fact]

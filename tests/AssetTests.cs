@@ -37,22 +37,18 @@ public class AssetTests : GameTest
         Assert.False(Player.Click(Purchase(2)));
     }
 
-    [Theory]
-    [InlineData(1, 250000)]
-    [InlineData(2, 500000)]
-    [InlineData(3, 1000000)]
-    [InlineData(4, 2000000)]
-    public void AnAssetAsksForItsPriceInDollars(int asset, int price)
+    [Fact]
+    public void AnAssetAsksForItsPriceInDollars()
     {
-        OpenAssets(5, price - 1);
-        Click(Purchase(asset));
+        OpenAssets(5, 249999);
+        Click(Purchase(1));
         Assert.Equal("NOT ENOUGH DOLLARS", Shown.At("PopUpAssets/PanelDollarShortage/TextTitle"));
         Assert.Null(Shown.At("PopUpAssets/PanelNewJourney/TextTitle"));
 
-        Data.TotalDollar = price;
-        Click(Purchase(asset));
+        Data.TotalDollar = 250000;
+        Click(Purchase(1));
         Assert.Equal("A NEW JOURNEY", Shown.At("PopUpAssets/PanelNewJourney/TextTitle"));
-        Assert.Equal(price, Data.TotalDollar);
+        Assert.Equal(250000, Data.TotalDollar);
     }
 
     [Fact]

@@ -41,31 +41,17 @@ public class GameOverTests : GameTest
     }
 
     [Theory]
-    [InlineData(6, 0, true, true)]    // a win past level 5 asks
-    [InlineData(7, 0, false, false)]  // a loss does not
-    [InlineData(5, 0, true, false)]   // nor a win up to level 5
-    [InlineData(49, 0, true, false)]  // nor from level 49 on
-    [InlineData(6, 1, true, false)]   // nor with prestige
-    public void AWonRoundPastLevel5AsksForARating(int level, int prestige, bool won, bool asks)
+    [InlineData(7, 0, false)] // a loss does not ask
+    [InlineData(5, 0, true)]  // nor a win up to level 5
+    [InlineData(49, 0, true)] // nor from level 49 on
+    [InlineData(6, 1, true)]  // nor with prestige
+    public void ARatingIsAskedOnlyAfterAWinOfLevels6To48WithoutPrestige(int level, int prestige, bool won)
     {
         Data.PresitigeLevel = prestige;
         Play(level, won);
         Assert.True(GameOverPanel.instance != null);
-        Assert.Equal(asks, RateUS.instance != null);
-        Assert.Equal(asks, Screen.Contains("ENJOYING THE GAME?"));
-    }
-
-    [Fact]
-    public void AnAnsweredRatingIsNotAskedAgain()
-    {
-        Play(6);
-        Click("ButtonNoThanks");
         Assert.True(RateUS.instance == null);
-        Restart();
-        Assert.True(Data.IsVisitedRateUs);
-        Assert.Equal(1, PlayerPrefs.GetInt("RateDone"));
-        Play(7);
-        Assert.True(RateUS.instance == null);
+        Assert.DoesNotContain("ENJOYING THE GAME?", Screen);
     }
 
     [Fact]

@@ -40,7 +40,7 @@ public class LevelMapTests : GameTest
         Assert.False(Player.Click("Content/Page2/Level14"));
         Wait(0.1f);
         Assert.True(ReadyScreenPanel.instance == null);
-        Assert.NotEqual(14, Data.CurrentLevel);
+        Assert.Equal(0, Data.CurrentLevel);
         Assert.False(PlayerPrefs.HasKey("CurrentLevel"));
         Click("Content/Page1/Level4");
         Wait(0.1f);

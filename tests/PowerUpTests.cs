@@ -121,7 +121,7 @@ public class PowerUpTests : GameTest
     [InlineData("PowerUps/MickeyHand", 3, true, "MikeyHands 60 0 0")]
     [InlineData("PowerUps/FreddySnatcher", 4, true, "FreddySnatch 60 0 0")]
     [InlineData("PowerUps/GoMichael", 5, true, "GoMichael 60 0 0")]
-    [InlineData("PowerUps/CheckBook", 5, false, "None 60 0 3")] // issue 7: it used to lock the others for the round
+    [InlineData("PowerUps/CheckBook", 5, false, "None 60 0 3")]
     public void WithoutChargesAPowerUpCostsDiamondsAndOnlyATimedOneLocksTheOthers(string button, int cost, bool locks, string state)
     {
         Data.Diamonds = 10;

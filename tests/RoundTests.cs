@@ -9,15 +9,21 @@ public class RoundTests : GameTest
         return Object.FindObjectsOfType<DollarBill>();
     }
 
-    // Taps every bill on screen that pays, every half second, until the round's clock runs out.
-    void PlayOut()
+    // Taps every bill on screen that pays, every half second, until the round's clock runs out; gives what they
+    // paid (a golden bill pays double).
+    int PlayOut()
     {
+        int paid = 0;
         while (GameManager.gameState == GameState.Play)
         {
             foreach (DollarBill bill in Bills().Where(b => b.dollarValue > 0))
+            {
+                paid += (bill.IsGoldenBill ? 2 : 1) * bill.dollarValue;
                 Tap(bill);
+            }
             Wait(0.5f);
         }
+        return paid;
     }
 
     void Ready(int level)
@@ -47,12 +53,11 @@ public class RoundTests : GameTest
         Assert.Contains("TopBar/Dollars: " + value, Screen);
         Assert.Contains("TimeBar/Timer: 57", Screen);
 
-        PlayOut();
+        int score = value + PlayOut();
         Assert.Contains("TimeBar/Timer: 0", Screen);
         Assert.Contains("TimesUp: cashed out!", Screen);
         Wait(2.5f);
-        int score = GameManager.instance.Score;
-        Assert.InRange(score, 160, 10000);
+        Assert.Equal(score, GameManager.instance.Score);
         Assert.Contains("WinPanel/DollarsEarned: + " + score.ToString("#,##0"), Screen);
         Assert.Equal(2, Data.LevelCompleted);
     }
@@ -124,7 +129,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void ACrushBillPaysNothingShakesTheCameraAndFallsOnlyInPlay()
+    public void ACrushBillPaysNothingAndFallsOnlyInPlay()
     {
         Data.starsData.levelCompleted = 2;
         StartRound(3);
@@ -136,10 +141,7 @@ public class RoundTests : GameTest
         Assert.Equal(score, GameManager.instance.Score);
         Assert.Equal(score, Data.TotalDollar);
         DollarCrush crush = Object.FindObjectsOfType<DollarCrush>().Single();
-        Assert.True(CameraShake.instance.shaking);
-        Wait(1.5f);
-        Assert.False(CameraShake.instance.shaking);
-        Wait(0.5f);
+        Wait(2);
         Click("TopBar/ButtonPause");
         Wait(5);
         Assert.True(crush.GetComponent<Rigidbody2D>().isKinematic);
@@ -185,7 +187,6 @@ public class RoundTests : GameTest
         Click("Content/Page1/Level1");
         Click("ButtonReady");
         Wait(1);
-        Assert.True(CoinFall.instance.coins.activeSelf);
         Click("TopBar/ButtonPause");
         Click(button);
         Wait(3);

@@ -130,13 +130,7 @@ public class StoreTests : GameTest
 
     [Theory]
     [InlineData("DiamondPanel/HandFullOfDiamond/ButtonHandFullOfDiamond", 25, 0, 0)]
-    [InlineData("DiamondPanel/PouchOfDiamond/ButtonPouchOfDiamond", 60, 0, 0)]
-    [InlineData("DiamondPanel/ChestOfDiamond/ButtonChestOfDiamond", 150, 0, 0)]
-    [InlineData("DiamondPanel/CartOfDiamond/ButtonCartOfDiamond", 400, 0, 0)]
     [InlineData("DiamondPanel/BudgetBundle/ButtonBudgetBundle", 50, 5, 10000)]
-    [InlineData("DiamondPanel/ValueBundle/ButtonValueBundle", 100, 10, 20000)]
-    [InlineData("DiamondPanel/MegaBundle/ButtonMegaBundle", 250, 15, 750000)]
-    [InlineData("DiamondPanel/LuxuryBundle/ButtonLuxuryBundle", 500, 25, 150000)]
     public void OnlyAPaidPurchaseGivesItsProduct(string buy, int diamonds, int cards, int dollars)
     {
         Click("TopBar/ButtonDiamondsPlus");

@@ -18,11 +18,6 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static void Initialize(string gameId, bool testMode = false)
-        {
-            Debug.Log("Advertisement stand-in: initialized (game id " + gameId + ", test mode " + testMode + ")");
-        }
-
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Debug.Log("Advertisement stand-in: ad '" + placementId + "' finished");

@@ -67,13 +67,11 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
 
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        public ProductDefinition(string id, string storeSpecificId)
         {
             this.id = id;
             this.storeSpecificId = storeSpecificId;
-            this.type = type;
         }
     }
 
@@ -180,7 +178,7 @@ namespace UnityEngine.Purchasing
                 }
             }
             products.RemoveAll(p => p.definition.id == id);
-            products.Add(new Product(new ProductDefinition(id, storeSpecificId, type), true));
+            products.Add(new Product(new ProductDefinition(id, storeSpecificId), true));
             return this;
         }
     }

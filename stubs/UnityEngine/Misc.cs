@@ -77,15 +77,14 @@ namespace UnityEngine
     /// <summary>A blank sound: only a name.</summary>
     public class AudioClip : Object { }
 
-    /// <summary>No animation runs: keeps the last trigger and the last state played.</summary>
+    /// <summary>No animation runs: keeps the last trigger.</summary>
     public class Animator : Behaviour
     {
         public string lastTrigger { get; private set; }
-        public string currentState { get; private set; }
 
         public void SetTrigger(string name) { lastTrigger = name; }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { currentState = stateName; }
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
     }
 
     /// <summary>No physics.</summary>
@@ -107,16 +106,12 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { lastPlayed = clip; }
     }
 
-    /// <summary>Keeps the form and sends nothing: done at once, with empty text.</summary>
+    /// <summary>Sends nothing: done at once, with empty text.</summary>
     public class WWW
     {
-        public readonly string url;
-        public readonly WWWForm form;
-
-        public WWW(string url, WWWForm form) { this.url = url; this.form = form; }
+        public WWW(string url, WWWForm form) { }
 
         public string text { get { return ""; } }
-        public bool isDone { get { return true; } }
     }
 
     public class WWWForm
