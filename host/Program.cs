@@ -63,8 +63,8 @@ public static class Player
     }
 
     /// <summary>
-    /// What the player sees: each active panel under the Canvas, bottom to top, with its active texts, its
-    /// buttons (locked ones marked) and what can be dragged, with its position.
+    /// What the player sees: each active panel under the Canvas, bottom to top, with its active texts and its
+    /// buttons (locked ones marked) that are on screen, and what can be dragged, with its position.
     /// </summary>
     public static string Screen()
     {
@@ -78,14 +78,16 @@ public static class Player
             sb.AppendLine("[" + panel.name + "]");
             foreach (Transform t in Walk(panel))
             {
+                if (t.GetComponent<EventTrigger>() != null)
+                    sb.AppendLine("  " + Path(panel, t) + " [drag] x: " + (int)Math.Round(t.GetComponent<RectTransform>().anchoredPosition.x));
+                if (!OnScreen(t))
+                    continue;
                 Text text = t.GetComponent<Text>();
                 if (text != null && text.enabled && text.text != null && text.text.Trim() != string.Empty)
                     sb.AppendLine("  " + Path(panel, t) + ": " + text.text.Replace("\n", " / "));
                 Button button = t.GetComponent<Button>();
                 if (button != null && button.enabled)
                     sb.AppendLine("  " + Path(panel, t) + (button.interactable ? " [button]" : " [locked]"));
-                if (t.GetComponent<EventTrigger>() != null)
-                    sb.AppendLine("  " + Path(panel, t) + " [drag] x: " + (int)Math.Round(t.GetComponent<RectTransform>().anchoredPosition.x));
             }
         }
         return sb.ToString();
@@ -99,6 +101,7 @@ public static class Player
         string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0].StartsWith("#"))
             return true;
+        Console.WriteLine("> " + line.Trim());
         try
         {
             switch (words[0])
@@ -129,7 +132,6 @@ public static class Player
             Console.Error.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e));
         }
         Engine.Step();
-        Console.WriteLine("> " + line.Trim());
         Console.Write(Screen());
         if (Engine.QuitRequested)
         {
@@ -155,17 +157,19 @@ public static class Player
             showPanel.Invoke(null, showPanel.GetParameters().Select(p => p.DefaultValue).ToArray());
             return true;
         }
-        Transform found = Topmost((panel, t) => Path(panel, t) == path);
+        Transform found = Topmost((panel, t) => OnScreen(t) && Path(panel, t) == path);
         return found != null && Tap(found.gameObject);
     }
 
     /// <summary>
-    /// A tap on an object: its button runs the handler that its prefab wires, when it is shown and interactable.
+    /// A tap on an object: its button runs the handler that its prefab wires, when it is shown, on screen, not
+    /// covered and interactable.
     /// </summary>
     public static bool Tap(GameObject obj)
     {
         Button button = obj.GetComponent<Button>();
-        if (button == null || !button.enabled || !button.interactable || !obj.activeInHierarchy)
+        if (button == null || !button.enabled || !button.interactable || !obj.activeInHierarchy || !OnScreen(obj.transform)
+            || Topmost((panel, t) => t == obj.transform) == null)
             return false;
         button.onClick.Invoke();
         return true;
@@ -187,18 +191,40 @@ public static class Player
         return true;
     }
 
-    // The first shown object that matches, in the topmost open panel under the Canvas that has one.
+    // The first shown object that matches, in the topmost open panel under the Canvas that has one, as
+    // Unity's raycaster gives a tap: a full-screen image catches every tap on what is drawn before it (siblings
+    // in order, children over their parent).
     static Transform Topmost(Func<Transform, Transform, bool> match)
     {
         Transform canvas = GameObject.Find("Canvas").transform;
         for (int i = canvas.childCount - 1; i >= 0; i--)
         {
             Transform panel = canvas.GetChild(i);
-            Transform found = panel.gameObject.activeSelf ? Walk(panel).FirstOrDefault(t => match(panel, t)) : null;
-            if (found != null)
+            if (!panel.gameObject.activeSelf)
+                continue;
+            List<Transform> drawn = Walk(panel).ToList();
+            int cover = drawn.FindLastIndex(IsFullScreen);
+            Transform found = drawn.Skip(Math.Max(cover, 0)).FirstOrDefault(t => match(panel, t));
+            if (found != null || cover >= 0)
                 return found;
         }
         return null;
+    }
+
+    // A shown image whose rectangle stretches over its parent.
+    static bool IsFullScreen(Transform t)
+    {
+        Image image = t.GetComponent<Image>();
+        RectTransform rect = (RectTransform)t;
+        return image != null && image.enabled && rect.anchorMin == new Vector2(0, 0) && rect.anchorMax == new Vector2(1, 1);
+    }
+
+    /// <summary>
+    /// Whether an object is on screen: the screen is 1920 wide, centred on x 0.
+    /// </summary>
+    public static bool OnScreen(Transform t)
+    {
+        return Math.Abs(t.position.x) <= 960;
     }
 
     static IEnumerable<Transform> Walk(Transform root)

@@ -79,7 +79,8 @@ public class DollarHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides every bill and crush and takes the current level's bill data, ready for a new round.
+    /// Hides every bill, drops every crush still shown (the pool makes fresh ones) and takes the current
+    /// level's bill data, ready for a new round.
     /// </summary>
     public void Initialize()
     {

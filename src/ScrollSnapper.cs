@@ -47,8 +47,8 @@ public class ScrollSnapper : MonoBehaviour
 
         content.GetComponent<ContentSizeFitter>().enabled = false;
         content.GetComponent<HorizontalLayoutGroup>().enabled = false;
-        // Ten levels per page. For example, 25 completed levels gives page 2.
-        SetPage(levelCompleted / 10);
+        // Ten levels per page. For example, 25 completed levels gives page 2; all 50 stay on the last page.
+        SetPage(Mathf.Min(levelCompleted / 10, maxPage - 1));
     }
 
     void SetWelcomText()

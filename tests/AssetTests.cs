@@ -44,7 +44,9 @@ public class AssetTests : GameTest
         Click(Purchase(1));
         Assert.Equal("NOT ENOUGH DOLLARS", Shown.At("PopUpAssets/PanelDollarShortage/TextTitle"));
         Assert.Null(Shown.At("PopUpAssets/PanelNewJourney/TextTitle"));
+        Assert.False(Player.Click(Purchase(1))); // the popup covers the screen until its OK
 
+        Click("PopUpAssets/PanelDollarShortage/ButtonOk");
         Data.TotalDollar = 250000;
         Click(Purchase(1));
         Assert.Equal("A NEW JOURNEY", Shown.At("PopUpAssets/PanelNewJourney/TextTitle"));
@@ -68,6 +70,8 @@ public class AssetTests : GameTest
         Assert.Equal(Color.white, AssetScreenPanel.instance.assetEstates.imageAsset.color);
         Assert.Equal("ASSET OWNED", Shown.At("PopUpAssets/PanelAssetUnlock/TextTitle"));
         Assert.Equal("JetLimbo", PopUpAssets.instance.imageAssets.sprite.name);
+        Click("PopUpAssets/PanelAssetUnlock/ButtonOk");
+        Assert.Null(Shown.At("PopUpAssets/PanelAssetUnlock/TextTitle"));
 
         OpenAssets(2, 50000);
         Assert.Null(Shown.At("Assets/Estates/Purchase/TextPrice"));
@@ -81,6 +85,7 @@ public class AssetTests : GameTest
         Click("ButtonBack");
         Assert.Equal("THE POWER OF MONEY", Shown.At("PopUpAssets/PanelPowerOfMoney/TextTitle"));
         Assert.True(AssetScreenPanel.instance != null);
+        Click("PopUpAssets/PanelPowerOfMoney/ButtonOk");
         Click("ButtonBack");
         Assert.True(AssetScreenPanel.instance == null);
         Assert.DoesNotContain("[AssetScreen(Clone)]", Screen);
@@ -103,6 +108,7 @@ public class AssetTests : GameTest
         Click("PopUpAssets/PanelAssetUnlock/ButtonOk");
         Animator counter = AssetScreenPanel.instance.moneyControlButton.GetComponent<Animator>();
         Assert.Equal("anim", counter.lastTrigger);
+        Assert.Null(Shown.At("PopUpAssets/PanelAssetUnlock/TextTitle"));
 
         OpenAssets(1, 0);
         Assert.DoesNotContain("[locked]", Screen);

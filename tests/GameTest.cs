@@ -10,7 +10,9 @@ using Xunit;
 
 /// <summary>
 /// Each test starts the game as a first launch, in its own data folder, through the host's own scene, and fails
-/// if the game logged an exception (the engine logs and swallows them, as Unity does).
+/// if the game logged an exception (the engine logs and swallows them, as Unity does). The welcome covers the
+/// menu on a first launch: unless a test keeps it, the player collects it, closes the Facebook prompt and is
+/// past the tutorials.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -18,7 +20,9 @@ public abstract class GameTest : IDisposable
     readonly StringWriter log = new StringWriter();
     readonly TextWriter stderr = Console.Error;
 
-    protected GameTest()
+    protected GameTest() : this(false) { }
+
+    protected GameTest(bool keepWelcome)
     {
         dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataPath);
@@ -26,6 +30,22 @@ public abstract class GameTest : IDisposable
         Console.SetError(log);
         Facebook.Unity.FB.LogOut();
         Launch();
+        if (!keepWelcome)
+        {
+            CollectWelcome();
+            // Past the investment and store tutorials, which would cover the menu once a level is done, and
+            // with no diamonds: each test gives what it spends.
+            Data.IsVisitedInvestment = true;
+            Data.IsVisitedStoreScreen = true;
+            Data.Diamonds = 0;
+        }
+    }
+
+    /// <summary>Collects the first launch's welcome and closes the Facebook prompt that follows it.</summary>
+    protected void CollectWelcome()
+    {
+        Click("DarkPanel/Tutorial/Welcome/ButtonCollect");
+        Click("ButtonClose");
     }
 
     /// <summary>Quits as a player does and starts the game again on the same data.</summary>
@@ -96,6 +116,7 @@ public abstract class GameTest : IDisposable
     protected void StartRound(int level)
     {
         Click("ButtonPlay");
+        Wait(1); // the map scrolls to the page of the next level
         Click("Content/Page" + ((level - 1) / 10 + 1) + "/Level" + level);
         Click("ButtonReady");
         Click("TapToStart");

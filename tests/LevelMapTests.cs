@@ -31,10 +31,9 @@ public class LevelMapTests : GameTest
         Assert.DoesNotContain("Level4 [locked]", s);
         Assert.DoesNotContain("Level4/Stars", s);
         Assert.Contains("Level5 [locked]", s);
-        Assert.Contains("Page2/Lock/Stars: 6/22", s);
-        Assert.Contains("Page3/Lock/Stars: 6/57", s);
-        Assert.Contains("Page4/Lock/Stars: 6/87", s);
-        Assert.Contains("Page5/Lock/Stars: 6/117", s);
+        LevelUI map = LevelUI.instance;
+        Assert.Equal(new[] { "6/22", "6/57", "6/87", "6/117" },
+            new[] { map.textNewYorkNeeded.text, map.textParis.text, map.textDubai.text, map.textTokyo.text });
 
         Assert.False(Player.Click("Content/Page1/Level5"));
         Assert.False(Player.Click("Content/Page2/Level14"));
@@ -56,9 +55,10 @@ public class LevelMapTests : GameTest
     {
         Progress(10, starsEach);
         Click("ButtonPlay");
+        Wait(1);
         Assert.Equal(open, Level(11).GetComponent<Button>().interactable);
         Assert.Equal(!open, Screen.Contains("Page2/Lock/Stars: " + 10 * starsEach + "/22"));
-        Assert.Contains("Page3/Lock/Stars: " + 10 * starsEach + "/57", Screen);
+        Assert.Equal(10 * starsEach + "/57", LevelUI.instance.textParis.text);
     }
 
     [Fact]
@@ -66,8 +66,8 @@ public class LevelMapTests : GameTest
     {
         Progress(10, 3);
         Click("ButtonPlay");
-        Assert.Contains("Page2/Welcome/Text: Welcome to New York City!", Screen);
         Wait(2);
+        Assert.Contains("Page2/Welcome/Text: Welcome to New York City!", Screen);
         Assert.InRange(LevelUI.instance.scrollSnapper.content.GetComponent<RectTransform>().anchoredPosition.x, -1925, -1915);
         Wait(4);
         Assert.DoesNotContain("Welcome to", Screen);
@@ -97,12 +97,24 @@ public class LevelMapTests : GameTest
     }
 
     [Fact]
+    public void AllFiftyLevelsDoneOpensTheMapOnItsLastPage()
+    {
+        Progress(50, 3);
+        Click("ButtonPlay");
+        Wait(3);
+        Assert.Equal(4, LevelUI.instance.scrollSnapper.pageNumber);
+        Assert.Contains("Content [drag] x: -7680", Screen);
+        Assert.Contains("Content/Page5/Level50 [button]", Screen);
+    }
+
+    [Fact]
     public void ReadyScreenShowsGoalAndBalancesAndReadyStartsARound()
     {
         Data.TotalDollar = 12345;
         Data.Diamonds = 7;
         Progress(11, 3);
         Click("ButtonPlay");
+        Wait(1);
         Click("Content/Page2/Level12");
         string s = Screen;
         Assert.Contains("</color> - 12", s);

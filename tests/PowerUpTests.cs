@@ -14,10 +14,10 @@ public class PowerUpTests : GameTest
         return Object.FindObjectsOfType<DollarBill>();
     }
 
-    // A plain bill still crossing the screen.
+    // A plain bill on the right half of the screen, still crossing it.
     static DollarBill Fresh()
     {
-        return Bills().First(b => !b.IsFlipped && !b.IsGoldenBill && b.dollarValue > 0 && b.transform.localPosition.x > 0);
+        return Bills().First(b => !b.IsFlipped && !b.IsGoldenBill && b.dollarValue > 0 && b.transform.localPosition.x > 0 && Player.OnScreen(b.transform));
     }
 
     static string State()

@@ -16,7 +16,7 @@ public class RoundTests : GameTest
         int paid = 0;
         while (GameManager.gameState == GameState.Play)
         {
-            foreach (DollarBill bill in Bills().Where(b => b.dollarValue > 0))
+            foreach (DollarBill bill in Bills().Where(b => b.dollarValue > 0 && Player.OnScreen(b.transform)))
             {
                 paid += (bill.IsGoldenBill ? 2 : 1) * bill.dollarValue;
                 Tap(bill);
@@ -42,8 +42,8 @@ public class RoundTests : GameTest
         Assert.Empty(Bills());
         Assert.Contains("TimeBar/Timer: 60", Screen);
         Click("TapToStart");
-        Wait(1);
-        DollarBill bill = Bills().First();
+        Wait(1.5f);
+        DollarBill bill = Bills().First(b => Player.OnScreen(b.transform));
         int value = bill.dollarValue;
         Tap(bill);
         Assert.Equal(value, GameManager.instance.Score);
@@ -51,7 +51,7 @@ public class RoundTests : GameTest
         Wait(2.5f);
         Assert.Contains("GoalBar/Goal: " + value + "/160", Screen);
         Assert.Contains("TopBar/Dollars: " + value, Screen);
-        Assert.Contains("TimeBar/Timer: 57", Screen);
+        Assert.Contains("TimeBar/Timer: 56", Screen);
 
         int score = value + PlayOut();
         Assert.Contains("TimeBar/Timer: 0", Screen);
@@ -122,6 +122,7 @@ public class RoundTests : GameTest
         StartRound(10);
         GameManager.instance.Score = 1000;
         Wait(63);
+        Click("ButtonNoThanks"); // the rating prompt covers the win panel
         Click("WinPanel/ButtonNext");
         Assert.Equal(10, Data.CurrentLevel);
         Assert.True(LevelUI.instance != null);
@@ -134,7 +135,7 @@ public class RoundTests : GameTest
         Data.starsData.levelCompleted = 2;
         StartRound(3);
         Wait(21);
-        DollarBill crushBill = Bills().First(b => b.dollarValue == 0);
+        DollarBill crushBill = Bills().First(b => b.dollarValue == 0 && Player.OnScreen(b.transform));
         int score = GameManager.instance.Score;
         Tap(crushBill);
         Wait(0.1f);
@@ -161,7 +162,7 @@ public class RoundTests : GameTest
         Data.starsData.levelCompleted = 2;
         StartRound(3);
         Wait(21);
-        Tap(Bills().First(b => b.dollarValue == 0));
+        Tap(Bills().First(b => b.dollarValue == 0 && Player.OnScreen(b.transform)));
         Wait(1);
         Click("TopBar/ButtonPause");
         Click(button);
@@ -171,7 +172,7 @@ public class RoundTests : GameTest
         if (button == "ButtonHome")
             StartRound(3);
         Wait(21);
-        Tap(Bills().First(b => b.dollarValue == 0));
+        Tap(Bills().First(b => b.dollarValue == 0 && Player.OnScreen(b.transform)));
         Wait(6.4f);
         DollarCrush crush = Object.FindObjectsOfType<DollarCrush>().Single();
         Wait(0.6f);
@@ -234,6 +235,9 @@ public class RoundTests : GameTest
         Click("PowerUps/MoneyMinute");
         Click("PowerUps/MickeyHand");
         Click("TopBar/ButtonPause");
+        Data.Diamonds = 50;
+        Assert.False(Player.Click("PowerUps/CheckBook")); // the pause screen covers the power-ups
+        Assert.Equal(50, Data.Diamonds);
         Click("ButtonSound");
         Assert.False(SoundManager.instance.SFXState);
         Assert.Equal("SoundOff", PausePanel.instance.imageSound.sprite.name);

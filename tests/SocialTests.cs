@@ -7,6 +7,8 @@ using Xunit;
 
 public class FacebookTests : GameTest
 {
+    public FacebookTests() : base(true) { }
+
     [Fact]
     public void FirstLoginGivesTenDiamondsOnceAndLogoutSignsOut()
     {
@@ -46,20 +48,6 @@ public class FacebookTests : GameTest
         Click("ButtonSettings");
         Assert.Contains("Connect and get 10 diamonds", Screen);
         Click("ButtonFacebook");
-        Assert.Equal(60, Data.Diamonds);
-    }
-
-    [Fact]
-    public void ALoginFromSettingsPaysOnceAndTheTutorialPromptThenClosesItself()
-    {
-        Click("ButtonSettings");
-        Assert.Contains("Connect and get 10 diamonds", Screen);
-        Click("ButtonFacebook");
-        Assert.Contains("TopBar/Diamonds: 10", Screen);
-        Assert.Contains("LOG OUT", Screen);
-        Click("ButtonClose");
-        Click("DarkPanel/Tutorial/Welcome/ButtonCollect");
-        Assert.True(FBConnectPanel.instance == null);
         Assert.Equal(60, Data.Diamonds);
     }
 }

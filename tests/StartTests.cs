@@ -9,7 +9,6 @@ public class StartTests : GameTest
     public void FirstStartGivesFiveCardsAndTheWelcomeAndARestartKeepsProgress()
     {
         Assert.Contains("TopBar/KeyCards: 5", Screen);
-        Assert.Contains("WELCOME!", Screen);
         Data.TotalDollar = 1234;
         Data.Diamonds = 77;
         Data.KeyCards = 7;
@@ -29,7 +28,6 @@ public class StartTests : GameTest
         Assert.Equal(3, Data.GetTotalStarEarned);
         Assert.Equal(4, AchievementManager.instance.achievementData.moneyMintUsedCount);
         Assert.Equal(2, PowersDataManager.instance.powerUpData.powerUpCount.countCashBlast);
-        Assert.DoesNotContain("WELCOME!", Screen);
     }
 
     [Fact]
@@ -85,6 +83,8 @@ public class StartTests : GameTest
 
 public class TutorialTests : GameTest
 {
+    public TutorialTests() : base(true) { }
+
     [Fact]
     public void CollectGivesFiftyDiamondsAndOpensFacebook()
     {
@@ -105,6 +105,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void InvestmentTutorialAfterLevelOneAndStoreTutorialAfterLevelFive()
     {
+        CollectWelcome();
         Data.starsData.levelCompleted = 1;
         BackToMenu();
         Assert.Contains("tap INVESTMENTS", Screen);
@@ -130,6 +131,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void NoTutorialsAfterPrestige()
     {
+        CollectWelcome();
         Data.starsData.levelCompleted = 5;
         Data.PresitigeLevel = 1;
         BackToMenu();

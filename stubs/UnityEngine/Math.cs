@@ -143,6 +143,7 @@ namespace UnityEngine
         public static int Abs(int i) { return Math.Abs(i); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
 

@@ -245,7 +245,7 @@ namespace UnityEngine
             if (type == typeof(Vector2)) return new Vector2(Num(v, "x", 0), Num(v, "y", 0));
             if (type == typeof(Quaternion)) return Quaternion.Euler(Num(v, "x", 0), Num(v, "y", 0), Num(v, "z", 0));
             if (typeof(Object).IsAssignableFrom(type)) return Reference(v.GetString(), type, field);
-            if (type == typeof(UnityEvent)) return Wire(v.GetString(), owner);
+            if (type == typeof(UnityEvent)) return Wire(v, owner);
             if (type.IsArray)
             {
                 Array array = Array.CreateInstance(type.GetElementType(), v.GetArrayLength());
@@ -264,24 +264,24 @@ namespace UnityEngine
             return instance;
         }
 
-        /// <summary>"Method" or "Method argument": the handler on the nearest of the object and its ancestors
-        /// that has it; "Path:Method [argument]" on the object at that path of this prefab.</summary>
-        UnityEvent Wire(string text, GameObject owner)
+        /// <summary>"Method" or "Method argument", or a list of them run in order: each handler on the nearest
+        /// of the object and its ancestors that has it.</summary>
+        UnityEvent Wire(JsonElement v, GameObject owner)
         {
-            UnityEvent call = new UnityEvent();
-            if (text.Contains(":"))
+            UnityEvent e = new UnityEvent();
+            foreach (JsonElement item in v.ValueKind == JsonValueKind.Array ? (IEnumerable<JsonElement>)v.EnumerateArray() : new[] { v })
             {
-                owner = ((Transform)Reference(text.Substring(0, text.IndexOf(':')), typeof(Transform), text)).gameObject;
-                text = text.Substring(text.IndexOf(':') + 1);
+                PersistentCall call = new PersistentCall();
+                string[] words = item.GetString().Split(' ');
+                call.methodName = words[0];
+                call.argument = words.Length > 1 ? words[1] : null;
+                for (Transform t = owner.transform; t != null && call.target == null; t = t.parent)
+                    foreach (Component c in t.gameObject.components)
+                        if (UnityEvent.Handler(c.GetType(), call.methodName, words.Length - 1) != null) { call.target = c; break; }
+                if (call.target == null) throw new InvalidOperationException(path + ": no handler " + item.GetString() + " for " + owner.name);
+                e.calls.Add(call);
             }
-            string[] words = text.Split(' ');
-            call.methodName = words[0];
-            call.argument = words.Length > 1 ? words[1] : null;
-            for (Transform t = owner.transform; t != null && call.target == null; t = t.parent)
-                foreach (Component c in t.gameObject.components)
-                    if (UnityEvent.Handler(c.GetType(), call.methodName, words.Length - 1) != null) { call.target = c; break; }
-            if (call.target == null) throw new InvalidOperationException(path + ": no handler " + text + " for " + owner.name);
-            return call;
+            return e;
         }
 
         static float Num(JsonElement v, string name, float missing)

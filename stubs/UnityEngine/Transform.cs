@@ -61,6 +61,13 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
+        [SerializeField] Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
+        [SerializeField] Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
+
+        /// <summary>Where the rectangle's corners sit in its parent's (0,0 to 1,1: stretched over all of it).</summary>
+        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
+        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
+
         /// <summary>The local x and y.</summary>
         public Vector2 anchoredPosition
         {

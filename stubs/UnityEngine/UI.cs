@@ -10,22 +10,31 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
-    /// <summary>The persistent call that a prefab wires: a public handler of a component, with its one argument
-    /// where the handler takes one. Nothing wired, nothing runs.</summary>
+    /// <summary>A persistent call that a prefab wires: a public handler of a component, with its one argument
+    /// where the handler takes one.</summary>
     [Serializable]
-    public class UnityEvent
+    public class PersistentCall
     {
         public Object target;
         public string methodName;
         public string argument;
+    }
+
+    /// <summary>The persistent calls that a prefab wires, run in order. Nothing wired, nothing runs.</summary>
+    [Serializable]
+    public class UnityEvent
+    {
+        public List<PersistentCall> calls = new List<PersistentCall>();
 
         public void Invoke()
         {
-            if (target == null) return;
-            MethodInfo method = Handler(target.GetType(), methodName, argument == null ? 0 : 1);
-            object[] args = argument == null ? new object[0]
-                : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-            method.Invoke(target, args);
+            foreach (PersistentCall call in calls)
+            {
+                MethodInfo method = Handler(call.target.GetType(), call.methodName, call.argument == null ? 0 : 1);
+                object[] args = call.argument == null ? new object[0]
+                    : new[] { Convert.ChangeType(call.argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+                method.Invoke(call.target, args);
+            }
         }
 
         /// <summary>The public instance method of that name and parameter count, or null.</summary>
