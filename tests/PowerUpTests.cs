@@ -62,6 +62,7 @@ public class PowerUpTests : GameTest
         Assert.Contains("GoalBar/Goal: 50/", Screen);
         Click("PowerUps/CheckBook");
         Assert.Equal(3, Bills().Count(b => b.IsFlipped));
+        Assert.All(Bills().Where(b => b.IsFlipped), b => Assert.False(Player.Tap(b.gameObject))); // not yet on screen
         Assert.Equal(0, Count.countMoneyMinute + Count.countCashBlast + Count.countCheckBook);
         Assert.Equal(0, Data.Diamonds);
         Wait(1);

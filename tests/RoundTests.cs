@@ -206,6 +206,25 @@ public class RoundTests : GameTest
     }
 
     [Fact]
+    public void AFirstPlayOfLevelOneStopsForTwoHintsThatCoverTheRound()
+    {
+        StartRound(1);
+        Wait(2.5f);
+        Assert.Contains("PanelDark/TapOnDollar: TAP ON THE DOLLARS TO COLLECT THEM!", Screen);
+        Assert.Equal(GameState.Pause, GameManager.gameState);
+        Assert.False(Player.Click("TopBar/ButtonPause"));
+        Wait(4);
+        Assert.Equal(GameState.Play, GameManager.gameState);
+        Assert.DoesNotContain("PanelDark", Screen);
+
+        GameManager.instance.Score = 12;
+        Wait(0.1f);
+        Assert.Contains("PanelDark/KeepCollecting: KEEP COLLECTING DOLLARS TO REACH THE GOAL!", Screen);
+        Wait(4);
+        Assert.False(Data.IsPlayingFirstTime);
+    }
+
+    [Fact]
     public void PauseStopsTheClockUntilResume()
     {
         Data.starsData.levelCompleted = 1;

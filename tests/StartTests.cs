@@ -88,6 +88,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void CollectGivesFiftyDiamondsAndOpensFacebook()
     {
+        Assert.False(Player.Click("ButtonPlay")); // the welcome's backdrop covers the menu
         Click("DarkPanel/Tutorial/Welcome/ButtonCollect");
         Assert.Equal(50, Data.Diamonds);
         Assert.Contains("TopBar/Diamonds: 50", Screen);
