@@ -103,14 +103,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in components)
-                if (c is T) list.Add((T)(object)c);
-            return list.ToArray();
-        }
-
         /// <summary>The first active object in the scene with this name.</summary>
         public static GameObject Find(string name)
         {
@@ -130,8 +122,6 @@ namespace UnityEngine
         public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { m_GameObject.name = value; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
     }
 
     public class Behaviour : Component

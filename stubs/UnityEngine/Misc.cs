@@ -1,6 +1,5 @@
 // Stands in for the Unity engine: Application, Debug, JsonUtility, Sprite, AudioClip, Animator, Rigidbody2D, AudioSource, WWW.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.Json;
@@ -9,7 +8,7 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android, LinuxPlayer }
+    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer }
 
     public static class Application
     {
@@ -116,12 +115,9 @@ namespace UnityEngine
 
     public class WWWForm
     {
-        /// <summary>The fields added, by name (string or byte[]).</summary>
-        public readonly Dictionary<string, object> fields = new Dictionary<string, object>();
+        public void AddField(string fieldName, string value) { }
 
-        public void AddField(string fieldName, string value) { fields[fieldName] = value; }
-
-        public void AddBinaryData(string fieldName, byte[] contents) { fields[fieldName] = contents; }
+        public void AddBinaryData(string fieldName, byte[] contents) { }
     }
 }
 

@@ -1,5 +1,4 @@
 // Stands in for the Unity engine: MonoBehaviour with coroutines and Invoke.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -59,16 +58,14 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     /// <summary>A running coroutine: a stack of iterators (a yielded IEnumerator runs nested) and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal readonly string methodName;
