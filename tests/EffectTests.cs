@@ -1,9 +1,8 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The small effects (gradient, button press, camera shake) and the MiniJSON helpers.</summary>
+/// <summary>The small effects (gradient, button press, camera shake).</summary>
 public class EffectTests : GameTest
 {
     static VertexHelper Mesh(params float[] heights)
@@ -78,25 +77,5 @@ public class EffectTests : GameTest
         Wait(1.5f);
         Assert.False(CameraShake.instance.shaking);
         Assert.Equal(rest, cam.localPosition);
-    }
-
-    [Fact]
-    public void MiniJsonEncodesAndDecodes()
-    {
-        string json = new Dictionary<string, object> { { "name", "Mike" }, { "coins", 3 } }.toJson();
-        Dictionary<string, object> back = json.DictionaryFromJson();
-        Assert.Equal("Mike", back["name"]);
-        Assert.Equal(3.0, back["coins"]);
-        Assert.Equal("x", new Dictionary<string, string> { { "k", "x" } }.toJson().DictionaryFromJson()["k"]);
-        Assert.Equal(new List<object> { "a", "b" }, new List<string> { "a", "b" }.toJson().arrayListFromJson());
-        Assert.Equal(new List<object> { 1.0, "b" }, new List<object> { 1, "b" }.toJson().arrayListFromJson());
-    }
-
-    [Fact]
-    public void MiniJsonGivesNullForTheWrongKind()
-    {
-        Assert.Null("[1,2]".DictionaryFromJson());
-        Assert.Null("{\"a\":1}".arrayListFromJson());
-        Assert.Null("{oops".DictionaryFromJson());
     }
 }

@@ -57,10 +57,6 @@ namespace GooglePlayGames
         // Makes Play Games the platform behind every Social call.
         public static PlayGamesPlatform Activate()
         {
-            if (Instance == null)
-            {
-                InitializeInstance(new PlayGamesClientConfiguration.Builder().Build());
-            }
             Social.Active = Instance;
             return Instance;
         }

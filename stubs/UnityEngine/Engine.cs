@@ -167,35 +167,13 @@ namespace UnityEngine
                 Object obj = pendingDestroy[0];
                 pendingDestroy.RemoveAt(0);
                 if (obj.destroyed) continue;
-                GameObject go = obj as GameObject;
-                if (go != null)
-                {
-                    go.destroying = true;
-                    Refresh(go);
-                    SendOnDestroy(go);
-                    if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-                    else RemoveRoot(go);
-                    MarkDestroyed(go);
-                }
-                else if (obj is MonoBehaviour)
-                {
-                    MonoBehaviour mb = (MonoBehaviour)obj;
-                    if (mb.enabledLive) { mb.enabledLive = false; SendMessage(mb, "OnDisable"); }
-                    mb.StopAllCoroutines();
-                    if (mb.awoken) SendMessage(mb, "OnDestroy");
-                    mb.gameObject.components.Remove(mb);
-                    behaviours.Remove(mb);
-                    mb.destroyed = true;
-                }
-                else if (obj is Component && !(obj is Transform))
-                {
-                    ((Component)obj).gameObject.components.Remove((Component)obj);
-                    obj.destroyed = true;
-                }
-                else if (!(obj is Component))
-                {
-                    obj.destroyed = true;
-                }
+                GameObject go = (GameObject)obj;
+                go.destroying = true;
+                Refresh(go);
+                SendOnDestroy(go);
+                if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+                else RemoveRoot(go);
+                MarkDestroyed(go);
             }
         }
 

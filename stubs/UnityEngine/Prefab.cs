@@ -190,13 +190,6 @@ namespace UnityEngine
             Type found;
             if (types.TryGetValue(name, out found)) return found;
             found = SearchLoaded(name);
-            if (found == null)
-            {
-                // The game's assembly may not be loaded yet: load the assemblies beside the program.
-                foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
-                    try { Assembly.Load(AssemblyName.GetAssemblyName(dll)); } catch (Exception) { }
-                found = SearchLoaded(name);
-            }
             if (found == null) throw new InvalidOperationException("Prefab component type not found: " + name);
             types[name] = found;
             return found;
@@ -239,8 +232,6 @@ namespace UnityEngine
             if (type.IsEnum) return v.ValueKind == JsonValueKind.Number ? Enum.ToObject(type, v.GetInt32()) : Enum.Parse(type, v.GetString(), true);
             if (type.IsPrimitive) return System.Convert.ChangeType(v.GetDouble(), type);
             if (type == typeof(Color)) return new Color(Num(v, "r", 0), Num(v, "g", 0), Num(v, "b", 0), Num(v, "a", 1));
-            if (type == typeof(Color32))
-                return new Color32((byte)Num(v, "r", 0), (byte)Num(v, "g", 0), (byte)Num(v, "b", 0), (byte)Num(v, "a", 255));
             if (type == typeof(Vector3)) return new Vector3(Num(v, "x", 0), Num(v, "y", 0), Num(v, "z", 0));
             if (type == typeof(Vector2)) return new Vector2(Num(v, "x", 0), Num(v, "y", 0));
             if (type == typeof(Quaternion)) return Quaternion.Euler(Num(v, "x", 0), Num(v, "y", 0), Num(v, "z", 0));

@@ -47,11 +47,6 @@ namespace UnityEngine
 
         public void SetAsLastSibling()
         {
-            if (m_Parent == null)
-            {
-                if (gameObject.sceneRoot) { Engine.RemoveRoot(gameObject); Engine.AddRoot(gameObject); }
-                return;
-            }
             m_Parent.children.Remove(this);
             m_Parent.children.Add(this);
         }
