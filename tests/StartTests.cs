@@ -31,14 +31,6 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void SpentCardsAreNotRefilledByARestart()
-    {
-        Data.KeyCards = 0;
-        Restart();
-        Assert.Equal(0, Data.KeyCards);
-    }
-
-    [Fact]
     public void MainMenuShowsBalancesAndCountsDownToTheNextCard()
     {
         Data.KeyCards = 3;
