@@ -158,18 +158,22 @@ public static class Player
             return true;
         }
         Transform found = Topmost((panel, t) => OnScreen(t) && Path(panel, t) == path);
-        return found != null && Tap(found.gameObject);
+        return found != null && Press(found.gameObject);
     }
 
     /// <summary>
-    /// A tap on an object: its button runs the handler that its prefab wires, when it is shown, on screen, not
-    /// covered and interactable.
+    /// A tap on an object where it is: it answers as Press does, when it is on screen and not covered.
     /// </summary>
     public static bool Tap(GameObject obj)
     {
+        return OnScreen(obj.transform) && Topmost((panel, t) => t == obj.transform) != null && Press(obj);
+    }
+
+    // The object's button runs the handlers that its prefab wires, when it is shown and interactable.
+    static bool Press(GameObject obj)
+    {
         Button button = obj.GetComponent<Button>();
-        if (button == null || !button.enabled || !button.interactable || !obj.activeInHierarchy || !OnScreen(obj.transform)
-            || Topmost((panel, t) => t == obj.transform) == null)
+        if (button == null || !button.enabled || !button.interactable || !obj.activeInHierarchy)
             return false;
         button.onClick.Invoke();
         return true;
