@@ -82,6 +82,10 @@ public class AssetPanelScript : MonoBehaviour {
         {
             instance = null;
         }
+        if (onButtonBack != null)
+        {
+            onButtonBack();
+        }
         Destroy(gameObject);
     }
 

@@ -265,7 +265,7 @@ public class AssetScreenPanel : MonoBehaviour
         {
             GlobalData.instance.TotalDollar -= assetPanel.dollarNeededTOUnlock; //Reduce the money from the player as specified in the price of the asset
         }
-        moneyControlButton.interactable = true;
+        moneyControlButton.interactable = assetPanel == assetMoneyCounter || IsAssetUnlocked(assetMoneyCounter.assetName);
         UnlockedAsset(assetPanel.assetName); // is stored in local
         SetObjState(assetPanel.buttonPurchase.transform.parent.gameObject,false);
         SetObjState(assetPanel.imageLock.gameObject,false);

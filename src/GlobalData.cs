@@ -215,7 +215,7 @@ public class GlobalData : MonoBehaviour
         fbID = result.ResultDictionary["id"].ToString();
         if (FB.IsLoggedIn) 
         {
-            string url = "http://game-backend.example/moneyrules_api/save_file.php\n";
+            string url = "https://game-backend.example/moneyrules_api/save_file.php";
             byte[] StarFile = File.ReadAllBytes(Application.persistentDataPath + "/stars.dat");
             byte[] playerFile = File.ReadAllBytes(Application.persistentDataPath + "/player.dat");
             var myForm = new WWWForm();

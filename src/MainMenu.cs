@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -34,7 +35,7 @@ public class MainMenu : MonoBehaviour
     void Start()
     {
         InitTutorial();
-        timeToReward = DateTime.Parse(PlayerPrefs.GetString("KeyGettingTime", "01/01/0001 00:00:00"));
+        timeToReward = DateTime.Parse(PlayerPrefs.GetString("KeyGettingTime", "01/01/0001 00:00:00"), CultureInfo.InvariantCulture);
         SetData();
     }
 
@@ -94,7 +95,7 @@ public class MainMenu : MonoBehaviour
             GlobalData.instance.KeyCards++;
             // The next card counts from now, so SetData does not pay the same run-out time again.
             timeToReward = DateTime.Now.AddMinutes(timeInterval);
-            PlayerPrefs.SetString("KeyGettingTime", timeToReward.ToString());
+            PlayerPrefs.SetString("KeyGettingTime", timeToReward.ToString(CultureInfo.InvariantCulture));
             StopCoroutine("UpdateProgressBar");
             SetData();
         }
@@ -104,7 +105,7 @@ public class MainMenu : MonoBehaviour
     {
         if (Facebook.Unity.FB.IsLoggedIn)
         {
-            string url = "https://savegame.example/moneyrules_api/save_file.php\n";
+            string url = "https://savegame.example/moneyrules_api/save_file.php";
             byte[] binaryStars = File.ReadAllBytes(Application.persistentDataPath + "/stars.dat");
             byte[] binaryPlayer = File.ReadAllBytes(Application.persistentDataPath + "/player.dat");
 
@@ -126,7 +127,7 @@ public class MainMenu : MonoBehaviour
             if (Mathf.Abs((float)duration.TotalMinutes) > timeInterval)
             {
                 timeToReward = System.DateTime.Now.AddMinutes(timeInterval);
-                PlayerPrefs.SetString("KeyGettingTime", timeToReward.ToString());
+                PlayerPrefs.SetString("KeyGettingTime", timeToReward.ToString(CultureInfo.InvariantCulture));
                 StopCoroutine("UpdateProgressBar");
                 StartCoroutine("UpdateProgressBar");  //Let's update the Progress using Coroutine with 1 sec delay
             }

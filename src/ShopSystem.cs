@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -55,10 +56,10 @@ public class ShopSystem : MonoBehaviour
         Init();
         try
         {
-            // The time is saved with DateTime.ToString and read back with the current culture.
-            // When the key is missing the parse fails, the catch logs it, and timeToReward stays
-            // DateTime.MinValue, which reads as already due.
-            timeToReward = DateTime.Parse(PlayerPrefs.GetString(Shop_TAG + "_Time"));
+            // The time is saved and read back in the invariant culture, so it stays readable when
+            // the device's culture changes. When the key is missing the parse fails, the catch logs
+            // it, and timeToReward stays DateTime.MinValue, which reads as already due.
+            timeToReward = DateTime.Parse(PlayerPrefs.GetString(Shop_TAG + "_Time"), CultureInfo.InvariantCulture);
             Debug.Log(Shop_TAG + "timeToReward : " + Shop_TAG + " : " + timeToReward.ToString());
         }
         catch (Exception e)
@@ -119,13 +120,14 @@ public class ShopSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Costs one gem per whole 10 minutes left, plus one if there are leftover seconds. Example: 25
-    /// min 30 s gives 2 + 1 = 3. The skip handler later parses this text back as the price.
+    /// Costs one gem per whole 10 minutes left, plus one if there are leftover minutes or seconds.
+    /// Example: 25 min 30 s gives 2 + 1 = 3, and 5 min gives 0 + 1 = 1. The skip handler later
+    /// parses this text back as the price.
     /// </summary>
     void SetGemsNeeded(int totalMinutes, int seconds = 0)
     {
-        int value = (totalMinutes / (1 * 10)) + (seconds > 0 ? 1 : 0);
-        skipButton.textGems.text = ((totalMinutes / (1 * 10)) + (seconds > 0 ? 1 : 0)).ToString();
+        int value = (totalMinutes / (1 * 10)) + (totalMinutes % 10 > 0 || seconds > 0 ? 1 : 0);
+        skipButton.textGems.text = ((totalMinutes / (1 * 10)) + (totalMinutes % 10 > 0 || seconds > 0 ? 1 : 0)).ToString();
     }
     
 
@@ -219,7 +221,7 @@ public class ShopSystem : MonoBehaviour
     void SetShopOpenTime()
     {
         DateTime currTime = DateTime.Now.AddMinutes(timeInterval);
-        PlayerPrefs.SetString(Shop_TAG + "_Time", currTime.ToString());
+        PlayerPrefs.SetString(Shop_TAG + "_Time", currTime.ToString(CultureInfo.InvariantCulture));
         timeToReward = currTime;
         PlayerPrefs.Save();
         Debug.Log("time to reward : " + currTime.ToString());
@@ -238,7 +240,7 @@ public class ShopSystem : MonoBehaviour
                 // Setting the due time to now marks the reward as ready, so a reload also treats
                 // it as collectable.
                 timeToReward = DateTime.Now;
-                PlayerPrefs.SetString(Shop_TAG + "_Time", timeToReward.ToString());
+                PlayerPrefs.SetString(Shop_TAG + "_Time", timeToReward.ToString(CultureInfo.InvariantCulture));
                 GlobalData.instance.Diamonds -= demondsToRemove;
                 clockTimer.SetActive(false);
                 buttonCollect.gameObject.SetActive(true);

@@ -133,8 +133,13 @@ public class AssetTests : GameTest
         Assert.True(PopUpPanel.instance != null);
         Assert.Equal("BUY: 150 DIAMONDS", Shown.At("Assets/MoneyCounter/ButtonPurchase/Text"));
         Restart();
-        Click("AssetPanelScript.ShowPanel");
+        bool backCalled = false;
+        AssetPanelScript.ShowPanel(() => backCalled = true);
+        Engine.Step();
         Assert.Null(Shown.At("Assets/Estates/ButtonPurchase/Text"));
         Assert.Equal("BUY: 150 DIAMONDS", Shown.At("Assets/MoneyCounter/ButtonPurchase/Text"));
+        Click("ButtonBack");
+        Assert.True(AssetPanelScript.instance == null);
+        Assert.True(backCalled); // the opener hears of the back press
     }
 }

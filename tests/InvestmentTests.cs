@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -19,7 +20,7 @@ public class InvestmentTests : GameTest
     void SetPayoutDue(double minutes)
     {
         PlayerPrefs.SetInt("StockMarket", 1);
-        PlayerPrefs.SetString("StockMarket_Time", DateTime.Now.AddMinutes(minutes).ToString());
+        PlayerPrefs.SetString("StockMarket_Time", DateTime.Now.AddMinutes(minutes).ToString(CultureInfo.InvariantCulture));
     }
 
     [Fact]
@@ -86,7 +87,7 @@ public class InvestmentTests : GameTest
         Assert.Equal(0, Data.Diamonds);
         Assert.Equal("COLLECT", Shown.At(Shop + "ButtonCollect/Text"));
         Assert.Null(Shown.At(Shop + "Clock/TextTimer"));
-        Assert.True(DateTime.Parse(PlayerPrefs.GetString("StockMarket_Time")) <= DateTime.Now);
+        Assert.True(DateTime.Parse(PlayerPrefs.GetString("StockMarket_Time"), CultureInfo.InvariantCulture) <= DateTime.Now);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -42,7 +43,7 @@ public class StartTests : GameTest
         Assert.Contains("TopBar/Dollars: 1,234,567", Screen);
         Assert.Contains("TopBar/KeyCards: 3", Screen);
         Assert.Matches(@"TopBar/KeyTime: 0 : [01] : \d+", Screen);
-        DateTime due = DateTime.Parse(PlayerPrefs.GetString("KeyGettingTime"));
+        DateTime due = DateTime.Parse(PlayerPrefs.GetString("KeyGettingTime"), CultureInfo.InvariantCulture);
         Assert.InRange((due - DateTime.Now).TotalSeconds, 55, 61);
     }
 
@@ -50,7 +51,7 @@ public class StartTests : GameTest
     public void ACountdownThatRanOutGivesOneCardAndStartsTheNext()
     {
         Data.KeyCards = 3;
-        PlayerPrefs.SetString("KeyGettingTime", DateTime.Now.AddSeconds(-5).ToString());
+        PlayerPrefs.SetString("KeyGettingTime", DateTime.Now.AddSeconds(-5).ToString(CultureInfo.InvariantCulture));
         Restart();
         Assert.Contains("TopBar/KeyCards: 4", Screen);
         Assert.Matches(@"TopBar/KeyTime: 0 : [01] : \d+", Screen);
