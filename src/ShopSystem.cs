@@ -127,7 +127,7 @@ public class ShopSystem : MonoBehaviour
     void SetGemsNeeded(int totalMinutes, int seconds = 0)
     {
         int value = (totalMinutes / (1 * 10)) + (totalMinutes % 10 > 0 || seconds > 0 ? 1 : 0);
-        skipButton.textGems.text = ((totalMinutes / (1 * 10)) + (totalMinutes % 10 > 0 || seconds > 0 ? 1 : 0)).ToString();
+        skipButton.textGems.text = value.ToString();
     }
     
 
