@@ -7,7 +7,7 @@ public class ScrollSnapper : MonoBehaviour
 {
     public Transform content;
     public int pageNumber, maxPage;
-    private bool isTrue = true;
+    private bool isSnapping = true;
 
     public GameObject welcomeObj;
     private WelcomePanel welcomePanelScript;
@@ -94,33 +94,33 @@ public class ScrollSnapper : MonoBehaviour
     public void OnClickDown()
     {
         // Stops the snapping in Update while the user drags.
-        isTrue = false;
+        isSnapping = false;
         prevPos = rectTransform.anchoredPosition.x;
     }
 
     public void OnClickUp()
     {        
-        isTrue = true;
+        isSnapping = true;
 
-        float delta = rectTransform.anchoredPosition.x;
-        float num = 1;
+        float currPos = rectTransform.anchoredPosition.x;
+        int direction = 1;
         // This is the difference of magnitudes. From -1920, a release at -2100 gives 180, which is
         // over 100, so the page moves from 1 to 2. Drags of 100 or less snap back.
-        int absValue = (int) (Mathf.Abs(prevPos) - Mathf.Abs(delta));
+        int dragDistance = (int) (Mathf.Abs(prevPos) - Mathf.Abs(currPos));
 
         // If x increased, the content moved right, so the pager goes back one page.
-        if (prevPos < delta)
+        if (prevPos < currPos)
         {
-            num = -1;
+            direction = -1;
         }
         else
         {
-            num = 1;
+            direction = 1;
         }
 
-        if (Mathf.Abs(absValue) > 100)
+        if (Mathf.Abs(dragDistance) > 100)
         {
-            pageNumber = (int)(pageNumber + num);
+            pageNumber = pageNumber + direction;
         }
 
         // Keeps the page in 0 to maxPage-1.
@@ -137,12 +137,12 @@ public class ScrollSnapper : MonoBehaviour
     public void SetPage(int page)
     {
         pageNumber = page;
-        isTrue = true;
+        isSnapping = true;
     }
 
     void Update()
     {
-        if (isTrue)
+        if (isSnapping)
         {
             // Each page is 1920 units wide, so page 2 targets x = -3840. The lerp eases toward the
             // target without exactly reaching it.
