@@ -130,7 +130,7 @@ public class GameOverPanel : MonoBehaviour
         textLevelTarget.text = GameManager.instance.Score.ToString("#,##0")+"/"+GameManager.instance.LevelGoal.ToString("#,##0");
         // Fill is the fraction of the goal reached, e.g. 750/1000 gives 0.75; a goal of 0 would
         // produce infinity or NaN.
-        imageFillLevelFailed.fillAmount = (float)(GameManager.instance.Score)/(float)(GameManager.instance.LevelGoal);
+        imageFillLevelFailed.fillAmount = (float)GameManager.instance.Score/GameManager.instance.LevelGoal;
     }
 
     #endregion

@@ -231,10 +231,10 @@ public class GamePlayHUD : MonoBehaviour
     {
         if (instance == null)
         {
-            GameObject canvasObj = Instantiate(Resources.Load("UI/GamePlayHUD")) as GameObject;
-            GameObject temp = GameObject.Find("Canvas");
-            canvasObj.transform.SetParent(temp.transform, false);
-            instance = canvasObj.GetComponent<GamePlayHUD>();
+            GameObject hud = Instantiate(Resources.Load("UI/GamePlayHUD")) as GameObject;
+            GameObject canvas = GameObject.Find("Canvas");
+            hud.transform.SetParent(canvas.transform, false);
+            instance = hud.GetComponent<GamePlayHUD>();
         }
         return instance;
     }
@@ -644,20 +644,20 @@ public class GamePlayHUD : MonoBehaviour
 
         Debug.Log("GameOver");
         Debug.Log("1" + GameManager.gameState);
-		Text textMe = timesUp.GetComponent<Text> () ; 
+		Text textTimesUp = timesUp.GetComponent<Text> () ; 
         Debug.Log("2" + GameManager.gameState);
         // Below the goal shows red "Out of time" with laughter; otherwise "cashed out!" with a
         // cash sound. Each waits 1 s before the closing animation.
         if (GameManager.instance.Score < GameManager.instance.LevelGoal)
         {
             Debug.Log("3" + GameManager.gameState);
-            textMe.color = Color.red;
+            textTimesUp.color = Color.red;
             if(AudioPlayer.instance != null)
             {
                 AudioPlayer.instance.PlaySFXSound(AudioPlayer.instance.crowdLaughClip);
             }
             
-            textMe.text = "Out of time";
+            textTimesUp.text = "Out of time";
             timesUp.SetActive(true) ; 
 			yield return new WaitForSeconds(1f) ; 
 
@@ -670,7 +670,7 @@ public class GamePlayHUD : MonoBehaviour
             }
             Debug.Log("4" + GameManager.gameState);
             Debug.Log("4.1" + GameManager.gameState);
-            textMe.text = "cashed out!";
+            textTimesUp.text = "cashed out!";
             Debug.Log("4.2" + GameManager.gameState);
             timesUp.SetActive(true) ; 
             Debug.Log("4.3" + GameManager.gameState);
@@ -812,7 +812,7 @@ public class GamePlayHUD : MonoBehaviour
             GameManager.instance.ActivatePowerUp(PowerUpType.CashBlast);
             SetPowerUpData();
             UpdateDollarEarnedText(GameManager.instance.Score, GameManager.instance.LevelGoal);
-            UpdateFillTargetImageStatus((float)GameManager.instance.Score / (float)GameManager.instance.LevelGoal);
+            UpdateFillTargetImageStatus((float)GameManager.instance.Score / GameManager.instance.LevelGoal);
         }
         else
         {
@@ -824,7 +824,7 @@ public class GamePlayHUD : MonoBehaviour
                 SetData();
                 SetPowerUpData();
                 UpdateDollarEarnedText(GameManager.instance.Score, GameManager.instance.LevelGoal);
-                UpdateFillTargetImageStatus((float)GameManager.instance.Score / (float)GameManager.instance.LevelGoal);
+                UpdateFillTargetImageStatus((float)GameManager.instance.Score / GameManager.instance.LevelGoal);
             }
         }
     }

@@ -13,19 +13,19 @@ public class PausePanel : MonoBehaviour
     public Sprite soundOn;
     public Sprite soundOff;
     public Image imageSound;
-    private bool isMusicOn;
+    private bool isSoundOn;
 
     // Use this for initialization
     void Start()
     {
         SetData();
-        isMusicOn = SoundManager.instance.SFXState;
-        SetSoundStatus(isMusicOn);
+        isSoundOn = SoundManager.instance.SFXState;
+        SetSoundStatus(isSoundOn);
     }
 
     private void SetSoundStatus(bool value)
     {
-        isMusicOn = value;
+        isSoundOn = value;
 
         if (value)
         {
@@ -35,14 +35,14 @@ public class PausePanel : MonoBehaviour
         {
             imageSound.sprite = soundOff;
         }
-        SoundManager.instance.SetSFXState(isMusicOn);
+        SoundManager.instance.SetSFXState(isSoundOn);
     }
 
     private void SetData()
     {
         textTargetGoal.text = GameManager.instance.Score + "/" + GameManager.instance.LevelGoal;
-        imageFillTarget.fillAmount = (float)GameManager.instance.Score / (float)GameManager.instance.LevelGoal;
-        textTime.text = ((int)(GameManager.instance.gameTime - (int)GamePlayHUD.instance.GetCurrTime)).ToString();
+        imageFillTarget.fillAmount = (float)GameManager.instance.Score / GameManager.instance.LevelGoal;
+        textTime.text = (GameManager.instance.gameTime - (int)GamePlayHUD.instance.GetCurrTime).ToString();
         imageFillTime.fillAmount = 1.0f - (GamePlayHUD.instance.GetCurrTime / GameManager.instance.gameTime);
     }
 
@@ -79,7 +79,7 @@ public class PausePanel : MonoBehaviour
 
     public void OnClickButtonSoundOffOn()
     {
-        if (isMusicOn)
+        if (isSoundOn)
         {
             SetSoundStatus(false);
         }
