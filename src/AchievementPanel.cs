@@ -51,14 +51,13 @@ public class AchievementPanel : MonoBehaviour
     /// </summary>
     void InitExclanation()
     {
-        bool ceck = false;
-        ceck = ((PlayerPrefs.GetInt("InvestmentClaim_PawnShop", 0) != 0) ||
+        bool investmentClaim = ((PlayerPrefs.GetInt("InvestmentClaim_PawnShop", 0) != 0) ||
             (PlayerPrefs.GetInt("InvestmentClaim_Bank", 0) != 0) ||
                 (PlayerPrefs.GetInt("InvestmentClaim_Casino", 0) != 0) ||
                 (PlayerPrefs.GetInt("InvestmentClaim_Jewlry", 0) != 0) ||
                 (PlayerPrefs.GetInt("InvestmentClaim_StockMarket", 0) != 0)
             );
-        exclanationInvestment.SetActive(ceck);
+        exclanationInvestment.SetActive(investmentClaim);
     }
     /// <summary>
     /// Loads the prefab from Resources and parents it under the object named "Canvas". If no such

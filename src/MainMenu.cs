@@ -114,7 +114,7 @@ public class MainMenu : MonoBehaviour
             form.AddBinaryData("player.dat", binaryPlayer);
             form.AddField("FbId", GlobalData.fbID);
 
-            WWW w = new WWW(url, form);
+            new WWW(url, form);
             print("Sent to Jordan0");
         }
         InitExclanation();
@@ -126,7 +126,7 @@ public class MainMenu : MonoBehaviour
             //Check if we are using this the first time, or something wrong with the time, OR more than time interval
             if (Mathf.Abs((float)duration.TotalMinutes) > timeInterval)
             {
-                timeToReward = System.DateTime.Now.AddMinutes(timeInterval);
+                timeToReward = DateTime.Now.AddMinutes(timeInterval);
                 PlayerPrefs.SetString("KeyGettingTime", timeToReward.ToString(CultureInfo.InvariantCulture));
                 StopCoroutine("UpdateProgressBar");
                 StartCoroutine("UpdateProgressBar");  //Let's update the Progress using Coroutine with 1 sec delay
