@@ -189,10 +189,10 @@ public class DollarBill : MonoBehaviour
                 else
                 {
                     isStatic = true;
-                    int amount = GetCoinMultiplier();
-                    GameManager.instance.Score += amount * dollarValue;
-                    GlobalData.instance.TotalDollar += amount * dollarValue;
-                    GamePlayHUD.instance.InitializeDollarParticle(this.transform, amount * dollarValue);
+                    int multiplier = GetCoinMultiplier();
+                    GameManager.instance.Score += multiplier * dollarValue;
+                    GlobalData.instance.TotalDollar += multiplier * dollarValue;
+                    GamePlayHUD.instance.InitializeDollarParticle(this.transform, multiplier * dollarValue);
                     // FreddySnatch unfolds three more bills, but only when the tapped bill was not
                     // already flipped.
                     if (!IsFlipped && GameManager.currPowerUpType == PowerUpType.FreddySnatch)

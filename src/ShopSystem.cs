@@ -126,7 +126,7 @@ public class ShopSystem : MonoBehaviour
     /// </summary>
     void SetGemsNeeded(int totalMinutes, int seconds = 0)
     {
-        int value = (totalMinutes / (1 * 10)) + (totalMinutes % 10 > 0 || seconds > 0 ? 1 : 0);
+        int value = (totalMinutes / 10) + (totalMinutes % 10 > 0 || seconds > 0 ? 1 : 0);
         skipButton.textGems.text = value.ToString();
     }
     
@@ -220,11 +220,11 @@ public class ShopSystem : MonoBehaviour
     /// </summary>
     void SetShopOpenTime()
     {
-        DateTime currTime = DateTime.Now.AddMinutes(timeInterval);
-        PlayerPrefs.SetString(Shop_TAG + "_Time", currTime.ToString(CultureInfo.InvariantCulture));
-        timeToReward = currTime;
+        DateTime nextRewardTime = DateTime.Now.AddMinutes(timeInterval);
+        PlayerPrefs.SetString(Shop_TAG + "_Time", nextRewardTime.ToString(CultureInfo.InvariantCulture));
+        timeToReward = nextRewardTime;
         PlayerPrefs.Save();
-        Debug.Log("time to reward : " + currTime.ToString());
+        Debug.Log("time to reward : " + nextRewardTime.ToString());
     }
 
     public void OnClickButtonSkipOrPurchase()
