@@ -38,13 +38,13 @@ public class FBConnectPanel : MonoBehaviour
     #region FB method
     public void FBConnect()
     {
-        FB.LogInWithReadPermissions(new List<string> {"public_profile", "email", "user_friends" }, HandleResult2);
+        FB.LogInWithReadPermissions(new List<string> {"public_profile", "email", "user_friends" }, HandleResult);
     }
     /// <summary>
     /// Only a result with a non-empty raw body, no error and no cancel grants the 10 diamonds and
     /// marks the login done.
     /// </summary>
-    protected void HandleResult2(IResult result)
+    protected void HandleResult(IResult result)
     {
         if (result == null)
         {

@@ -216,11 +216,11 @@ public class GlobalData : MonoBehaviour
         if (FB.IsLoggedIn) 
         {
             string url = "https://game-backend.example/moneyrules_api/save_file.php";
-            byte[] StarFile = File.ReadAllBytes(Application.persistentDataPath + "/stars.dat");
+            byte[] starFile = File.ReadAllBytes(Application.persistentDataPath + "/stars.dat");
             byte[] playerFile = File.ReadAllBytes(Application.persistentDataPath + "/player.dat");
             var myForm = new WWWForm();
             myForm.AddBinaryData("PlayerFile", playerFile);
-            myForm.AddBinaryData("StarFile", StarFile);
+            myForm.AddBinaryData("StarFile", starFile);
             myForm.AddField("FbId", fbID);
             WWW download = new WWW(url, myForm);
             StartCoroutine(APiResponse(download));
@@ -276,7 +276,7 @@ public class GlobalData : MonoBehaviour
 	public void OnDisable() {
         Debug.Log("OnDisable called");
 
-        dataPrefsFile.SaveData<PlayerData>(GetDataClass(), "player.dat");
+        dataPrefsFile.SaveData<PlayerData>(GetPlayerData(), "player.dat");
         dataPrefsFile.SaveData<LevelStarsData>(starsData, "stars.dat");
     }
 
@@ -305,7 +305,7 @@ public class GlobalData : MonoBehaviour
 		}
 	}
 
-    PlayerData GetDataClass() {
+    PlayerData GetPlayerData() {
         return new PlayerData
         {
             totalDollars = totalDollar,

@@ -215,6 +215,6 @@ public class LevelUI : MonoBehaviour
             instance = null;
         }
         MainMenu.ShowPanel();
-        Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 }
